@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class PullBounceBosition : MonoBehaviour {
+
+    public static PullBounceBosition instance;
+    void Awake()
+    {
+        instance = this;
+    }
+}

@@ -1,0 +1,72 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ROLBowlerItem : MonoBehaviour {
+
+    public Text playerName, playerType, playerSpeed, fieldPlan;
+    public PlayerInfo playerInfo;
+
+    int index;
+    public int fieldPlanIndex;
+
+    public void setData(PlayerInfo playerData, int fieldPlanIndex)
+    {
+        playerInfo = playerData;
+        playerName.text = playerData.name;
+        transform.parent.gameObject.name = playerData.name;
+        string playerTypeQb = string.Empty;
+        if (playerData.ability.isSpinBowler)
+        {
+            if (playerData.ability.maxTurn > 0.25f && Mathf.Abs(playerData.ability.minTurn) < playerData.ability.maxTurn)
+                playerTypeQb = "Off Spin";
+            else if (playerData.ability.minTurn < -0.25f && Mathf.Abs(playerData.ability.minTurn) > playerData.ability.maxTurn)
+                playerTypeQb = "Leg Spin";
+            else
+                playerTypeQb = "Spin";
+        }
+        else if (playerData.ability.isFastBowler)
+        {
+            if (playerData.ability.maxTurn > 0.25f && Mathf.Abs(playerData.ability.minTurn) < playerData.ability.maxTurn)
+                playerTypeQb = "In Swing Med";
+            else if (playerData.ability.minTurn < -0.25f && Mathf.Abs(playerData.ability.minTurn) > playerData.ability.maxTurn)
+                playerTypeQb = "Out Swing Med";
+            else
+                playerTypeQb = "Med Fast";
+        }
+        else if (playerData.ability.isSFastBowler)
+        {
+            if (playerData.ability.maxTurn > 0.25f && Mathf.Abs(playerData.ability.minTurn) < playerData.ability.maxTurn)
+                playerTypeQb = "In Swing Fast";
+            else if (playerData.ability.minTurn < -0.25f && Mathf.Abs(playerData.ability.minTurn) > playerData.ability.maxTurn)
+                playerTypeQb = "Out Swing Fast";
+            else
+                playerTypeQb = "Fast";
+        }
+        playerType.text = playerTypeQb.ToUpper();
+        playerSpeed.text = (playerData.ability.maxBowlingSpeed * 3.6f).ToString("f0")+" Kmph";
+        setFieldPLan(fieldPlanIndex);
+            }
+
+    public void openFieldPlan()
+    {
+        index = GetComponentInParent<ROLDragHandler>().uiIndex;
+        TeamStrategyScreen.instance.showFieldSelection(fieldPlanIndex);
+        TeamStrategyScreen.instance.selectedBowlerIndex = index;
+        TeamStrategyScreen.instance.selectedBowler = this;
+        if (CustomPopUp.instance != null)
+        {
+            CustomPopUp.instance.hide();
+        }
+    }
+
+    public void setFieldPLan(int value)
+    {
+        fieldPlanIndex = value;
+        fieldPlan.text = FieldManagerMainMenu.fm.fieldArrangements[fieldPlanIndex].arrangementName.ToUpper();
+    }
+
+    public void showInfo()
+    {
+        InstantiatePlayerStatsDialog.instance.InstantiatePrefab().show(playerInfo);
+    }
+}

@@ -1,0 +1,20 @@
+using GreedyGame.Runtime;
+using UnityEngine;
+
+public class GreedyElementBoard : MonoBehaviour
+{
+  public string ad_unit;
+  // Start is called before the first frame update
+  void Start()
+  {
+      Texture2D placeholder = (Texture2D)Resources.Load("AdTexture/board-native5.png");
+      GreedyGameAgent.Instance.registerGameObject(gameObject, placeholder, ad_unit);
+
+  }
+
+  void OnDestroy()
+  {
+      GreedyGameAgent.Instance.unregisterGameObject(gameObject);
+
+  }
+}

@@ -1,0 +1,22 @@
+using GreedyGame.Runtime;
+using UnityEngine;
+
+public class GreedyElementLeftKeeper : MonoBehaviour
+{
+  public string ad_unit;
+  // Start is called before the first frame update
+  void Start()
+  {
+      Texture2D placeholder = (Texture2D)Resources.Load("AdTexture/leftsidekeeper-native6.png");
+      GreedyGameAgent.Instance.registerGameObject(gameObject, placeholder, ad_unit);
+
+
+  }
+
+  void OnDestroy()
+  {
+      GreedyGameAgent.Instance.unregisterGameObject(gameObject);
+
+
+  }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class CamRegion : MonoBehaviour
+{
+	void Start ()
+	{
+	}
+
+	void Update ()
+	{
+
+	}
+}

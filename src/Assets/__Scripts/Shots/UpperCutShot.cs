@@ -1,0 +1,72 @@
+using UnityEngine;
+
+public class UpperCutShot : ShotBase {
+    public float timeRequiredToReachClimax;
+    public float deltaPositionFromFinalPosition;
+    public Transform highUpperCutAnimPerfectBatPosition;
+    public Transform lowUpperCutAnimPerfectBatPosition;
+    public Transform hitBallAtPosition;
+    Vector3 parameter;
+    public Animator an;
+    Vector3 finalPositionPercentage;
+    Transform currentBallPosition;
+
+	void Awake () {
+        //precompile declared public methods
+        if (SwitchingCoroutine.instance.IsPreCompiling) {
+            Precompilation();
+        }
+    }
+
+    void Precompilation() {
+        System.Type sb = typeof(UpperCutShot);
+        var methodInfos = sb.GetMethods(System.Reflection.BindingFlags.DeclaredOnly | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.FlattenHierarchy);
+
+        foreach (var method in methodInfos) {
+            method.MethodHandle.GetFunctionPointer();
+        }
+    }
+
+	public override float  canHitBallScore (BallChar bc, Vector3 direction) {
+		rehreshWontHitFinally();
+		Vector3 newDirection = direction;
+		if (Match.mmd.currentInnings.battingTeam.currentBatsman.info.isRightHanded == false) {
+			newDirection.x = -newDirection.x;
+		}
+		return Vector3.Dot(shotSwipeDirection.normalized, newDirection.normalized);
+	}
+
+	public override void setAnimationParameter () {
+        Vector3 hitBallAtPosition1 = hitBallAtPosition.position;
+        if (Match.mmd.currentInnings.battingTeam.currentBatsman.info.isRightHanded == false) {
+            hitBallAtPosition1 -= BattingManager.bm.actual.position;
+            hitBallAtPosition1.x = -hitBallAtPosition1.x;
+            hitBallAtPosition1 += BattingManager.bm.actual.position;
+        }
+		parameter = VectorMath.divideValues(hitBallAtPosition1 - highUpperCutAnimPerfectBatPosition.position, lowUpperCutAnimPerfectBatPosition.position - highUpperCutAnimPerfectBatPosition.position);
+        an = Match.mmd.currentInnings.battingTeam.currentBatsman.animator;
+		an.SetFloat(AnHash.xPosition, parameter.x);
+		an.SetFloat(AnHash.yPosition, parameter.y);
+    }
+
+	public override void  hitball (Animator batsmanAnimator) {
+        float timeToBallReachesFinalHitPosition = BallDeliverer.bd.timeToReachZ2fromZ1(BallDeliverer.bd.finalBallPosition.position.z - deltaPositionFromFinalPosition, BallInformationHolder.ballInfo.myTransform.position.z);
+        animationSpeedRequiredToHit = timeRequiredToReachClimax / timeToBallReachesFinalHitPosition;
+        if (animationSpeedRequiredToHit > 0.7f) {
+            batsmanAnimator.speed = animationSpeedRequiredToHit;
+        }
+        else {
+            batsmanAnimator.speed = 0.7f;
+        }
+        SetShotTrigger(batsmanAnimator, AnHash.hitUpperCut);
+	}
+
+	public override bool canBeUsedToHitInDirection(Vector3 direction)
+	{
+		Vector3 newDirection = direction;
+		if (Match.mmd.currentInnings.battingTeam.currentBatsman.info.isRightHanded == false) {
+			newDirection.x = -newDirection.x;
+		}
+		return true;
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ShotUI: MonoBehaviour 
+{
+	void Start () 
+	{
+	}
+}

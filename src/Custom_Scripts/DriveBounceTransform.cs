@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class DriveBounceTransform : MonoBehaviour
+{
+
+	public static DriveBounceTransform instance;
+
+	void Awake ()
+	{
+		instance = this;
+	}
+}
