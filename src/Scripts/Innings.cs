@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Mode = GameMode.Mode;
 using VoxelBusters.RuntimeSerialization;
 using System;
 

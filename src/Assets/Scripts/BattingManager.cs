@@ -130,7 +130,7 @@ public class BattingManager : MonoBehaviour
 		if (GameManager.gm != null && GameManager.gm.currentState == GameStates.MatchRunning1 && !RecordManager.Instance.isPlaying)
 		{
 
-			if (Match.mmd.currentInnings.inningStates == InningStates.ballHitTravelling_5 || Match.mmd.currentInnings.inningStates == InningStates.ballReturningBack_6)
+			if (Match.mmd.currentInnings.inningStates == InningStates.ballHitTravelling || Match.mmd.currentInnings.inningStates == InningStates.ballReturningBack)
 			{
 				if (FieldManager.fm.closestP != null)
 					consumeTime += Time.deltaTime * 0.95f;
@@ -150,13 +150,13 @@ public class BattingManager : MonoBehaviour
 				}
 			}
 
-			if (Match.mmd.currentInnings.inningStates == InningStates.ballHitTravelling_5)
+			if (Match.mmd.currentInnings.inningStates == InningStates.ballHitTravelling)
 			{
 				var thePathDirection = BallInformationHolder.ballInfo.ballPath.targetPosition - Match.mmd.currentInnings.battingTeam.runner.transform.position;
 				var degrCross = MyMath.AngleAroundAxis(Match.mmd.currentInnings.battingTeam.runner.transform.forward, thePathDirection, Match.mmd.currentInnings.battingTeam.runner.transform.up);
 			}
 
-			if (Match.mmd.currentInnings.inningStates == InningStates.bowlerRuning_2 || Match.mmd.currentInnings.inningStates == InningStates.balldelivered_3)
+			if (Match.mmd.currentInnings.inningStates == InningStates.bowlerRuning || Match.mmd.currentInnings.inningStates == InningStates.ballDelivered)
 			{
 				var r = Match.mmd.currentInnings.battingTeam.runner;
 				isNextRunPossible = true;
@@ -187,7 +187,7 @@ public class BattingManager : MonoBehaviour
 			else
 				skipTime = 0;
 
-			if (Match.mmd.currentInnings.inningStates == InningStates.ballReturningBack_6 || Match.mmd.currentInnings.inningStates == InningStates.ballHitTravelling_5)
+			if (Match.mmd.currentInnings.inningStates == InningStates.ballReturningBack || Match.mmd.currentInnings.inningStates == InningStates.ballHitTravelling)
 			{
 				if (isPlayerWaitingOutside && getBallRemainReturnTime() < 1)
 				{
@@ -397,7 +397,7 @@ public class BattingManager : MonoBehaviour
 
 	private bool isBoundary()
 	{
-		if (Match.mmd.currentInnings.inningStates == InningStates.ballReturningBack_6)
+		if (Match.mmd.currentInnings.inningStates == InningStates.ballReturningBack)
 			return willBoundaryHit = false;
 		if (!FieldManager.fm.closestP.isReachEarlyNormalPick &&
 			!FieldManager.fm.closestP.isDivingToGetBall &&

@@ -9,7 +9,7 @@ public class BattingTriggerTesting : MonoBehaviour
 
 	public void OnTriggerEnter()
 	{
-		if (Match.mmd.currentInnings.inningStates == InningStates.balldelivered_3)
+		if (Match.mmd.currentInnings.inningStates == InningStates.ballDelivered)
 		{
 			BallInformationHolder.ballInfo.hitBallByTriggerTesting();
 		}

@@ -1185,7 +1185,7 @@ public class MatchSummary : MonoBehaviour
 		this.countForGroundShot = overManager.countForGroundShots + overManager2.countForGroundShots;
 		this.countForLoftedShot = overManager.countForLoftedShots + overManager2.countForLoftedShots;
 		this.ballerWhoDismissed = Match.mmd.currentInnings.bowlingTeam.currentBowler.info.fullName;
-		this.dismissalMode = ((BallInformationHolder.ballInfo.ballchar.outType == OutType.NOT_OUT) ? "NOT_OUT" : BallInformationHolder.ballInfo.ballchar.outType.ToString());
+		this.dismissalMode = ((BallInformationHolder.ballInfo.ballchar.outType == OUT_TYPE.NOT_OUT) ? "NOT_OUT" : BallInformationHolder.ballInfo.ballchar.outType.ToString());
 		this.totalRuns = (overManager.totalRuns + overManager2.totalRuns).ToString();
 		this.difficulty = Match.mmd.gameMode.difficulty;
 		this.seriesLiveEvent = LiveSeriesData.instance.selectedSeriesName;

@@ -20,9 +20,9 @@ public class PlayerStatsDialog : MonoBehaviour
         performanceStats.texts[0].texts[1].color = FormUtil.getFormColor(pi.battingForm);
         performanceStats.texts[1].texts[1].color = FormUtil.getFormColor(pi.bowlingForm);
         performanceStats.texts[2].texts[1].color = FormUtil.getFormColor(pi.fieldingForm);
-        performanceStats.images[0].images[0].rectTransform.anchorMax = performanceStats.images[0].images[0].rectTransform.anchorMax.setX(pi.ability.batting / 5 * 0.9f + 0.1f);
-        performanceStats.images[1].images[0].rectTransform.anchorMax = performanceStats.images[1].images[0].rectTransform.anchorMax.setX(pi.ability.bowling / 5 * 0.9f + 0.1f);
-        performanceStats.images[2].images[0].rectTransform.anchorMax = performanceStats.images[2].images[0].rectTransform.anchorMax.setX(pi.ability.fielding / 5 * 0.9f + 0.1f);
+        performanceStats.images[0].images[0].rectTransform.anchorMax = MyMath.setX(performanceStats.images[0].images[0].rectTransform.anchorMax, pi.ability.batting / 5 * 0.9f + 0.1f);
+        performanceStats.images[1].images[0].rectTransform.anchorMax = MyMath.setX(performanceStats.images[1].images[0].rectTransform.anchorMax, pi.ability.bowling / 5 * 0.9f + 0.1f);
+        performanceStats.images[2].images[0].rectTransform.anchorMax = MyMath.setX(performanceStats.images[2].images[0].rectTransform.anchorMax, pi.ability.fielding / 5 * 0.9f + 0.1f);
 
         strengthsWeaknesses.setTexts(0, new string[] { pi.battingStrength, pi.battingWeakness });
         strengthsWeaknesses.setTexts(1, new string[] { pi.bowlingStrength, pi.bowlingWeakness });

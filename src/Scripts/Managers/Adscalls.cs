@@ -645,7 +645,7 @@ public class Adscalls : MonoBehaviour
     #endregion
 
     #region First_Homescreen
-    public void TDFirstHomescreen(string action, string type)
+    public void TDFirstHomescreen(string action, string type = "")
     {
         if (internetStatus == false)
         {

@@ -26,6 +26,7 @@ public class Match : MonoBehaviour {
 	public MpMatch mpMatch;
 	public string matchMakingType;
     public MpChallenge rcbChallengeData;
+    public MpChallenge mimemexChallengeData { get { return rcbChallengeData; } set { rcbChallengeData = value; } }
     public InAppNotifyMessages inAppMessages;
 	public bool isSinglePlayerMode;
     public int countableBallsToSimulate = 1;

@@ -61,7 +61,7 @@ public class Team
     public Team() { }
 
     public Team(string teamName, string fullName, PlayerInfo[] rosterPlayerInfos, string[] bowlingOrder, Sprite flag, Sprite smallFlag,
-                int captainIndex, int rank, int wins, int losses, int matches)
+                int captainIndex = 0, int rank = 0, int wins = 0, int losses = 0, int matches = 0)
     {
         this.teamName = teamName;
         this.fullName = fullName;

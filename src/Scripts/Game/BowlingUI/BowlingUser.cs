@@ -112,7 +112,7 @@ public class BowlingUser : MonoBehaviour
         }
         bc.setBallChar(BowlingAction.currentAction.getReleasePosition(BowlerManager.bm.bowlingSide),
             bounceAt.position,
-            Match.mmd.currentInnings.bowlingTeam.currentBowler.info.ability.isFastBowler ? BallType.fast : BallType.spin,
+            Match.mmd.currentInnings.bowlingTeam.currentBowler.info.ability.isFastBowler ? BallType.FAST : BallType.SPIN,
             n101,
             isNoBall ? BowlingAI.bAI.fastestBallSpeed : speed);
         bc.isNoBall = isNoBall;

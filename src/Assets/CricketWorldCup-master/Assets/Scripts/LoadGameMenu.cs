@@ -574,7 +574,7 @@ public class LoadGameMenu : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         if (NkSessionMgr.mgr._session != null && !string.IsNullOrEmpty(NkSessionMgr.mgr.userId))
         {
-            InstantiateMpDailyBonusScreen.instance.fetchDailyBonus();
+            InstantiateMpDailyBonus.instance.fetchDailyBonus();
         }
     }
 

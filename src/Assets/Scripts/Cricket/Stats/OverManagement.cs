@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using VoxelBusters.RuntimeSerialization;
 using com.beltarix.dorleria.sdkplugin;
-using SydaTec.NAZARASDK;
+using SydaTec;
 
 [RuntimeSerializable(typeof(MonoBehaviour), true, false)]
 public class OverManagement : MonoBehaviour {

@@ -202,7 +202,7 @@ public class NSDK : MonoBehaviour
 		Debug.Log("Get campaign called from strart");
 		Debug.Log("PERMISSION ON ASK PERMISSION 1");
 
-         if(KillerSwitch.makeNCFunctional==true)
+         if(SwitchKill.IsNcAdsAvailable==true)
         {
             Debug.Log("TEST_MAJ ENABLED 1");
                 
@@ -246,11 +246,11 @@ public class NSDK : MonoBehaviour
         
         Debug.Log("TEST_MAJ NOT ENABLED");
 
-        if(KillerSwitch.makeNCFunctional==false)
+        if(SwitchKill.IsNcAdsAvailable==false)
 		{
 
 			Debug.Log ("First_VSC_screen_Open>>> this event will follow");
-			 if(KillerSwitch.makeNCFunctional==false)
+			 if(SwitchKill.IsNcAdsAvailable==false)
 			 {
 				Adscalls.instance.TDFirst_EC_screen_Open();
 

@@ -358,7 +358,7 @@ public class Umpire : MonoBehaviour
             }
         }
 
-        Match.mmd.currentInnings.overManager.UpdateBall(ballInfoHolder.ballchar);
+        Match.mmd.currentInnings.overManager.UpdateBall(ballInfoHolder.ballchar, false);
 
         if (Match.mmd.currentInnings.overManager.currentOver.balls.Count == 0)
         {

@@ -371,7 +371,7 @@ public class InningSummary : MonoBehaviour {
 		noOfTwo = yourOverManager.Doubles + yourOverManager2.Doubles;
 		noOfOne = yourOverManager.Singles + yourOverManager2.Singles;
 
-		dismissalMode = BallInformationHolder.ballInfo.ballchar.outType == BallCharacteristic.OutType.NOT_OUT ? "NOT_OUT" : BallInformationHolder.ballInfo.ballchar.outType.ToString();
+		dismissalMode = BallInformationHolder.ballInfo.ballchar.outType == OUT_TYPE.NOT_OUT ? "NOT_OUT" : BallInformationHolder.ballInfo.ballchar.outType.ToString();
 		totalRuns = (yourOverManager.totalRuns + yourOverManager2.totalRuns).ToString ();
 		difficulty = Match.mmd.gameMode.difficulty;
 

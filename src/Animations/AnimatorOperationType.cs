@@ -1,0 +1,7 @@
+//the Animator call that AnimatorExtended reports to its eventHandler
+public enum AnimatorOperationType {
+	SETBOOL,
+	SETFLOAT,
+	SETINTEGER,
+	SETTRIGGER
+}

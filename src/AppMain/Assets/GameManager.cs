@@ -1,0 +1,50 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+//runs the match scene: starts the match, then each frame plays the queued cut scenes or, when none is queued, the match
+public class GameManager : MonoBehaviour {
+	public static GameManager gm;
+	public string currentState;
+	public DateTime matchTime;
+	//set by the first call of the throw-event and ball-lob coroutines (AnimationEventReciever, BallInformationHolder), which only warm up
+	public bool runOnlyOnce_completedThrow;
+	public bool runOnlyOnce_move;
+
+	void Awake () {
+		if (gm == null) {
+			gm = this;
+			DontDestroyOnLoad (gameObject);
+		} else if (gm != this) {
+			DestroyImmediate (gameObject);
+		}
+	}
+
+	void Start () {
+		matchTime = DateTime.Now;
+		PlayerGOholder.pp.generatePlayers ();
+		Match.mmd.startMatch ();
+		currentState = GameStates.MatchRunning1;
+	}
+
+	void Update () {
+		if (currentState != GameStates.MatchRunning1)
+			return;
+		if (CutSceneManager.csm.scenesAvailableToShow)
+			CutSceneManager.csm.CutSceneManagerUpdate ();
+		else
+			Match.mmd.UpdateMatch ();
+	}
+
+	public void set_Transparency_Raycasttarget (Image image, int alpha) {
+		set_Transparency_Raycasttarget (image, alpha, alpha > 0);
+	}
+
+	//shows (alpha 255) or hides (alpha 0) a button image, and lets it take touches or not
+	public void set_Transparency_Raycasttarget (Image image, int alpha, bool raycastTarget) {
+		Color c = image.color;
+		c.a = alpha / 255f;
+		image.color = c;
+		image.raycastTarget = raycastTarget;
+	}
+}

@@ -1,0 +1,5 @@
+//what a SplineWalker does at the end of its spline
+public enum SplineWalkerMode {
+	Once,
+	Loop
+}

@@ -1,0 +1,41 @@
+// Part of the Unity engine stand-in: UI Selectable, Button (onClick runs its listeners), Slider (value clamped, onValueChanged), InputField (text, onValueChanged, onEndEdit).
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+namespace UnityEngine.UI
+{
+	public class Selectable : UIBehaviour
+	{
+		Image img;
+		public bool interactable { get; set; } = true;
+		public Image image { get => img != null ? img : (img = GetComponent<Image>()); set => img = value; }
+	}
+	public class Button : Selectable
+	{
+		[System.Serializable] public class ButtonClickedEvent : UnityEvent { }
+		public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+	}
+	public class Slider : Selectable
+	{
+		[System.Serializable] public class SliderEvent : UnityEvent<float> { }
+		float v;
+		public float minValue { get; set; }
+		public float maxValue { get; set; } = 1;
+		public SliderEvent onValueChanged { get; set; } = new SliderEvent();
+		public float value
+		{
+			get => v;
+			set { float c = Mathf.Clamp(value, minValue, maxValue); if (c != v) { v = c; onValueChanged.Invoke(c); } }
+		}
+	}
+	public class InputField : Selectable
+	{
+		public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
+		[System.Serializable] public class OnChangeEvent : UnityEvent<string> { }
+		[System.Serializable] public class SubmitEvent : UnityEvent<string> { }
+		string t = "";
+		public ContentType contentType { get; set; }
+		public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
+		public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
+		public string text { get => t; set { value ??= ""; if (value != t) { t = value; onValueChanged.Invoke(value); } } }
+	}
+}
