@@ -16,15 +16,16 @@ namespace GooglePlayGames
 {
 	public class PlayGamesLocalUser : ILocalUser
 	{
+		public int signInRequests; // each one asked the player to sign in, and was not answered
 		public bool authenticated => false;
 		public Texture2D image => null;
-		public void Authenticate(Action<bool> callback) => callback?.Invoke(false);
+		public void Authenticate(Action<bool> callback) { signInRequests++; callback?.Invoke(false); }
 		public string GetIdToken() => null;
 	}
 	public class PlayGamesPlatform : ISocialPlatform
 	{
 		public static PlayGamesPlatform Instance { get; private set; }
-		public string defaultLeaderboard;
+		public string defaultLeaderboard, shownUI;
 		public ILocalUser localUser { get; } = new PlayGamesLocalUser();
 		public static void InitializeInstance(PlayGamesClientConfiguration configuration) => Instance = new PlayGamesPlatform();
 		public static PlayGamesPlatform Activate() => (PlayGamesPlatform)(Social.Active = Instance ??= new PlayGamesPlatform());
@@ -32,7 +33,7 @@ namespace GooglePlayGames
 		public void SignOut() { }
 		public void ReportScore(long score, string board, Action<bool> callback) => callback?.Invoke(false);
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback) => callback?.Invoke(false);
-		public void ShowLeaderboardUI() { }
-		public void ShowAchievementsUI() { }
+		public void ShowLeaderboardUI() => shownUI = "leaderboard";
+		public void ShowAchievementsUI() => shownUI = "achievements";
 	}
 }

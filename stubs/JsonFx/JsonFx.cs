@@ -13,10 +13,5 @@ namespace Pathfinding.Serialization.JsonFx
 	}
 }
 
-namespace JsonFx.Json
-{
-	public static class JsonReader
-	{
-		public static T Deserialize<T>(string value) => JsonConvert.DeserializeObject<T>(value);
-	}
-}
+// src only imports JsonFx.Json (MpMatchSettingsScreen), so it holds one empty type.
+namespace JsonFx.Json { public static class JsonReader { } }

@@ -12,7 +12,8 @@ namespace Nakama
     {
         public static long TokenExpiryMs = 60 * 60 * 1000;
         public static bool Down; // while set, the server cannot be reached: every call answers a ConnectFailure error
-        internal static long Now => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        public static long ClockOffsetMs; // how far the server's clock runs ahead of this machine's
+        internal static long Now => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + ClockOffsetMs;
         internal static readonly Dictionary<string, NSelf> Users = new();
         internal static readonly Dictionary<string, string> Ids = new(); // "device:<id>" -> user id
         internal static readonly Dictionary<string, NStorageData> Storage = new();
@@ -28,7 +29,7 @@ namespace Nakama
         public static void Reset()
         {
             Users.Clear(); Ids.Clear(); Storage.Clear(); Leaderboards.Clear(); Connected.Clear(); Pool.Clear(); rpcs.Clear();
-            Pending = null; Down = false;
+            Pending = null; Down = false; ClockOffsetMs = 0;
         }
 
         // Server-side writes (as the server's own code does them); userId null is an object that the system owns.

@@ -1,4 +1,4 @@
-// Stands in for the Nazara SDK (SydaTec.NAZARASDK) with no device and no SDK server: permissions granted, API init fails, no ad, campaign or offer, analytics kept in the process.
+// Stands in for the Nazara SDK (SydaTec.NAZARASDK) with no device and no SDK server: permissions granted, API init fails, no campaign, no ad or offer unless a test's own call says so, analytics kept in the process.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -80,8 +80,16 @@ namespace SydaTec
 		}
 		public static class Offerwall
 		{
-			public static bool isOfferAvailable() => false;
-			public static void showOfferwall(AndroidJavaProxy observer) => observer.Invoke("onFyberError", new object[] { "no offer available" });
+			// No offer unless a test sets the coins one pays: completing it uses it up.
+			public static int offerCoins;
+			public static bool isOfferAvailable() => offerCoins > 0;
+			public static void showOfferwall(AndroidJavaProxy observer)
+			{
+				if (offerCoins <= 0) { observer.Invoke("onFyberError", new object[] { "no offer available" }); return; }
+				int coins = offerCoins;
+				offerCoins = 0;
+				observer.Invoke("onFyberCoinsReceived", new object[] { coins });
+			}
 		}
 	}
 }

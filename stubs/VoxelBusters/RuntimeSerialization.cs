@@ -115,6 +115,7 @@ public static class RSManager
 		{
 			var p = base.CreateProperty(member, ms);
 			p.Readable = p.Writable = true;
+			p.Ignored = false;
 			return p;
 		}
 		protected override JsonObjectContract CreateObjectContract(Type t)

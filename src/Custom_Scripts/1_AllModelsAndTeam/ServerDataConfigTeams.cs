@@ -12,8 +12,12 @@ public class ServerDataConfigTeams : MonoBehaviour
 	{
 		ServerDataConfigPlayers.load ();
 		RootObject = JsonUtility.FromJson<Root> (Resources.Load<TextAsset> ("ServerDataConfigTeams").text);
-		if (AllPlayerData.apd != null)
+		if (AllPlayerData.apd != null) {
+			//a new AllPlayerData loads the players afresh (the static table may hold an earlier load's)
+			if (AllPlayerData.apd.allplayerInfo == null || AllPlayerData.apd.allplayerInfo.Length == 0)
+				AllPlayerData.allPlayerInfos.Clear ();
 			AllPlayerData.apd.Initialize ();
+		}
 		if (AllTeamData.atd != null)
 			AllTeamData.atd.Initilise ();
 		serverDataLoadingComplete = true;

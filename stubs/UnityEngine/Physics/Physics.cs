@@ -1,5 +1,4 @@
-// Part of the Unity engine stand-in: Physics queries, Ray, RaycastHit, Collider, Collision (no physics engine: a ray is
-// tested against each enabled collider's axis-aligned bounds: a unit box scaled, turned and placed by its transform).
+// Part of the Unity engine stand-in: Physics.Raycast, Ray, RaycastHit, Collider, Collision (no physics engine: a ray meets each enabled collider's axis-aligned bounds, a unit box sized, turned and placed by its transform).
 namespace UnityEngine
 {
 	public struct Ray

@@ -266,6 +266,7 @@ internal class MLTimerManager
     public static List<MLTimer> allTimers = new List<MLTimer>();
     public static bool AddTimer(MLTimer mlTimer)
     {
+        allTimers.RemoveAll(t => t == null); // a destroyed timer (the engine reset) no longer holds its name
         foreach (var item in allTimers)
         {
             if (item.name == mlTimer.name)

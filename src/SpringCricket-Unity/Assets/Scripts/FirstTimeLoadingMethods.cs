@@ -1,8 +1,7 @@
-using System.Collections;
 using UnityEngine;
 
-//While the game scene loads for the first time the delivery and shot code run on dummy values
-//(the callers check isFirstTimeLoading); PreloadingMethods ends that once the first innings has started
+//Until the first innings of the session starts, the delivery and shot code answer dummy values (the callers check
+//isFirstTimeLoading) while the game scene loads; PreloadingMethods, called when it starts, ends that
 public class FirstTimeLoadingMethods : MonoBehaviour
 {
 	public static FirstTimeLoadingMethods instance;
@@ -15,12 +14,6 @@ public class FirstTimeLoadingMethods : MonoBehaviour
 
 	public void PreloadingMethods ()
 	{
-		StartCoroutine (endPreloading ());
-	}
-
-	IEnumerator endPreloading ()
-	{
-		yield return null;
 		isFirstTimeLoading = false;
 	}
 }

@@ -489,6 +489,7 @@ public class LoadGameMenu : MonoBehaviour
 
         showScreen(mainmenuAnim);
         setDefaultIndexesAndFlags(countryIndex);
+        ma.menuAnimationInit(yourTeamIndex, opponentTeamIndex);
 
         if (Prefences.p.IsFTUE ||
             Prefences.p.IsBattingTutorial ||
@@ -1229,6 +1230,7 @@ public class LoadGameMenu : MonoBehaviour
     public void LoadT20()
     {
         teamDataArray = AllTeamData.atd.allTeams;
+        teamSelectionLoadedFromMenu = true; modeClicked = "T20";
         SaveMode.currentMatchKey = SaveMode.T20MatchUniqueKey;
         Match.mmd.gameMode = GameMode.t20;
         Match.mmd.isMultiplayerMatch = false;
@@ -1337,6 +1339,7 @@ public class LoadGameMenu : MonoBehaviour
     public void Load5050()
     {
         teamDataArray = AllTeamData.atd.allTeams;
+        teamSelectionLoadedFromMenu = true; modeClicked = "ODI";
         SaveMode.currentMatchKey = SaveMode.OneDayMatchUniqueKey;
         Match.mmd.gameMode = GameMode.oneDay;
         Match.mmd.isMultiplayerMatch = false;

@@ -2,8 +2,9 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-//The server's clock in epoch milliseconds (set from the Nakama client, the device clock until then), kept
-//running between updates; once a second it calls the countdowns that registered for it
+//The server's clock in epoch milliseconds: the device clock until the Nakama session connects, then the client's
+//ServerTime (set again when the multiplayer dashboard opens), kept running by the frames' time; once a second it
+//calls the countdowns that registered for it
 public class ServerTime : MonoBehaviour
 {
 	public static ServerTime instance;
@@ -11,6 +12,7 @@ public class ServerTime : MonoBehaviour
 
 	private List<Action> updates = new List<Action> ();
 	private float sinceLastUpdate;
+	private bool fromServer;
 
 	void Awake ()
 	{
@@ -25,6 +27,10 @@ public class ServerTime : MonoBehaviour
 
 	void Update ()
 	{
+		if (!fromServer && NkSessionMgr.mgr != null && NkSessionMgr.mgr._session != null) {
+			serverTimeEpoc = NkSessionMgr.mgr._client.ServerTime;
+			fromServer = true;
+		}
 		sinceLastUpdate += Time.unscaledDeltaTime;
 		if (sinceLastUpdate < 1f)
 			return;

@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace Host
+{
+	// The match scene's objects (GameSceneG): managers, stadium, HUD, scoreboard, cut scenes, umpire.
+	public static partial class Scenes
+	{
+		static readonly Assembly game = typeof(Match).Assembly;
+		// the host's auto-play: each innings is played out by the game's own simulation (AutoPlayScreen's hook), a Test match a day at a time
+		public static bool AutoPlay;
+
+		class AutoPlayer : MonoBehaviour
+		{
+			void Update()
+			{
+				var m = Match.mmd;
+				var i = m.currentInnings;
+				if (i == null || i.isComplete || i.testSimulate || i.inningStates != "beginState_0") return;
+				m.tillDayEnd = m.gameMode.mode == Mode.TEST;
+				m.oversToSimulate = m.tillDayEnd ? DaySystem.oversRemainingInDay() : m.noOfOvers;
+				i.testSimulate = true;
+			}
+		}
+
+		static readonly Type[] gameScene = {
+			typeof(InventoryData), typeof(LoadGameScenes), typeof(FirstTimeLoadingMethods), typeof(GreedyCampaignLoader), typeof(StdPositions), typeof(CamManager), typeof(Stadium), typeof(StadiumScoreBoard), typeof(StadiumBanners), typeof(ShadowMaker), typeof(BounceAt),
+			typeof(FieldView), typeof(BallInformationHolder), typeof(BallDeliverer), typeof(BowlerManager), typeof(BowlingAI), typeof(BattingManager),
+			typeof(WicketKeeperManager), typeof(WicketCollider), typeof(ShotSelector), typeof(TimingMarker), typeof(PowerMeter), typeof(BatsmanInputProcessor), typeof(BatsmanMoveControlPannel),
+			typeof(BowlingUser), typeof(TutorialManager), typeof(RecordManager), typeof(CrowdSoundModulator), typeof(CommentryAudio), typeof(CommentrySoundPack), typeof(MainCameraAnimation), typeof(BeginningCamera),
+			typeof(fielderCam), typeof(Umpire), typeof(UmpireDecisionPops), typeof(GameHUD), typeof(InGameIAPElements), typeof(PauseMenu), typeof(AutoPlayScreen), typeof(InningSummary), typeof(MatchSummary),
+			typeof(CutSceneManager), typeof(EmptyCutScene), typeof(TossCutScene), typeof(StadiumCutScene), typeof(TeamWalkinCutScene), typeof(BatSelectionCutscene), typeof(BowlerSelectionCutScene),
+			typeof(BattingScoreCardCutScene), typeof(BowlingScorecardCutScene), typeof(CurrentBatsmanStatsCutScene), typeof(CurrentBolwerStatsCutScene), typeof(CurrentBatsman50Or100),
+			typeof(WalkinBatsmanCutScene), typeof(WalkoutBatsmanCutScene), typeof(InningOverCutScene), typeof(InningDayCutScene), typeof(TargetCutScene), typeof(HawkEyeCutScene), typeof(PlayServicesScript),
+		};
+
+		static void GameSceneObjects()
+		{
+			// the match's saved data: Match with the over records of its four innings
+			var data = Match.mmd.gameObject;
+			data.name = "MatchMakingData";
+			for (int i = 1; i <= 4; i++)
+				if (data.transform.Find("OverManagerForInning" + i) == null) Add(data, "OverManagerForInning" + i, typeof(OverManagement));
+			var root = new GameObject("GameScene");
+			root.SetActive(false);
+			if (AutoPlay) root.AddComponent<AutoPlayer>();
+			foreach (var t in gameScene) Add(root, t.Name, t);
+			((SwitchingCoroutine)Add(root, "SwitchingCoroutine", typeof(SwitchingCoroutine))).Switch_To_MEC = true;
+			Wire(root);
+			// the field placings: odi ones, test ones from 17, the user's own last
+			var field = Add(root, "FieldManager", typeof(FieldManager)).gameObject;
+			field.AddComponent<FieldArrangementSelector>();
+			for (int i = 0; i < 20; i++)
+			{
+				var fa = (FieldArrangement)Add(field, "Field" + i, typeof(FieldArrangement));
+				fa.index = i;
+				fa.matchType = new[] { i < 17 ? "odi" : "test" };
+				fa.bowlerTypeCanBowl = new[] { "SpinBowler", "FastBowler", "SFastBowler" };
+				fa.directions = new[] { "dir" + (i % 6 + 1) };
+				for (int k = 0; k < 9; k++)
+				{
+					var p = (FieldPosition)Add(fa.gameObject, "Position" + k, typeof(FieldPosition));
+					p.positionName = i == 19 ? PositionName.CUSTOM : k < 2 ? PositionName.SLIP1 + k : PositionName.NORMAL;
+					p.transform.position = Quaternion.Euler(0, k * 40 + i, 0) * Vector3.forward * (k < 2 ? 15 : 60);
+				}
+			}
+			T Get<T>() => root.GetComponentsInChildren<T>(true)[0];
+			foreach (var f in typeof(CamManager).GetFields())
+				if (f.FieldType == typeof(Transform)) { var cam = ((Transform)f.GetValue(Get<CamManager>())).gameObject; cam.AddComponent<Camera>(); cam.AddComponent<Animator>(); }
+			foreach (var o in new[] { Get<FieldView>().radarOrigin, Get<FieldView>().fldSelectorOrigin })
+				for (int i = 0; i < 16; i++) Add(o, "Dot" + i, typeof(RectTransform));
+			Get<HawkEyeCutScene>().cameraGO.AddComponent<Camera>();
+			Get<HawkEyeCutScene>().lineRenderer.gameObject.AddComponent<MeshRenderer>();
+			Get<ShadowMaker>().gameObject.AddComponent<MeshRenderer>();
+			Get<CommentryAudio>().gameObject.AddComponent<AudioSource>();
+			Get<BowlingUser>().leftSideSelector.AddComponent<Animator>();
+			Get<BowlingUser>().rightSideSelector.AddComponent<Animator>();
+			Get<BowlingUser>().ballRectTransform.gameObject.AddComponent<UnityEngine.UI.Image>();
+			Get<FieldArrangementSelector>().Directions = new List<Vector3>();
+			for (int i = 0; i < 6; i++) Get<FieldArrangementSelector>().Directions.Add(Quaternion.Euler(0, i * 60, 0) * Vector3.forward);
+			root.SetActive(true);
+		}
+
+		// the scene's links: a field of one of the game's components names the scene's single manager of that type, else its own child
+		// object holding one; a list of them (table rows, flags) holds a team's eleven
+		static void Wire(GameObject root)
+		{
+			var all = new List<MonoBehaviour>(root.GetComponentsInChildren<MonoBehaviour>(true));
+			bool Part(Type t) => typeof(UnityEngine.Object).IsAssignableFrom(t) && !t.IsAbstract && t != typeof(Player) && t != typeof(Transform);
+			UnityEngine.Object New(Component c, string name, Type t)
+			{
+				if (t == typeof(GameObject)) return Add(c.gameObject, name, typeof(RectTransform)).gameObject;
+				if (!typeof(Component).IsAssignableFrom(t)) return (UnityEngine.Object)Activator.CreateInstance(t);
+				Component v = t.Assembly == game && t.GetFields(BindingFlags.Static | BindingFlags.Public).Any(s => s.FieldType == t) ? all.Find(t.IsInstanceOfType) : null;
+				if (v == null && (v = Add(c.gameObject, name, t)) is MonoBehaviour m) all.Add(m);
+				return v;
+			}
+			for (int i = 0, top = all.Count; i < all.Count; i++)
+			{
+				var c = all[i];
+				if (c.GetType().Assembly == game)
+					foreach (var f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+					{
+						var t = f.FieldType;
+						if (t.IsArray && Part(t.GetElementType()) && ((Array)f.GetValue(c))?.Length == 0)
+						{
+							var a = Array.CreateInstance(t.GetElementType(), i >= top ? 4 : t.GetElementType().Assembly == game ? 2 : 11);
+							for (int k = 0; k < a.Length; k++) a.SetValue(New(c, f.Name + k, t.GetElementType()), k);
+							f.SetValue(c, a);
+						}
+						else if (t.Assembly == game && Part(t) && (UnityEngine.Object)f.GetValue(c) == null) f.SetValue(c, New(c, f.Name, t));
+					}
+			}
+		}
+
+		static Component Add(GameObject parent, string name, Type t)
+		{
+			var g = new GameObject(name);
+			g.transform.SetParent(parent.transform);
+			return g.AddComponent(t);
+		}
+	}
+}

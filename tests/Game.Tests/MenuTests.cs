@@ -1,0 +1,121 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The main menu's match setup, from the program's start, pressing the buttons that the host's scenes wire.
+	public class MenuTests
+	{
+		public MenuTests()
+		{
+			Environment.SetEnvironmentVariable("GAME_PREFS_FILE", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json"));
+			PlayerPrefs.Reload();
+			Engine.Reset();
+			Host.Scenes.Register();
+			Application.LoadLevel(0);
+			Engine.Run(300, () => Engine.LoadedScene == "MainMenu");
+			Engine.Run(10);
+		}
+
+		static void Press(string button)
+		{
+			GameObject.Find(button).GetComponent<Button>().onClick.Invoke();
+			Engine.Step();
+		}
+
+		[Theory]
+		[InlineData("QuickMatch", 5, Mode.CHASETARGET)]
+		[InlineData("T20", 20, Mode.T20)]
+		[InlineData("ODI", 50, Mode.FULLGAME)]
+		[InlineData("Test", 90, Mode.TEST)]
+		public void AMatchIsSetUpOnTheMenuAndTheGameSceneStartsWithIt(string matchButton, int overs, Mode mode)
+		{
+			Press(matchButton);
+			var teams = TeamSelectionScreen.instance;
+			Assert.True(teams.gameObject.activeInHierarchy);
+			// picking the opponent's team for your side moves the opponent off it
+			int opponent = teams.opponentTeamSelectedID;
+			for (int i = 0; i < 30 && teams.yourTeamSelectedID != opponent; i++)
+				Press(teams.yourTeamSelectedID < opponent ? "YourTeamDown" : "YourTeamUp");
+			Assert.Equal(opponent, teams.yourTeamSelectedID);
+			Assert.NotEqual(opponent, teams.opponentTeamSelectedID);
+			var game = LoadGameMenu.instance.teamDataArray;
+			Press("Next");
+			int difficulty = LoadGameMenu.diffMode_;
+			Press("Overs");
+			Press("Difficulty");
+			Press("Mode");
+			Press("Play");
+			Engine.Run(30, () => Engine.LoadedScene == "GameSceneG");
+
+			Assert.Equal("GameSceneG", Engine.LoadedScene);
+			Assert.NotNull(GameManager.gm);
+			var m = Match.mmd;
+			Assert.Same(game[teams.yourTeamSelectedID], m.yourTeam);
+			Assert.Same(game[teams.opponentTeamSelectedID], m.opponentTeam);
+			Assert.Equal(overs, m.noOfOvers);
+			Assert.Equal(mode, m.gameMode.mode);
+			Assert.Equal(new[] { "EASY", "MEDIUM", "HARD" }[(difficulty + 1) % 3], m.difficulty);
+		}
+	
+		[Fact]
+		public void SoundIsSwitchedOffAndOnInTheSettingsAndReachesPrefencesAndTheAudio()
+		{
+			var click = LoadGameMenu.instance.btnSound.GetComponent<AudioSource>();
+			foreach (bool on in new[] { false, true })
+			{
+				Press("Settings");
+				Press("Sound");
+				Press("Back");
+				Assert.Equal(on, Prefences.p.IsSoundActive());
+				Assert.Equal(on ? 1 : 0, AudioListener.volume);
+				click.Stop();
+				Press("Settings");
+				Assert.Equal(on, click.isPlaying);
+				Press("Back");
+			}
+		}
+	
+		// an unfinished quick match, kept as the umpire keeps it at the end of an over
+		static void SaveQuickMatch(string version)
+		{
+			string key = SaveMode.QuickMatchUniqueKey;
+			RSManager.Serialize(GameObject.Find("MatchMakingData"), key, VoxelBusters.RuntimeSerialization.eSaveTarget.PERSISTENT_DATA_PATH);
+			PlayerPrefs.SetString(key + "_versionnumber", version);
+			SaveMode.instance.setMatchData("IND", "AUS", "45", "2", "5.2", "first", key);
+		}
+
+		[Fact]
+		public void ASavedMatchIsDiscardedOrResumedAndOneFromAnOlderVersionIsDropped()
+		{
+			var modal = ModalPanel.Instance();
+			SaveQuickMatch("0.9");
+			Press("QuickMatch");
+			Assert.Equal("Sorry, your unfinished game can't be resumed due to game condition changes in this update", modal.questionText.text);
+			Press("yesButton");
+			Assert.False(RSManager.ContainsKey(SaveMode.QuickMatchUniqueKey));
+			Assert.True(TeamSelectionScreen.instance.gameObject.activeInHierarchy);
+			Press("Back");
+
+			SaveQuickMatch(Application.version);
+			Press("QuickMatch");
+			Assert.Equal("You have an unfinished game!\nIND v AUS : IND 45/2 (5.2)\nWould you like to continue?", modal.questionText.text);
+			Press("noButton");
+			Assert.False(RSManager.ContainsKey(SaveMode.QuickMatchUniqueKey));
+			Assert.False(PlayerPrefs.HasKey(SaveMode.QuickMatchUniqueKey + "_info"));
+			Assert.True(TeamSelectionScreen.instance.gameObject.activeInHierarchy);
+			Press("Back");
+
+			SaveQuickMatch(Application.version);
+			Press("QuickMatch");
+			Press("yesButton");
+			Engine.Run(30, () => Engine.LoadedScene == "GameSceneG");
+			Assert.Equal("GameSceneG", Engine.LoadedScene);
+			Assert.True(SaveMode.instance.isUserPlayingSaveMode);
+			Assert.True(RSManager.ContainsKey(SaveMode.QuickMatchUniqueKey));
+		}
+	}
+}

@@ -1,0 +1,168 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using GooglePlayGames;
+using Nakama;
+using Prime31;
+using semusi;
+using SydaTec;
+using UnityEngine;
+using UnityEngine.Networking;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The store, coins, offer wall, analytics, Play Games and the ads' kill switch from the start, pressing what the player presses.
+	public class StoreTests : IDisposable
+	{
+		readonly string hosts = StandInHosts.BaseUrl;
+		HttpListener server;
+
+		public StoreTests()
+		{
+			Environment.SetEnvironmentVariable("GAME_PREFS_FILE", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json"));
+			PlayerPrefs.Reload();
+			Engine.Reset();
+			Host.Scenes.Register();
+			NAZARASDK.Analytics.events.Clear();
+			appICE.events.Clear();
+		}
+
+		public void Dispose()
+		{
+			StandInHosts.BaseUrl = hosts;
+			NAZARASDK.Offerwall.offerCoins = 0;
+			server?.Close();
+		}
+
+		// the game's hosts played by a server on this machine: the kill switch answers its answer, any other path "ok"
+		void Serve(string killSwitch)
+		{
+			var free = new TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			StandInHosts.BaseUrl = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
+			free.Stop();
+			server = new HttpListener();
+			server.Prefixes.Add(StandInHosts.BaseUrl);
+			server.Start();
+			Task.Run(() =>
+			{
+				while (server.IsListening)
+					try
+					{
+						var c = server.GetContext();
+						c.Response.Close(Encoding.UTF8.GetBytes(c.Request.Url.AbsolutePath.EndsWith("PaymentInfo") ? killSwitch : "ok"), false);
+					}
+					catch (Exception) { }
+			});
+		}
+
+		// the start, with the frames given time for the web answers
+		static void Open(int frames = 300)
+		{
+			Application.LoadLevel(0);
+			for (int i = 0; i < frames && Engine.LoadedScene != "MainMenu"; i++) { Engine.Step(); Thread.Sleep(5); }
+			Engine.Run(10);
+		}
+
+		static void Press(string button)
+		{
+			GameObject.Find(button).GetComponent<Button>().onClick.Invoke();
+			Engine.Run(5);
+		}
+
+		[Fact]
+		public void ACoinPackAndNoAdsAreBoughtOnlyWithThePaidAnswerAndAnalyticsHearOfIt()
+		{
+			Open();
+			// the game's server credits the first pack's coins to the wallet
+			NServer.RegisterRpc("wallet_rpc.add_purchase", (p, u) => "{\"coins\":" + (p.Contains("rcbepic.coin4\"") ? 1000 : -1) + "}");
+			Press("Store");
+			Press("CoinsTab");
+			Press("Buy");
+			Press("NoAds");
+			Assert.False(PlayerPrefs.HasKey("User.Wallet"));
+			Assert.NotEqual("true", PlayerPrefs.GetString("removeads"));
+			var visit = NAZARASDK.Analytics.events.Last(e => e.Key == "Store_IAP_Visit").Value;
+			Assert.Equal(("yes", "no"), (visit["visited"], visit["purchased"]));
+
+			GoogleIAB.payNextPurchase();
+			Press("Buy");
+			GoogleIAB.payNextPurchase();
+			Press("NoAds");
+			Assert.Equal(1000, MPWallet.instance._fetchMPWallet.walletAmount);
+			Assert.Equal("1000", StoreScrollView.instance.walletText.text);
+			Assert.Equal("true", PlayerPrefs.GetString("removeads"));
+			Assert.Equal("removead", NAZARASDK.Analytics.events.Single(e => e.Key == "Store_IAP_Completed").Value["product_type"]);
+			Assert.Equal("inapp", appICE.events.Single(e => e.Key == "Store_Buy_Remove_Ads").Value["purchase_type"]);
+		}
+
+		[Fact]
+		public void TheOfflineCoinsGetTheDailyBonusOnceADay()
+		{
+			Open();
+			Press("Store");
+			Assert.Equal("350", InventoryManagement.instance.coinsText.text);
+			foreach (var (lastAward, coins) in new[] { (0, 350), (-1, 400) })
+			{
+				PlayerPrefs.SetString("coinsLastAwardedDate", DateTime.Now.AddDays(lastAward).Ticks.ToString());
+				Application.LoadLevel("MainMenu");
+				Engine.Run(10);
+				Press("Store");
+				Assert.Equal(coins.ToString(), InventoryManagement.instance.coinsText.text);
+			}
+		}
+
+		[Fact]
+		public void TheOfferWallShowsOnlyWithAnOfferAndItsCoinsReachTheWallet()
+		{
+			Open();
+			Assert.Null(GameObject.Find("OfferWall"));
+
+			NAZARASDK.Offerwall.offerCoins = 200;
+			NServer.RegisterRpc("wallet_rpc.adjust_wallet", (p, u) => "{\"coins\":" + (p.Contains("\"amount\":200") ? 200 : -1) + "}");
+			Application.LoadLevel("MainMenu");
+			Engine.Run(10);
+			Press("OfferWall");
+			Assert.Equal(200, MPWallet.instance._fetchMPWallet.walletAmount);
+			Assert.False(NAZARASDK.Offerwall.isOfferAvailable());
+		}
+
+		[Fact]
+		public void SignedOutOfPlayGamesThePanelOffersSignInAndTheLeaderboardsWaitForIt()
+		{
+			Open();
+			var user = (PlayGamesLocalUser)Social.localUser;
+			int asked = user.signInRequests;
+			Assert.NotNull(GameObject.Find("SignIn"));
+			Assert.Null(GameObject.Find("SignOut"));
+
+			Press("Leaderboard");
+			Press("Achievements");
+			Assert.Equal(asked + 2, user.signInRequests);
+			Assert.Null(PlayGamesPlatform.Instance.shownUI);
+			Assert.NotNull(GameObject.Find("SignIn"));
+		}
+
+		[Theory]
+		[InlineData(null, false)]
+		[InlineData("show", false)]
+		[InlineData("block", true)]
+		public void TheKillSwitchAnswerPicksTheAdPath(string answer, bool neocortex)
+		{
+			if (answer != null)
+				Serve(answer);
+			Open(neocortex ? 100 : 300);
+
+			Assert.Equal(neocortex, SwitchKill.IsNcAdsAvailable);
+			Assert.Equal(neocortex, SwitchKill.instance.NCadsEventHandler.activeSelf);
+			Assert.Equal(!neocortex, SwitchKill.instance.NSDK.activeSelf);
+		}
+	}
+}
