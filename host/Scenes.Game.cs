@@ -15,12 +15,22 @@ namespace Host
 
 		class AutoPlayer : MonoBehaviour
 		{
+			int day = 1;
 			void Update()
 			{
 				var m = Match.mmd;
 				var i = m.currentInnings;
-				if (i == null || i.isComplete || i.testSimulate || i.inningStates != "beginState_0") return;
+				var d = InningSummary.dayStatusInstance;
+				if (d.screenPanel.activeSelf) d.nextButton();	// the player reads the day's summary and goes on
+				if (i == null || i.isComplete || i.testSimulate || i.inningStates != "beginState_0" || CutSceneManager.csm.scenesAvailableToShow) return;
 				m.tillDayEnd = m.gameMode.mode == Mode.TEST;
+				if (m.tillDayEnd && DaySystem.getDayInt() > day)	// stumps: the day's summary, as the innings shows it at a day's end
+				{
+					day = DaySystem.getDayInt();
+					InningDayCutScene.instance.screenToShow = 3;
+					CutSceneManager.csm.addCutScene(InningDayCutScene.instance);
+					return;
+				}
 				m.oversToSimulate = m.tillDayEnd ? DaySystem.oversRemainingInDay() : m.noOfOvers;
 				i.testSimulate = true;
 			}
@@ -31,15 +41,16 @@ namespace Host
 			typeof(FieldView), typeof(BallInformationHolder), typeof(BallDeliverer), typeof(BowlerManager), typeof(BowlingAI), typeof(BattingManager),
 			typeof(WicketKeeperManager), typeof(WicketCollider), typeof(ShotSelector), typeof(TimingMarker), typeof(PowerMeter), typeof(BatsmanInputProcessor), typeof(BatsmanMoveControlPannel),
 			typeof(BowlingUser), typeof(TutorialManager), typeof(RecordManager), typeof(CrowdSoundModulator), typeof(CommentryAudio), typeof(CommentrySoundPack), typeof(MainCameraAnimation), typeof(BeginningCamera),
-			typeof(fielderCam), typeof(Umpire), typeof(UmpireDecisionPops), typeof(GameHUD), typeof(InGameIAPElements), typeof(PauseMenu), typeof(AutoPlayScreen), typeof(InningSummary), typeof(MatchSummary),
+			typeof(fielderCam), typeof(Umpire), typeof(UmpireDecisionPops), typeof(GameHUD), typeof(InGameIAPElements), typeof(PauseMenu), typeof(AutoPlayScreen), typeof(InningSummary), typeof(SessionStartEndCallScript), typeof(MatchSummary),
 			typeof(CutSceneManager), typeof(EmptyCutScene), typeof(TossCutScene), typeof(StadiumCutScene), typeof(TeamWalkinCutScene), typeof(BatSelectionCutscene), typeof(BowlerSelectionCutScene),
 			typeof(BattingScoreCardCutScene), typeof(BowlingScorecardCutScene), typeof(CurrentBatsmanStatsCutScene), typeof(CurrentBolwerStatsCutScene), typeof(CurrentBatsman50Or100),
 			typeof(WalkinBatsmanCutScene), typeof(WalkoutBatsmanCutScene), typeof(InningOverCutScene), typeof(InningDayCutScene), typeof(TargetCutScene), typeof(HawkEyeCutScene), typeof(PlayServicesScript),
+			typeof(BattingScorecard), typeof(BowlingScoreCard), typeof(ModalPanel),
 		};
 
 		static void GameSceneObjects()
 		{
-			// the match's saved data: Match with the over records of its four innings
+			// the match's saved data (found by this name): Match with the over records of its four innings
 			var data = Match.mmd.gameObject;
 			data.name = "MatchMakingData";
 			for (int i = 1; i <= 4; i++)
@@ -48,11 +59,12 @@ namespace Host
 			root.SetActive(false);
 			if (AutoPlay) root.AddComponent<AutoPlayer>();
 			foreach (var t in gameScene) Add(root, t.Name, t);
+			Add(root, "daySummary", typeof(InningSummary));
 			((SwitchingCoroutine)Add(root, "SwitchingCoroutine", typeof(SwitchingCoroutine))).Switch_To_MEC = true;
 			Wire(root);
 			// the field placings: odi ones, test ones from 17, the user's own last
 			var field = Add(root, "FieldManager", typeof(FieldManager)).gameObject;
-			field.AddComponent<FieldArrangementSelector>();
+			field.AddComponent<FieldArrangementSelector>().Directions = Enumerable.Range(0, 6).Select(i => Quaternion.Euler(0, i * 60, 0) * Vector3.forward).ToList();
 			for (int i = 0; i < 20; i++)
 			{
 				var fa = (FieldArrangement)Add(field, "Field" + i, typeof(FieldArrangement));
@@ -73,23 +85,44 @@ namespace Host
 			foreach (var o in new[] { Get<FieldView>().radarOrigin, Get<FieldView>().fldSelectorOrigin })
 				for (int i = 0; i < 16; i++) Add(o, "Dot" + i, typeof(RectTransform));
 			Get<HawkEyeCutScene>().cameraGO.AddComponent<Camera>();
+			foreach (var c in root.GetComponentsInChildren<CutScene>(true)) if (c.GetType().GetField("cam")?.GetValue(c) is GameObject g) g.AddComponent<Camera>();
 			Get<HawkEyeCutScene>().lineRenderer.gameObject.AddComponent<MeshRenderer>();
+			foreach (var g in new[] { Get<LoadGameScenes>().pitchType, Get<LoadGameScenes>().stadiumType, Get<LoadGameScenes>().weatherType }) g.AddComponent<UnityEngine.UI.Image>();
+			// the score cards' rows: eleven a page, each batting row with its eight texts
+			foreach (var d in root.GetComponentsInChildren<BattingScoreCardInningData>(true)) Array.Resize(ref d.playerSCItem, 11);
+			foreach (var d in root.GetComponentsInChildren<BowlingScoreCardInningData>(true)) Array.Resize(ref d.playerSCItem, 11);
+			foreach (var s in root.GetComponentsInChildren<BattingScoreCardItem>(true)) for (int k = 0; k < 8; k++) Add(s.gameObject, "Text" + k, typeof(UnityEngine.UI.Text));
+			foreach (var s in root.GetComponentsInChildren<BattingScoreCardItem>(true).Concat<Component>(root.GetComponentsInChildren<BowlingScoreCardItem>(true))) s.gameObject.AddComponent<RectTransform>();
+			// the player's buttons on the squad screen and the score cards, each shown with its panel
+			var lgs = Get<LoadGameScenes>();
+			lgs.yourTeamName.AddComponent<UnityEngine.UI.Text>();
+			lgs.battinsSelectionNextBtn.onClick.AddListener(lgs.battingSquadGone);
+			lgs.battinsSelectionNextBtn.name = "SquadNext";
+			lgs.battinsSelectionNextBtn.transform.SetParent(Get<BatSelectionCutscene>().animatorBattingSquard.transform);
+			Button(Get<BattingScorecard>().animator, "ScoreCardNext", Get<BattingScorecard>().nextButton);
+			Button(Get<BowlingScoreCard>().animator, "ScoreCardNext", Get<BowlingScoreCard>().nextButton);
+			Get<PauseMenu>().gameObject.AddComponent<CanvasGroup>();
+			Get<ModalPanel>().modalPanelObject.SetActive(false);
 			Get<ShadowMaker>().gameObject.AddComponent<MeshRenderer>();
+			foreach (var p in PlayerGOholder.pp.yourPlayers.Concat(PlayerGOholder.pp.oppPlayers))	// each player's blob shadow, put under the batsman's feet
+				if (!p.GetComponentInChildren<ShadowMaker>(true)) Add(p.gameObject, "Shadow", typeof(ShadowMaker)).gameObject.AddComponent<MeshRenderer>();
 			Get<CommentryAudio>().gameObject.AddComponent<AudioSource>();
+			foreach (var f in typeof(CommentrySoundPack).GetFields()) foreach (var c in f.GetValue(Get<CommentrySoundPack>()) as AudioClip[] ?? new AudioClip[0]) c.length = 1.5f;	// spoken lines
 			Get<BowlingUser>().leftSideSelector.AddComponent<Animator>();
 			Get<BowlingUser>().rightSideSelector.AddComponent<Animator>();
 			Get<BowlingUser>().ballRectTransform.gameObject.AddComponent<UnityEngine.UI.Image>();
-			Get<FieldArrangementSelector>().Directions = new List<Vector3>();
-			for (int i = 0; i < 6; i++) Get<FieldArrangementSelector>().Directions.Add(Quaternion.Euler(0, i * 60, 0) * Vector3.forward);
+			DeliveryObjects(root);
+			Get<BallDeliverer>().ball.gameObject.AddComponent<RecordElement>();	// the replay's recorded objects
 			root.SetActive(true);
 		}
 
 		// the scene's links: a field of one of the game's components names the scene's single manager of that type, else its own child
-		// object holding one; a list of them (table rows, flags) holds a team's eleven
+		// object holding one; an empty list of them gets eleven (clips, texts), two of the game's own (flags' score cards), four below
 		static void Wire(GameObject root)
 		{
 			var all = new List<MonoBehaviour>(root.GetComponentsInChildren<MonoBehaviour>(true));
-			bool Part(Type t) => typeof(UnityEngine.Object).IsAssignableFrom(t) && !t.IsAbstract && t != typeof(Player) && t != typeof(Transform);
+			bool Part(Type t) => typeof(UnityEngine.Object).IsAssignableFrom(t) && !t.IsAbstract && t != typeof(Player) && t != typeof(Transform)
+				&& (typeof(Component).IsAssignableFrom(t) || t == typeof(GameObject) || t.GetConstructor(Type.EmptyTypes) != null);
 			UnityEngine.Object New(Component c, string name, Type t)
 			{
 				if (t == typeof(GameObject)) return Add(c.gameObject, name, typeof(RectTransform)).gameObject;

@@ -170,6 +170,7 @@ namespace Host
 			Add<InstantiateMpDailyBonus>(canvas, "MpDailyBonus");
 			StoreObjects(canvas, menu);
 			TournamentObjects(canvas, menu);
+			MpScreenObjects(canvas, menu);
 			canvas.SetActive(true);
 		}
 

@@ -99,6 +99,7 @@ public class MPUserStatsUI : MonoBehaviour
     private void setData(UserHistory uHistory)
     {
         Debug.Log(uHistory.stats.no_of_4s + " " + uHistory.stats.no_of_6s + "  " + uHistory.stats.no_of_wkts);
+        getMPUserStats(uHistory.stats.total_winnings, uHistory.stats.games_won.ToString(), (uHistory.stats.total_games_played == 0 ? 0 : uHistory.stats.games_won * 100 / uHistory.stats.total_games_played) + "%", uHistory.stats.tournaments_won.ToString(), uHistory.stats.winning_streak, uHistory.stats.recent_form == null ? null : new List<string>(uHistory.stats.recent_form), uHistory.stats.no_of_4s, uHistory.stats.no_of_6s, uHistory.stats.no_of_50s, uHistory.stats.no_of_100s, uHistory.stats.no_of_wkts);
 
         setTopBarTexts(mpUTeamName, totalWinCoins.ToString());
         setMidPanelTexts(gamesWon, winPercents, tournamentsWin, winningStreak.ToString());

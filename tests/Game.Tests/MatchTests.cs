@@ -16,7 +16,6 @@ namespace Game.Tests
 			PlayerPrefs.Reload();
 			Engine.Reset();
 			Host.Scenes.Register();
-			Host.Scenes.AutoPlay = false;
 		}
 
 		static void Play(bool autoPlay, params string[] buttons)
@@ -32,6 +31,11 @@ namespace Game.Tests
 			}
 			Engine.Run(30, () => Engine.LoadedScene == "GameSceneG");
 			Engine.Step();
+			if (!autoPlay)	// the innings' opening cut scenes (squad, walk-in) wait for the player: skipped
+			{
+				CutSceneManager.csm.resetCutScenesAndManager(true);
+				CutSceneManager.csm.scenesAvailableToShow = false;
+			}
 		}
 
 		[Fact]
@@ -39,7 +43,7 @@ namespace Game.Tests
 		{
 			Play(true, "QuickMatch", "Next", "Play");
 			Engine.Run(100, () => MatchSummary.ms.screenPanel.activeSelf);
-
+			Assert.True(MatchSummary.ms.screenPanel.activeSelf);
 			var m = Match.mmd;
 			Assert.Equal(2, m.noOfOvers);
 			var innings = new[] { m.allInnings[0], m.allInnings[1] };
@@ -73,16 +77,51 @@ namespace Game.Tests
 			Assert.Equal(chase >= m.target ? "YOU LOST" : chase == m.target - 1 ? "MATCH TIE" : "YOU WON", MatchSummary.ms.upperMessage.text);
 		}
 
+		// A delivery as the bowling, batting and fielding leave it for the umpire (no physics here): the pop-ups he shows; then the next
+		// batsman walks in, as the squad screen sends him
+		static (BallChar, string) Bowl(string ball)
+		{
+			var inn = Match.mmd.currentInnings;
+			var team = inn.battingTeam;
+			inn.assignPositions();	// the fielders take their places before the ball, as beginState does
+			var bc = inn.overManager.getNewBall();
+			bc.setBallChar(Vector3.zero, Vector3.forward * 10, BallType.SPIN, 0, 25);
+			Assert.Equal(ball == "runout", bc.isFreeHit);
+			switch (ball)
+			{
+				case "1": case "2": bc.runScore = ball[0] - '0'; break;
+				case "4": bc.reachedBoundary = bc.hasBounced = true; break;
+				case "6": bc.reachedBoundary = true; break;
+				case "wide": bc.isWideBall = true; break;
+				case "noball": bc.isNoBall = true; bc.runScore = 2; break;
+				case "runout": bc.runScore = 1; bc.outType = OUT_TYPE.RUNOUT; break;
+				case "bowled": bc.outType = OUT_TYPE.BOLD; break;
+				case "caught": bc.outType = OUT_TYPE.CATCH; break;
+				case "lbw": bc.outType = OUT_TYPE.LBW; bc.isHitByLeg = BallInformationHolder.ballInfo.isOutByLBW = true; break;
+			}
+			bc.isStruckByBat = bc.runScore > 0 || bc.reachedBoundary || ball == "caught";
+			if (bc.isWicket = new[] { "runout", "bowled", "caught", "lbw" }.Contains(ball))
+				(ball == "runout" ? team.runner : team.currentBatsman).setOut(bc);
+			BallInformationHolder.ballInfo.ballchar = bc;
+			inn.changeState_ballDelivered_BeginState();
+			var seen = "";
+			Engine.Run(600, () =>
+			{
+				foreach (var p in new[] { "four", "six", "notOut", "noBall", "freeHit", "wide", "outPop" })
+					if (((GameObject)typeof(UmpireDecisionPops).GetField(p).GetValue(UmpireDecisionPops.instance)).activeSelf && !seen.Contains(p)) seen = (seen + " " + p).Trim();
+				return inn.inningStates == "beginState_0";
+			});
+			if (team.currentBatsman.isOut) { team.currentBatsman.playerRole = "unAssigned"; team.assignBatsmanRole(team.getNextAvailableBatsman()); }
+			if (team.runner.isOut) { team.runner.playerRole = "unAssigned"; team.assignRunnerRole(team.getNextAvailableBatsman()); }
+			return (bc, seen);
+		}
+
 		// Each ball as the delivery and fielding leave it for the umpire (no physics here): his decision, the score, the HUD and the stadium board.
 		[Fact]
 		public void UmpireDecisionsReachTheScoreTheHudAndTheScoreboardAfterEachBall()
 		{
 			Play(false, "QuickMatch", "Next", "Play");
-			CutSceneManager.csm.resetCutScenesAndManager(true);
-			CutSceneManager.csm.scenesAvailableToShow = false;
 			var inn = Match.mmd.currentInnings;
-			var team = inn.battingTeam;
-			var pops = new[] { "four", "six", "notOut", "noBall", "freeHit", "wide", "outPop" };
 			var cases = new (string ball, string score, string board, string pops, string ticker)[] {
 				("dot", "0-0 (0.1)", "0-0", "", "LIVE FROM"), ("1", "1-0 (0.2)", "1-0", "", "LIVE FROM"),
 				("4", "5-0 (0.3)", "5-0", "four", "BOUNDRIES"), ("6", "11-0 (0.4)", "11-0", "six", "BOUNDRIES"),
@@ -91,45 +130,63 @@ namespace Game.Tests
 				("caught", "16-3 (1.1)", "16-3", "outPop", "FOW:  16/1  16/2  16/3"), ("lbw", "16-4 (1.2)", "16-4", "outPop", "FOW:  16/1  16/2  16/3  16/4") };
 			foreach (var c in cases)
 			{
-				var bc = inn.overManager.getNewBall();
-				bc.setBallChar(Vector3.zero, Vector3.forward * 10, BallType.SPIN, 0, 25);
-				Assert.Equal(c.ball == "runout", bc.isFreeHit);
-				switch (c.ball)
-				{
-					case "1": bc.runScore = 1; break;
-					case "4": bc.reachedBoundary = bc.hasBounced = true; break;
-					case "6": bc.reachedBoundary = true; break;
-					case "wide": bc.isWideBall = true; break;
-					case "noball": bc.isNoBall = true; bc.runScore = 2; break;
-					case "runout": bc.runScore = 1; bc.outType = OUT_TYPE.RUNOUT; break;
-					case "bowled": bc.outType = OUT_TYPE.BOLD; break;
-					case "caught": bc.outType = OUT_TYPE.CATCH; break;
-					case "lbw": bc.outType = OUT_TYPE.LBW; bc.isHitByLeg = BallInformationHolder.ballInfo.isOutByLBW = true; break;
-				}
-				bc.isStruckByBat = bc.runScore > 0 || bc.reachedBoundary || c.ball == "caught";
-				if (bc.isWicket = c.pops == "outPop")
-					(c.ball == "runout" ? team.runner : team.currentBatsman).setOut(bc);
-				BallInformationHolder.ballInfo.ballchar = bc;
-				inn.changeState_ballDelivered_BeginState();
-				var seen = "";
-				Engine.Run(600, () =>
-				{
-					foreach (var p in pops)
-						if (((GameObject)typeof(UmpireDecisionPops).GetField(p).GetValue(UmpireDecisionPops.instance)).activeSelf && !seen.Contains(p)) seen = (seen + " " + p).Trim();
-					return inn.inningStates == "beginState_0";
-				});
+				var (bc, seen) = Bowl(c.ball);
 				Assert.Equal(c.pops, seen);
 				Assert.Equal(c.score, GameHUD.instance.score.text);
 				Assert.Equal(c.board, StadiumScoreBoard.allBoards[0].yourScore.text);
 				Assert.Equal(inn.overManager.oversStatusString(), StadiumScoreBoard.allBoards[0].yourOvers.text);
 				Assert.Contains(c.ticker, GameHUD.instance.primaryMsg.text + GameHUD.instance.secondryMsg.text);
 				Assert.Same(bc, inn.overManager.lastBall);
-				// the next batsman walks in, as the squad screen sends him
-				if (team.currentBatsman.isOut) { team.currentBatsman.playerRole = "unAssigned"; team.assignBatsmanRole(team.getNextAvailableBatsman()); }
-				if (team.runner.isOut) { team.runner.playerRole = "unAssigned"; team.assignRunnerRole(team.getNextAvailableBatsman()); }
 			}
 			Assert.Equal(4, inn.wicketsFallen);
 			Assert.Equal(new[] { "RUNOUT", "BOLD", "CATCH", "LBW" }, inn.overManager.fowDeliveries.Select(b => b.outType.ToString()));
+		}
+
+		[Fact]
+		public void AMatchSavedMidInningsResumesAfterARestartWithTheSameScore()
+		{
+			Play(false, "QuickMatch", "Next", "Play");
+			foreach (var b in new[] { "4", "1", "bowled", "6", "wide", "2" }) Bowl(b);
+			Func<string> state = () => { var i = Match.mmd.currentInnings; return $"{i.inningIndex} {i.overManager.totalRuns}/{i.wicketsFallen} ({i.overManager.oversStatusString()}) "
+				+ $"{string.Join(" ", i.overManager.currentOver.balls.Select(b => b.ballStatus()))} {i.battingTeam.currentBatsman.info.name} {i.battingTeam.currentBatsman.runsScored} "
+				+ $"{i.battingTeam.runner.info.name} {i.battingTeam.runner.runsScored} {i.bowlingTeam.currentBowler.info.name} {GameHUD.instance.score.text}"; };
+			var saved = state();
+			int runs = Match.mmd.currentInnings.overManager.totalRuns;
+
+			Engine.Reset();
+			Host.Scenes.Register();
+			Play(false, "QuickMatch", "yesButton");
+
+			Assert.True(SaveMode.instance.isUserPlayingSaveMode);
+			Assert.Equal(saved, state());
+			Bowl("4");
+			Assert.Equal(runs + 4, Match.mmd.currentInnings.overManager.totalRuns);
+		}
+
+		[Fact]
+		public void ATestMatchAutoPlaysDayByDayWithItsSummariesToTheEndOfTheFifthDay()
+		{
+			Play(true, "Test", "Next", "Play");
+			var m = Match.mmd;
+			var summaries = new System.Collections.Generic.List<string>();
+			Engine.Run(3000, () =>
+			{
+				var d = InningSummary.dayStatusInstance;
+				if (d.screenPanel.activeSelf && !summaries.Contains(d.breakTypeText.text))
+				{
+					summaries.Add(d.breakTypeText.text);
+					// stumps after each 90 overs of the match, the next day opening with its first session
+					Assert.Equal(90 * summaries.Count, m.allInnings.Where(i => i != null).Sum(i => i.overManager.overs.Count) - 1);
+					Assert.Equal((summaries.Count + 1, 1), (DaySystem.getDayInt(), DaySystem.getSessionInt()));
+					Assert.EndsWith("DAY " + summaries.Count + " / SESSION 3 ", d.subText.text);
+				}
+				return MatchSummary.ms.screenPanel.activeSelf;
+			});
+			// the days in turn, until the fifth day's end (or a result) ends the match
+			Assert.InRange(summaries.Count, 2, 4);
+			Assert.Equal(Enumerable.Range(1, summaries.Count).Select(n => "STUMPS DAY " + n), summaries);
+			Assert.True(MatchSummary.ms.screenPanel.activeSelf);
+			Assert.True(DaySystem.isDayOver(5) || m.currentInnings.inningIndex >= 2);
 		}
 	}
 }

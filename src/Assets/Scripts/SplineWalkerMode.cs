@@ -1,5 +1,6 @@
 //what a SplineWalker does at the end of its spline
 public enum SplineWalkerMode {
 	Once,
-	Loop
+	Loop,
+	PingPong
 }

@@ -84,7 +84,7 @@ public class LoadMPDashBoardScreen : MonoBehaviour {
     }
 
     public void setWalletText() {
-        if(MPWallet.instance._fetchMPWallet.walletValue != null) {
+        if(MPWallet.instance._fetchMPWallet != null && MPWallet.instance._fetchMPWallet.walletValue != null) {
             walletText.text = MPWallet.instance._fetchMPWallet.walletValue;
         }
     }

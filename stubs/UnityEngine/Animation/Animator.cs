@@ -1,4 +1,5 @@
-// Part of the Unity engine stand-in: Animator, AnimatorStateInfo (parameters held by name hash; state time taken from the frame loop, a state lasting 1 s).
+// Part of the Unity engine stand-in: Animator, AnimatorStateInfo (parameters held by name hash; state time taken from the frame loop, a state lasting 1 s;
+// the controller's transitions, as the host lists them: from a state (null: any) on a trigger (0: after exit time, to another state) when a test holds, to a state whose entry sends an event to the object).
 using System.Collections.Generic;
 namespace UnityEngine
 {
@@ -17,6 +18,19 @@ namespace UnityEngine
 		readonly List<(int id, object v)> values = new List<(int id, object v)>();
 		string state;
 		float stateStart = Time.time;
+		public readonly List<(string from, int trigger, float exit, string to, string evt, System.Func<Animator, bool> when)> transitions = new List<(string, int, float, string, string, System.Func<Animator, bool>)>();
+		void Advance()
+		{
+			for (int n = 0; n < 8; n++)
+			{
+				var t = transitions.Find(t => (t.from == null || t.from == state) && (t.trigger == 0 ? t.to != state && Time.time - stateStart >= t.exit : Get<bool>(t.trigger)) && (t.when == null || t.when(this)));
+				if (t.to == null) return;
+				if (t.trigger != 0) Set(t.trigger, false);
+				stateStart = t.trigger == 0 ? stateStart + t.exit : Time.time;
+				state = t.to;
+				if (t.evt != null) foreach (var b in GetComponents<MonoBehaviour>()) Engine.Call(b, t.evt);
+			}
+		}
 		public float speed { get; set; } = 1;
 		public float playbackTime { get; set; }
 		public float recorderStartTime { get; set; }
@@ -46,7 +60,7 @@ namespace UnityEngine
 		public int GetInteger(string name) => Get<int>(StringToHash(name));
 		public int GetInteger(int id) => Get<int>(id);
 		public void Play(string stateName, int layer = -1, float normalizedTime = 0) { state = stateName; stateStart = Time.time - normalizedTime; }
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { name = state, time = (Time.time - stateStart) * speed };
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { Advance(); return new AnimatorStateInfo { name = state, time = (Time.time - stateStart) * speed }; }
 		public void Update(float deltaTime) => stateStart -= deltaTime;
 		public void Rebind() { values.Clear(); state = null; }
 		public void StartRecording(int frameCount) => recorderStartTime = Time.time;

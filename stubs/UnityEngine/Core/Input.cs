@@ -1,4 +1,4 @@
-// Part of the Unity engine stand-in: Input with no device behind it (no touches, no keys, mouse at 0), Screen and Random.
+// Part of the Unity engine stand-in: Input with no device behind it (no touches unless a test sets Input.touches, no keys, mouse at 0), Screen and Random.
 namespace UnityEngine
 {
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -14,8 +14,8 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static bool multiTouchEnabled { get; set; } = true;
-		public static int touchCount => 0;
-		public static Touch[] touches => new Touch[0];
+		public static Touch[] touches { get; set; } = new Touch[0];
+		public static int touchCount => touches.Length;
 		public static Touch GetTouch(int index) => touches[index];
 		public static Vector3 mousePosition => Vector3.zero;
 		public static bool GetKey(KeyCode key) => false;

@@ -668,6 +668,7 @@ public class WicketKeeperManager : MonoBehaviour {
 	{
 		if (inningStates == "ballReturningBack_6")
 		{
+			WK_StumpingAction.generateRandomStumpingAction();
 			catchingAndStumpingCompletedCanHaltForCelebration = false;
 			celebrationTimer = 5f;
 			StdPositions.s.demoPositionForKeeper.position = new Vector3 (StdPositions.s.demoPositionForKeeper.position.x , 0f , StdPositions.s.demoPositionForKeeper.position.z);

@@ -1,8 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using VoxelBusters.RuntimeSerialization;
 
 //a cricketer on the field: his stats per innings, his animator role, and his moves (batting, running, bowling, fielding, keeping)
+[RuntimeSerializable(typeof(MonoBehaviour), true, false, MemberSerializationMechanism = SerializationMechanism.IgnoreNonSerializableMembers)]
 public class Player : MonoBehaviour
 {
     public PlayerInfo info;

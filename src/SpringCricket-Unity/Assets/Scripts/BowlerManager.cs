@@ -360,9 +360,9 @@ public class BowlingAction
     {
 
         fastLeft.releasePositionRightSide = StdPositions.s.ReleasePos_FastLeft_RightSide.position;
-        fastRight.releasePositionRightSide = StdPositions.s.ReleasePos_FastLeft_RightSide.position;
+        fastRight.releasePositionRightSide = StdPositions.s.ReleasePos_FastRight_RightSide.position;
         sfastLeft.releasePositionRightSide = StdPositions.s.ReleasePos_SFastLeft_RightSide.position;
-        sfastRight.releasePositionRightSide = StdPositions.s.ReleasePos_SFastLeft_RightSide.position;
+        sfastRight.releasePositionRightSide = StdPositions.s.ReleasePos_SFastRight_RightSide.position;
         spinLeft.releasePositionRightSide = StdPositions.s.ReleasePos_SpinLeft_RightSide.position;
         spinRight.releasePositionRightSide = StdPositions.s.ReleasePos_SpinRight_RightSide.position;
     }

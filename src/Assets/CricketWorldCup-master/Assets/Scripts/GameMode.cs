@@ -23,10 +23,10 @@ public class GameMode {
 	public static GameMode create (string name, Mode[] allowedModes, int[] allowedOvers, int[] maxOversPerBowler, int[] followOnRuns = null) {
 		GameMode gm = new GameMode () { name = name, mode = allowedModes [0], allowedModes = allowedModes, allowedOvers = allowedOvers,
 			maxOversPerBowler = maxOversPerBowler, followOnRuns = followOnRuns ?? new int[allowedOvers.Length] };
-		//five bowlers (indexes 0-4) taking turns, each up to his limit for that number of overs
+		//the five bowlers (indexes 0-4) bowl an over each in turn, so none passes his limit (overs / 5)
 		gm.bowlingSequenceArray = new BowlingSequence[allowedOvers.Length];
 		for (int i = 0; i < allowedOvers.Length; i++)
-			gm.bowlingSequenceArray [i] = new BowlingSequence (new BowlingSession[] { new BowlingSession (0, 4, maxOversPerBowler [i]) });
+			gm.bowlingSequenceArray [i] = new BowlingSequence (new BowlingSession[] { new BowlingSession (0, 4, 1) });
 		gm.bowlingSequence = gm.bowlingSequenceArray [0];
 		return gm;
 	}

@@ -295,6 +295,7 @@ public class MpLeaderBoardUI : MonoBehaviour
 
     private void handleError(INError error)
     {
+        if (error == null) return; // an empty board (DataStorage.fetchLeaderboard)
         if (error.Message == "storage_failed")
         {
             Debug.LogError("CAN'T CALCULATE RANK...");

@@ -1,0 +1,281 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	// Deliveries in the game scene, ball by ball as the bowling, batting, running and fielding parts play them.
+	public class DeliveryTests
+	{
+		public DeliveryTests()
+		{
+			Environment.SetEnvironmentVariable("GAME_PREFS_FILE", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json"));
+			PlayerPrefs.Reload();
+			Engine.Reset();
+			Host.Scenes.Register();
+		}
+
+		// a quick match from the main menu, the player's side batting first or bowling
+		static Innings Play(bool userBats = true)
+		{
+			Host.Scenes.AutoPlay = false;
+			Application.LoadLevel(0);
+			Engine.Run(300, () => Engine.LoadedScene == "MainMenu");
+			Engine.Run(10);
+			Match.mmd.userBatsFirst = userBats;	// as the toss leaves it
+			foreach (var b in new[] { "QuickMatch", "Next", "Play" })
+			{
+				GameObject.Find(b).GetComponent<Button>().onClick.Invoke();
+				Engine.Step();
+			}
+			Engine.Run(30, () => Engine.LoadedScene == "GameSceneG");
+			Engine.Step();
+			return Match.mmd.currentInnings;
+		}
+
+		// frames until the innings reaches a state, the player skipping each screen between the balls (cut scenes are not these parts')
+		// (but the bowler's card, where the player picks the next bowler, and the squad when a batsman is out, where he picks the next batsman)
+		static void RunTo(string state, Action each = null)
+		{
+			RunTo(() => Match.mmd.currentInnings.inningStates == state, each);
+			Assert.Equal(state, Match.mmd.currentInnings.inningStates);
+		}
+		static void RunTo(Func<bool> until, Action each = null) => Engine.Run(600, () =>
+		{
+			if (until()) return true;
+			var csm = CutSceneManager.csm;
+			var t = Match.mmd.currentInnings.battingTeam;
+			var picks = new CutScene[] { BowlerSelectionCutScene.instance, t.currentBatsman?.isOut != false || t.runner?.isOut != false ? BatSelectionCutscene.instance : null };
+			var keep = picks.Where(c => c != null && csm.containsInQueue(c)).ToList();
+			if (!keep.Contains(csm.activeCutScene))
+			{
+				csm.resetCutScenesAndManager(true);
+				csm.scenesAvailableToShow = false;
+				keep.ForEach(csm.addCutScene);
+			}
+			foreach (var c in UnityEngine.Object.FindObjectsOfType<CutScene>()) c.hasShownCutScene |= !picks.Contains(c);
+			each?.Invoke();
+			return false;
+		});
+		// the player taps the first batsman free on the squad, when it is shown after a wicket
+		static Player PickNextBatsman()
+		{
+			var t = Match.mmd.currentInnings.battingTeam;
+			if (CutSceneManager.csm.activeCutScene != BatSelectionCutscene.instance) return null;
+			var row = PlayerAssign.instance.pal.First(r => !r.p.isOut && r.p != t.currentBatsman && r.p != t.runner);
+			row.transform.Find("Pick").GetComponent<Button>().onClick.Invoke();
+			return row.p;
+		}
+		static void Frames(int n) => RunTo(() => n-- <= 0);
+		static void Press(string name) => GameObject.Find(name).GetComponent<Button>().onClick.Invoke();
+
+		// where the bowler's action lets the ball go: its own release point, moved across with the run-up when he bowls from the other side
+		static Vector3 Release(BowlingAction a) => ((Transform)typeof(StdPositions).GetField("ReleasePos_" + a.actionName + "_RightSide").GetValue(StdPositions.s)).position
+			+ (BowlerManager.bm.bowlingSide > 0 ? Vector3.zero : a.startPositionLeftSide - a.startPositionRightSide);
+
+		[Fact]
+		public void TheAiBowlsRunsUpReleasesAtTheThrowEventTheBallBouncesWhereBounceAtAimsAndTheNextOverGoesToAnother()
+		{
+			var inn = Play();
+			Assert.True(inn.isAIBowling);
+			for (int ball = 0; ball < 2; ball++)
+			{
+				RunTo("bowlerRuning_2");
+				var bowler = inn.bowlingTeam.currentBowler;
+				var action = BowlingAction.currentAction;
+				Assert.True(bowler.animator.GetCurrentAnimatorStateInfo(0).IsName(action.animationStateName));	// the run-up of his action
+				Assert.Contains(action, bowler.info.isRightHandedBowler ? new[] { BowlingAction.fastRight, BowlingAction.sfastRight, BowlingAction.spinRight } : new[] { BowlingAction.fastLeft, BowlingAction.sfastLeft, BowlingAction.spinLeft });
+				bowler.hasCompletedThrowEvent = false;
+				RunTo("balldelivered_3", () => Assert.False(bowler.hasCompletedThrowEvent));
+				Assert.True(bowler.hasCompletedThrowEvent);
+				var bc = BallInformationHolder.ballInfo.ballchar;
+				Assert.Same(bc, BallDeliverer.bd.ballChar);
+				Assert.Equal(BounceAt.bt.transform.position, bc.bouncePosition);
+				Assert.True((Release(action) - bc.balledFrom).magnitude < 0.01f, bc.balledFrom + " from " + Release(action));
+				var path = new List<Vector3>();
+				RunTo("Umpire_8", () => path.Add(BallInformationHolder.ballInfo.transform.position));
+				Assert.True((path[0] - bc.balledFrom).magnitude < 1f);
+				// down to the ground where it pitches
+				int low = path.FindIndex(p => p.z > bc.bouncePosition.z) - 1;
+				Assert.True(MyMath.DistanceXZ(path[low], bc.bouncePosition) < 1f && path[low].y < 0.3f, path[low] + " vs " + bc.bouncePosition);
+			}
+			// the over bowled out, the AI hands the next one to another bowler
+			var first = inn.bowlingTeam.currentBowler;
+			for (int i = 0; i < 12 && inn.overManager.overs.Count < 2; i++) { RunTo("balldelivered_3", () => PickNextBatsman()); RunTo("bowlerRuning_2", () => PickNextBatsman()); }
+			Assert.Equal(2, inn.overManager.overs.Count);
+			Assert.NotSame(first, inn.bowlingTeam.currentBowler);
+			Assert.Same(inn.bowlingTeam.currentBowler, inn.overManager.currentOver.bowledBy);
+		}
+	
+
+		// The player picks a right-arm pace bowler on the card, drags the bounce marker, stops the swing dial then the speed meter: the ball
+		// bowled has them; a special ball (a yorker) is taken from the inventory, and with none left the button offers nothing
+		[Fact]
+		public void ThePlayerPicksTheBowlerAndHisBounceSwingAndSpeedReachTheDelivery()
+		{
+			var inn = Play(false);
+			Assert.False(inn.isAIBowling);
+			RunTo(() => BowlerSelectionCard.bosc.animator.gameObject.activeSelf);
+			var row = BowlerSelectionCard.bosc.playerSCItem.First(r => r.player != null && r.player.info.isRightHandedBowler && !r.player.info.ability.isSpinBowler);
+			row.buttonPressed();
+			Press("Next");
+			RunTo(() => inn.executedStartBowling);	// the bowling controls up
+			Frames(1);
+			Assert.Same(row.player, inn.bowlingTeam.currentBowler);
+			var marker = BounceAt.bt.transform.position;
+			Input.touches = new[] { new Touch { phase = TouchPhase.Moved, position = new Vector2(800, 400), deltaPosition = new Vector2(0, 30), deltaTime = Engine.FrameTime } };
+			Frames(1);
+			Input.touches = new Touch[0];
+			Assert.True(BounceAt.bt.transform.position.z > marker.z + 0.1f, marker + " " + BounceAt.bt.transform.position);
+			marker = BounceAt.bt.transform.position;
+			Frames(7);
+			Press("SpinSwing");
+			float swing = BowlingUser.bUI.convertAngleToN101(BowlingUser.bUI.ballRectTransform.rotation.eulerAngles.z);
+			Frames(12);
+			Press("SpinSwing");
+			float fill = BowlingUser.bUI.speedometerProgessBar.fillAmount;
+			RunTo("balldelivered_3");
+			var bc = BallInformationHolder.ballInfo.ballchar;
+			Assert.Equal(marker, bc.bouncePosition);
+			Assert.Equal(swing, bc.spinSwingValue, 3);
+			Assert.Equal(Mathf.Lerp(BowlingAI.bAI.slowestBallSpeed, BowlingAI.bAI.fastestBallSpeed, Mathf.InverseLerp(BowlingUser.bUI.startFill, BowlingUser.bUI.noBallFill, fill)), bc.speed, 3);
+			Assert.True((Release(BowlingAction.currentAction) - bc.balledFrom).magnitude < 0.01f, bc.balledFrom + " from " + Release(BowlingAction.currentAction));
+
+			// the next ball a yorker, the last in the inventory
+			RunTo(() => inn.inningStates == "bowlerWaiting_1" && inn.executedStartBowling);
+			Frames(1);
+			InventoryData.instance.yorkers = 1;
+			Press("yorkerBtn");
+			Assert.Equal(0, PlayerPrefs.GetInt("yorkers"));
+			RunTo("balldelivered_3");
+			bc = BallInformationHolder.ballInfo.ballchar;
+			var y = SpecialBallProperty.yorker;
+			Assert.Equal((y.bounceAt, y.isSpinSwingValue, Mathf.Clamp(y.speed, BowlingAI.bAI.slowestBallSpeed, BowlingAI.bAI.fastestBallSpeed), false), (bc.bouncePosition, bc.spinSwingValue, bc.speed, bc.isNoBall));
+			// none left: no ad to watch for one, so the player is told and bowls a ball of his own
+			RunTo(() => inn.inningStates == "bowlerWaiting_1" && inn.executedStartBowling);
+			Frames(1);
+			Press("yorkerBtn");
+			Assert.False(BowlingUser.bUI.hasPressedSpecialShot);
+			Assert.Equal(0, InventoryData.instance.yorkers);
+			Assert.Equal("No Reward Videos Available to show.", ModalPanel.Instance().questionText.text);
+		}
+	
+
+		// a finger's swipe on the screen, from its start by (dx, dy) pixels
+		static void Swipe(float dx, float dy)
+		{
+			Input.touches = new[] { new Touch { phase = TouchPhase.Began, position = new Vector2(640, 400) } };
+			Frames(1);
+			foreach (var phase in new[] { TouchPhase.Moved, TouchPhase.Ended })
+			{
+				Input.touches = new[] { new Touch { phase = phase, position = new Vector2(640 + dx, 400 + dy) } };
+				Frames(1);
+			}
+			Input.touches = new Touch[0];
+		}
+
+		// The player bats with the pro controls: his power on the meter, then a swipe as the ball comes (a too short one does nothing): the
+		// stroke is one of the two that fit the swipe best, the ball leaves the bat that way, lofted and hit as hard as the power says
+		[Fact]
+		public void ASwipePlaysTheStrokeThatFitsItBestWithThePowerOfTheMeter()
+		{
+			var inn = Play();
+			Prefences.p.setAdvanceBattingControls(true);
+			foreach (var (power, dx, dy) in new[] { (0.5f, -100f, -100f), (1f, 100f, -20f) })
+			{
+				RunTo("bowlerRuning_2");
+				PowerMeter.pm.slider.value = power;
+				RunTo(() => inn.inningStates == "balldelivered_3" && BallInformationHolder.ballInfo.transform.position.z > 0);
+				var ball = BallInformationHolder.ballInfo;
+				Swipe(dx / 10, dy / 10);
+				Assert.False(ball.ballchar.userSwipeAccepted);
+				Swipe(dx, dy);
+				Assert.True(ball.ballchar.userSwipeAccepted);
+				var swipe = new Vector3(dx, dy, 0).normalized;
+				var type = PowerMeter.pm.powerType;
+				Assert.Equal(power == 1 ? 8 : 4, (int)type);
+				var fits = ShotSelector.ss.allShots.Where(s => !s.shotName.Contains("Defensive") && (type.allowsLofted() || s.minElevation <= 5))
+					.OrderByDescending(s => Vector3.Dot(s.shotSwipeDirection.normalized, swipe)).Take(2);
+				var shot = ShotSelector.ss.maxScoreShot;
+				Assert.Contains(shot, fits);
+				RunTo("ballHitTravelling_5");
+				var hit = ball.transform.position;
+				var v = ball.ForceVelocityChange;
+				Assert.Equal(Mathf.Lerp(shot.minElevation, shot.maxElevation, (int)type / 8f), Mathf.Atan2(v.y, MyMath.setY(v, 0).magnitude) * Mathf.Rad2Deg, 2);
+				Frames(10);
+				Assert.True(Vector3.Dot(MyMath.setY(ball.transform.position - hit, 0).normalized, new Vector3(dx, 0, dy).normalized) > 0.99f);
+			}
+		}
+
+		// The player hits to the covers and runs one at twice the speed (an item from the inventory): each batsman ends at the other end, and the other has the strike; the next ball he
+		// sets off and cancels: no run, each back at his own end
+		[Fact]
+		public void RunsAreTakenAndCancelledAndTheBatsmenEndAtTheRightCreases()
+		{
+			var inn = Play();
+			var t = inn.battingTeam;
+			foreach (var runs in new[] { 1, 0 })
+			{
+				RunTo(() => inn.inningStates == "balldelivered_3" && BallInformationHolder.ballInfo.transform.position.z > 2);
+				Swipe(-100, -100);
+				RunTo("ballHitTravelling_5");
+				var bc = BallInformationHolder.ballInfo.ballchar;
+				Player striker = t.currentBatsman, runner = t.runner;
+				int before = inn.overManager.totalRuns;
+				InventoryData.instance.twoX_Speed_Boost = 1;
+				Press(runs == 1 ? "Run2x" : "Run");	// the single at twice the speed, the item spent
+				Assert.Equal(1 - runs, InventoryData.instance.twoX_Speed_Boost);
+				if (runs == 0)
+				{
+					Frames(3);
+					Press("CancelRun");
+				}
+				RunTo(() => BattingManager.bm.isPlayerWaitingOutside || bc.runScore > 0 && !striker.playerStillRunning && !runner.playerStillRunning);
+				Assert.Equal(runs, bc.runScore);
+				Assert.True(runs == 1 ? striker.transform.position.z < -7 && runner.transform.position.z > 7 : striker.transform.position.z > 7 && runner.transform.position.z < -7, striker.transform.position + " " + runner.transform.position);
+				RunTo("beginState_0");
+				Assert.Equal(before + runs, inn.overManager.totalRuns);
+				Assert.Same(runs == 1 ? runner : striker, t.currentBatsman);
+			}
+		}
+
+		// A drive into the covers: the nearest fielder runs to the ball, picks it up and throws it to the keeper, who takes it; the batsmen set
+		// off too late, and the keeper's stumping action breaks the wicket: the one running to his end is run out; the player picks who comes in
+		[Fact]
+		public void AFielderChasesAndThrowsTheKeeperTakesItAndStumpsARunOut()
+		{
+			var inn = Play();
+			RunTo(() => inn.inningStates == "balldelivered_3" && BallInformationHolder.ballInfo.transform.position.z > 2);
+			Swipe(-100, -100);
+			RunTo("ballHitTravelling_5");
+			Frames(1);
+			var ball = BallInformationHolder.ballInfo;
+			var fielder = FieldManager.fm.closestP;
+			var from = fielder.transform.position;
+			var keeper = inn.bowlingTeam.wicketKeeper;
+			Assert.Contains(fielder, inn.bowlingTeam.rosterPlayers);
+			Assert.NotSame(keeper, fielder);
+			RunTo("ballReturningBack_6");
+			Assert.Same(fielder, ball.ballchar.fieldedBy);
+			Assert.True((fielder.transform.position - from).magnitude > 2 && MyMath.DistanceXZ(ball.ballchar.fieldedAt, fielder.transform.position) < 2);
+			var runner = inn.battingTeam.runner;
+			Press("Run");
+			RunTo(() => ball.transform.parent == keeper.ballingHandPosition);
+			RunTo("beginState_0");
+			Assert.Equal(OUT_TYPE.RUNOUT, ball.ballchar.outType);
+			Assert.Same(runner, ball.ballchar.outPlayer);
+			Assert.True(runner.isOut);
+			Assert.Equal(new[] { ball.ballchar }, inn.overManager.fowDeliveries);
+			// the player picks the next batsman on the squad: he walks in at the non-striker's end
+			RunTo(() => CutSceneManager.csm.activeCutScene == BatSelectionCutscene.instance);
+			var next = PickNextBatsman();
+			RunTo("bowlerRuning_2");
+			Assert.Contains(next, new[] { inn.battingTeam.currentBatsman, inn.battingTeam.runner });
+			Assert.All(new[] { inn.battingTeam.currentBatsman, inn.battingTeam.runner }, b => Assert.False(b.isOut));
+		}
+	}
+}
