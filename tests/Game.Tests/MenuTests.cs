@@ -117,5 +117,43 @@ namespace Game.Tests
 			Assert.True(SaveMode.instance.isUserPlayingSaveMode);
 			Assert.True(RSManager.ContainsKey(SaveMode.QuickMatchUniqueKey));
 		}
+
+		[Theory]
+		[InlineData("Heads", true)]
+		[InlineData("Tails", false)]
+		public void TheCoinTossIsCalledWonOrLostAndTheBatOrBowlChoiceSetsWhoBatsFirst(string call, bool won)
+		{
+			Press("QuickMatch");
+			Press("Next");
+			Press("Play");
+			Assert.Equal("GameSceneG", Engine.LoadedScene);
+			// nothing in the game queues the toss cut scene yet (GameManager starts the match at once): started as the cut scene manager would
+			TossCutScene.instance.StartCutScene();
+			var toss = Toss_Controller.instance;
+			Assert.True(toss.coinSelectionScreen.activeInHierarchy);
+			Assert.Equal(Match.mmd.yourTeam.fullName.ToUpper(), toss.yourTeamName1.text);
+			int seed = 0;
+			for (; ; seed++)
+			{
+				UnityEngine.Random.InitState(seed);
+				if (UnityEngine.Random.Range(0, 5) < 2 == won) break;
+			}
+			UnityEngine.Random.InitState(seed);
+			Press(call);
+			Engine.Run(300, () => toss.tossWonScreen.activeSelf || toss.tossLostScreen.activeSelf);
+			Assert.Equal(won ? "YOU HAVE WON THE TOSS" : "YOU HAVE LOST THE TOSS", toss.announceTossResult.text);
+			Assert.Equal(won, toss.tossWonScreen.activeSelf);
+			// the winner bowls here; the loser takes the one choice the opponent left
+			bool bat = !won && toss.lostScreenBattingBtn.activeSelf;
+			if (!won)
+				Assert.NotEqual(bat, toss.lostScreenBowlingBtn.activeSelf);
+			Press(bat ? "Bat" : "Bowl");
+
+			var m = Match.mmd;
+			Assert.True(TossCutScene.instance.cutSceneEnded);
+			Assert.Equal(won, m.tossWon);
+			Assert.Equal(bat, m.userBatsFirst);
+			Assert.Same(bat ? m.yourTeam : m.opponentTeam, m.getFirstBattingTeam());
+		}
 	}
 }
