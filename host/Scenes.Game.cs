@@ -21,6 +21,9 @@ namespace Host
 				var m = Match.mmd;
 				var i = m.currentInnings;
 				var d = InningSummary.dayStatusInstance;
+				var t = Toss_Controller.instance;	// the toss: heads, and the first choice offered
+				if (t.coinSelectionScreen.activeInHierarchy) t.headBtn();
+				if (t.tossWonScreen.activeInHierarchy || t.tossLostScreen.activeInHierarchy) (t.tossWonScreen.activeSelf || t.lostScreenBattingBtn.activeSelf ? (Action)t.selectBattingBtn : t.selectBowlingBtn)();
 				if (d.screenPanel.activeSelf) d.nextButton();	// the player reads the day's summary and goes on
 				if (i == null || i.isComplete || i.testSimulate || i.inningStates != "beginState_0" || CutSceneManager.csm.scenesAvailableToShow) return;
 				m.tillDayEnd = m.gameMode.mode == Mode.TEST;
@@ -39,9 +42,9 @@ namespace Host
 		static readonly Type[] gameScene = {
 			typeof(InventoryData), typeof(LoadGameScenes), typeof(FirstTimeLoadingMethods), typeof(GreedyCampaignLoader), typeof(StdPositions), typeof(CamManager), typeof(Stadium), typeof(StadiumScoreBoard), typeof(StadiumBanners), typeof(ShadowMaker), typeof(BounceAt),
 			typeof(FieldView), typeof(BallInformationHolder), typeof(BallDeliverer), typeof(BowlerManager), typeof(BowlingAI), typeof(BattingManager),
-			typeof(WicketKeeperManager), typeof(WicketCollider), typeof(ShotSelector), typeof(TimingMarker), typeof(PowerMeter), typeof(BatsmanInputProcessor), typeof(BatsmanMoveControlPannel),
+			typeof(WicketKeeperManager), typeof(WicketCollider), typeof(ShotSelector), typeof(TimingMarker), typeof(PowerMeter), typeof(InGameIAPElements), typeof(BatsmanInputProcessor), typeof(BatsmanMoveControlPannel),
 			typeof(BowlingUser), typeof(TutorialManager), typeof(RecordManager), typeof(CrowdSoundModulator), typeof(CommentryAudio), typeof(CommentrySoundPack), typeof(MainCameraAnimation), typeof(BeginningCamera),
-			typeof(fielderCam), typeof(Umpire), typeof(UmpireDecisionPops), typeof(GameHUD), typeof(InGameIAPElements), typeof(PauseMenu), typeof(AutoPlayScreen), typeof(InningSummary), typeof(SessionStartEndCallScript), typeof(MatchSummary),
+			typeof(fielderCam), typeof(Umpire), typeof(UmpireDecisionPops), typeof(GameHUD), typeof(PauseMenu), typeof(AutoPlayScreen), typeof(InningSummary), typeof(SessionStartEndCallScript), typeof(MatchSummary),
 			typeof(CutSceneManager), typeof(EmptyCutScene), typeof(TossCutScene), typeof(StadiumCutScene), typeof(TeamWalkinCutScene), typeof(BatSelectionCutscene), typeof(BowlerSelectionCutScene),
 			typeof(BattingScoreCardCutScene), typeof(BowlingScorecardCutScene), typeof(CurrentBatsmanStatsCutScene), typeof(CurrentBolwerStatsCutScene), typeof(CurrentBatsman50Or100),
 			typeof(WalkinBatsmanCutScene), typeof(WalkoutBatsmanCutScene), typeof(InningOverCutScene), typeof(InningDayCutScene), typeof(TargetCutScene), typeof(HawkEyeCutScene), typeof(PlayServicesScript),
@@ -57,7 +60,6 @@ namespace Host
 				if (data.transform.Find("OverManagerForInning" + i) == null) Add(data, "OverManagerForInning" + i, typeof(OverManagement));
 			var root = new GameObject("GameScene");
 			root.SetActive(false);
-			if (AutoPlay) root.AddComponent<AutoPlayer>();
 			foreach (var t in gameScene) Add(root, t.Name, t);
 			Add(root, "daySummary", typeof(InningSummary));
 			((SwitchingCoroutine)Add(root, "SwitchingCoroutine", typeof(SwitchingCoroutine))).Switch_To_MEC = true;

@@ -11,6 +11,7 @@ namespace Host
 	{
 		public static void Register()
 		{
+			AutoPlay = false;	// until the start asks for it
 			Engine.RegisterScene("Splash", Splash);
 			Engine.RegisterScene("MainMenu", MainMenu);
 			Engine.RegisterScene("GameSceneG", GameSceneG);
@@ -176,6 +177,8 @@ namespace Host
 
 		public static void GameSceneG()
 		{
+			if (AutoPlay) new GameObject("AutoPlayer").AddComponent<AutoPlayer>();	// ahead of the game's driver in each frame
+			new GameObject("GameManager").AddComponent<GameManager>();
 			GameSceneObjects();
 			// the coin toss screens, shown by the toss cut scene
 			var toss = new GameObject("Toss").AddComponent<Toss_Controller>();
@@ -188,7 +191,6 @@ namespace Host
 			// lost: only the opponent's choice is offered
 			toss.lostScreenBattingBtn = Button(toss.tossLostScreen.transform, "Bat", toss.selectBattingBtn).gameObject;
 			toss.lostScreenBowlingBtn = Button(toss.tossLostScreen.transform, "Bowl", toss.selectBowlingBtn).gameObject;
-			new GameObject("GameManager").AddComponent<GameManager>();
 		}
 	}
 }

@@ -26,7 +26,6 @@ namespace Game.Tests
 			Application.LoadLevel(0);
 			Engine.Run(300, () => Engine.LoadedScene == "MainMenu");
 			Engine.Run(10);
-			Match.mmd.userBatsFirst = userBats;	// as the toss leaves it
 			foreach (var b in new[] { "QuickMatch", "Next", "Play" })
 			{
 				GameObject.Find(b).GetComponent<Button>().onClick.Invoke();
@@ -34,6 +33,7 @@ namespace Game.Tests
 			}
 			Engine.Run(30, () => Engine.LoadedScene == "GameSceneG");
 			Engine.Step();
+			MatchTests.Toss(userBats);
 			return Match.mmd.currentInnings;
 		}
 
@@ -223,6 +223,7 @@ namespace Game.Tests
 				RunTo(() => inn.inningStates == "balldelivered_3" && BallInformationHolder.ballInfo.transform.position.z > 2);
 				Swipe(-100, -100);
 				RunTo("ballHitTravelling_5");
+				Frames(1);	// the fielders go for it
 				var bc = BallInformationHolder.ballInfo.ballchar;
 				Player striker = t.currentBatsman, runner = t.runner;
 				int before = inn.overManager.totalRuns;

@@ -32,6 +32,7 @@ namespace Game.Tests
 			}
 			Engine.Run(30, () => Engine.LoadedScene == "GameSceneG");
 			Engine.Step();
+			if (!autoPlay) MatchTests.Toss();
 		}
 
 		// the innings' opening cut scenes (squad, walk-in, score card) skipped

@@ -33,9 +33,19 @@ namespace Game.Tests
 			Engine.Step();
 			if (!autoPlay)	// the innings' opening cut scenes (squad, walk-in) wait for the player: skipped
 			{
+				Toss();
 				CutSceneManager.csm.resetCutScenesAndManager(true);
 				CutSceneManager.csm.scenesAvailableToShow = false;
 			}
+		}
+
+		// a new match's coin toss, ended by the winner's choice on its screen, played to the match's first cut scene
+		internal static void Toss(bool bat = true)
+		{
+			var csm = CutSceneManager.csm;
+			if (csm.activeCutScene == TossCutScene.instance)
+				(bat ? (Action)Toss_Controller.instance.selectBattingBtn : Toss_Controller.instance.selectBowlingBtn)();
+			Engine.Run(10, () => GameManager.gm.currentState == GameStates.MatchRunning1 && csm.activeCutScene != null);
 		}
 
 		[Fact]
@@ -69,12 +79,13 @@ namespace Game.Tests
 				Assert.All(overs.GroupBy(o => o.bowledBy), g => Assert.InRange(g.Count(), 1, m.overLimitPerBowler));
 				Assert.Contains(inn.bowlingTeam.rosterPlayers, p => p == overs[0].bowledBy);
 			}
-			Assert.Same(m.yourTeam, innings[0].battingTeam);
-			Assert.Same(m.yourTeam, innings[1].bowlingTeam);
+			// the auto-player's toss chose who bats first
+			Assert.Same(m.getFirstBattingTeam(), innings[0].battingTeam);
+			Assert.Same(m.getFirstBattingTeam(), innings[1].bowlingTeam);
 			Assert.Equal(innings[0].overManager.totalRuns + 1, m.target);
 			int chase = innings[1].overManager.totalRuns;
 			Assert.True(chase >= m.target || innings[1].wicketsFallen == 10 || innings[1].overManager.overs.Count > m.noOfOvers);
-			Assert.Equal(chase >= m.target ? "YOU LOST" : chase == m.target - 1 ? "MATCH TIE" : "YOU WON", MatchSummary.ms.upperMessage.text);
+			Assert.Equal(chase == m.target - 1 ? "MATCH TIE" : chase >= m.target == m.userBatsFirst ? "YOU LOST" : "YOU WON", MatchSummary.ms.upperMessage.text);
 		}
 
 		// A delivery as the bowling, batting and fielding leave it for the umpire (no physics here): the pop-ups he shows; then the next

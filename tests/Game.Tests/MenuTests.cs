@@ -126,9 +126,10 @@ namespace Game.Tests
 			Press("QuickMatch");
 			Press("Next");
 			Press("Play");
-			Assert.Equal("GameSceneG", Engine.LoadedScene);
-			// nothing in the game queues the toss cut scene yet (GameManager starts the match at once): started as the cut scene manager would
-			TossCutScene.instance.StartCutScene();
+			Engine.Step();
+			// a new match opens with the toss, and nothing is played before it ends
+			Assert.Same(TossCutScene.instance, CutSceneManager.csm.activeCutScene);
+			Assert.NotEqual(GameStates.MatchRunning1, GameManager.gm.currentState);
 			var toss = Toss_Controller.instance;
 			Assert.True(toss.coinSelectionScreen.activeInHierarchy);
 			Assert.Equal(Match.mmd.yourTeam.fullName.ToUpper(), toss.yourTeamName1.text);
@@ -153,7 +154,8 @@ namespace Game.Tests
 			Assert.True(TossCutScene.instance.cutSceneEnded);
 			Assert.Equal(won, m.tossWon);
 			Assert.Equal(bat, m.userBatsFirst);
-			Assert.Same(bat ? m.yourTeam : m.opponentTeam, m.getFirstBattingTeam());
+			Engine.Run(10, () => GameManager.gm.currentState == GameStates.MatchRunning1);
+			Assert.Same(bat ? m.yourTeam : m.opponentTeam, m.currentInnings.battingTeam);
 		}
 	}
 }

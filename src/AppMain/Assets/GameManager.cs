@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-//runs the match scene: starts the match, then each frame plays the queued cut scenes or, when none is queued, the match
+//runs the match scene: opens a new match with the coin toss, starts the match once it is over, then each frame plays the queued cut scenes or, when none is queued, the match
 public class GameManager : MonoBehaviour {
 	public static GameManager gm;
 	public string currentState;
@@ -23,17 +23,20 @@ public class GameManager : MonoBehaviour {
 	void Start () {
 		matchTime = DateTime.Now;
 		PlayerGOholder.pp.generatePlayers ();
-		Match.mmd.startMatch ();
-		currentState = GameStates.MatchRunning1;
+		//a resumed match goes on as it was saved
+		if (!SaveMode.instance.isUserPlayingSaveMode)
+			CutSceneManager.csm.addCutScene (TossCutScene.instance);
 	}
 
 	void Update () {
-		if (currentState != GameStates.MatchRunning1)
-			return;
-		if (CutSceneManager.csm.scenesAvailableToShow)
+		if (CutSceneManager.csm.scenesAvailableToShow) {
 			CutSceneManager.csm.CutSceneManagerUpdate ();
-		else
+		} else if (currentState != GameStates.MatchRunning1) {
+			Match.mmd.startMatch ();
+			currentState = GameStates.MatchRunning1;
+		} else {
 			Match.mmd.UpdateMatch ();
+		}
 	}
 
 	public void set_Transparency_Raycasttarget (Image image, int alpha) {
