@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Host
@@ -20,6 +21,7 @@ namespace Host
 			{
 				var b = Object.FindObjectsOfType<Button>().FirstOrDefault(x => x.name == name || x.GetComponentInChildren<Text>()?.text == name);
 				Debug.Log("Host: " + (b == null ? "no button " : "press ") + name);
+				if (b != null) EventSystem.current?.SetSelectedGameObject(b.gameObject);
 				try { b?.onClick.Invoke(); } catch (System.Exception e) { Debug.LogException(e); }
 				Engine.Run(300);
 			}

@@ -108,7 +108,19 @@ namespace Host
 			Button(sel, "AutoSelect", () => s().autoSelectButton());
 			Button(sel, "ConfirmTeam", () => s().confirmTeamButton());
 			Button(sel, "TeamBack", () => s().backButton());
+			Button(sel, "EditLogo", () => s().editLogoButton());
 			Add<InstantiateMpTeamSelector>(dash, "MpTeamSelector").mpTeamSelectorPrefab = sel.gameObject;
+			// the logos (art: blank sprites under their names), a row each in the logo dialog; a row's click picks its logo
+			for (int i = 1; i <= 6; i++)
+				Engine.RegisterResource("Logos/LOGO " + i, new Sprite { name = "LOGO " + i });
+			var logos = Prefab<LogoSelectorDialog>("LogoSelector");
+			logos.logoTable = Grid(logos, "Logos", 6, 1, 3);
+			for (int i = 0; i < 6; i++)
+			{
+				int k = i;
+				logos.logoTable.texts[i].gameObject.AddComponent<Button>().onClick.AddListener(() => InstantiateLogoSelector.instance.logoSelector_Instance.selectLogoButton(k));
+			}
+			Add<InstantiateLogoSelector>(dash, "LogoSelector").logoSelectorPrefab = logos.gameObject;
 
 			// the strategy: batting and bowling orders (drag and drop), each bowler's field plan
 			var ts = Prefab<TeamStrategyScreen>("TeamStrategy");

@@ -19,7 +19,9 @@ namespace Host
 
 		public static void Splash()
 		{
-			new GameObject("TestingManager").AddComponent<TestingManager>();
+			// a shipped build's testing flags: its analytics events on
+			var tm = new GameObject("TestingManager").AddComponent<TestingManager>();
+			tm.enableAppIceEvents = tm.enableTDEvents = true;
 			new GameObject("Prefences").AddComponent<Prefences>();
 			var sfx = new GameObject("SfxPlayer");
 			sfx.SetActive(false);
@@ -31,7 +33,6 @@ namespace Host
 			data.AddComponent<AllPlayerData>();
 			data.AddComponent<AllTeamData>();
 			data.AddComponent<ServerDataConfigTeams>();
-			new GameObject("Adscalls").AddComponent<Adscalls>();
 			var nsdk = new GameObject("NSDK");
 			nsdk.SetActive(false);
 			nsdk.AddComponent<NSDK>();
@@ -47,6 +48,7 @@ namespace Host
 			// the managers that live on through every scene
 			var managers = new GameObject("Managers");
 			managers.AddComponent<SaveMode>();
+			managers.AddComponent<Adscalls>();
 			managers.AddComponent<ReturningFromGameScene>();
 			managers.AddComponent<MPWallet>();
 			managers.AddComponent<GameRPCs>();
@@ -191,6 +193,23 @@ namespace Host
 			// lost: only the opponent's choice is offered
 			toss.lostScreenBattingBtn = Button(toss.tossLostScreen.transform, "Bat", toss.selectBattingBtn).gameObject;
 			toss.lostScreenBowlingBtn = Button(toss.tossLostScreen.transform, "Bowl", toss.selectBowlingBtn).gameObject;
+			foreach (var g in new[] { toss.videoAdButtonForBat, toss.videoAdButtonForBowl })	// or a rewarded video to take the other
+			{
+				g.transform.SetParent(toss.tossLostScreen.transform);
+				g.AddComponent<Button>().onClick.AddListener(toss.WatchAdsToBatOrBowlButton);
+			}
+			// the batting side's special shots (from the inventory, else a rewarded video offered), and the pause button
+			var bp = InGameIAPElements.instance.BattingPanel.gameObject.AddComponent<BattingPanel>();
+			Button(bp, "HelicopterShot", bp.helicopterShotBtn);
+			Button(bp, "ReverseShot", bp.reverseShotBtn);
+			Button(bp, "ScoopShot", bp.scoopShotBtn);
+			Button(bp, "UpperCutShot", bp.upperCutShotBtn);
+			Button(PauseMenu.pm.transform.parent, "Pause", PauseMenu.pm.pauseBtn);
+			var note = new GameObject("NotificationMessage");	// the scene's toast banner
+			note.SetActive(false);
+			Add<Animator>(note, "Message").gameObject.AddComponent<Text>();
+			note.AddComponent<NotificationMessage>();
+			note.SetActive(true);
 		}
 	}
 }

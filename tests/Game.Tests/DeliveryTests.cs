@@ -211,6 +211,59 @@ namespace Game.Tests
 			}
 		}
 
+		// A lofted drive, a fielder standing where it comes down to his reach: he goes for the catch and takes it before it bounces; the striker is out caught
+		[Fact]
+		public void AFielderUnderALoftedHitCatchesItAndTheStrikerIsOut()
+		{
+			var inn = Play();
+			Prefences.p.setAdvanceBattingControls(true);
+			RunTo("bowlerRuning_2");
+			PowerMeter.pm.slider.value = 1;
+			inn.battingTeam.currentBatsman.power = 0.5f;	// not one to clear the rope
+			RunTo(() => inn.inningStates == "balldelivered_3" && BallInformationHolder.ballInfo.transform.position.z > 0);
+			UnityEngine.Random.InitState(3);	// of the two strokes that fit, the lofted drive
+			Swipe(0, -100);
+			RunTo("ballHitTravelling_5");
+			var ball = BallInformationHolder.ballInfo;
+			var path = ball.ballPath;
+			var fielder = inn.bowlingTeam.rosterPlayers.First(p => p.playerRole == "fielder3");
+			fielder.transform.position = MyMath.setY(path.getBallPositionAtT(path.timeForBallToReachCatchHeight(2.35f)), 0);
+			var striker = inn.battingTeam.currentBatsman;
+			RunTo(() => ball.ballchar.fieldedBy != null);
+			var bc = ball.ballchar;
+			Assert.Same(fielder, bc.fieldedBy);
+			Assert.True(bc.isWicket);
+			Assert.Equal(OUT_TYPE.CATCH, bc.outType);
+			Assert.Same(striker, bc.outPlayer);
+			Assert.True(striker.isOut);
+		}
+
+		// The AI's striker is bowled (the ball left for the umpire so): the AI sends in the first of its order not yet in, with no pick by the
+		// player, to face the next ball
+		[Fact]
+		public void WhenItsBatsmanIsOutTheAiSendsInTheNextOfItsOrder()
+		{
+			var inn = Play(false);
+			var t = inn.battingTeam;
+			RunTo(() => BowlerSelectionCard.bosc.animator.gameObject.activeSelf);
+			BowlerSelectionCard.bosc.playerSCItem.First(r => r.player != null).buttonPressed();
+			Press("Next");
+			RunTo(() => inn.executedStartBowling);
+			var striker = t.currentBatsman;
+			var next = t.rosterPlayers.First(p => p.playerRole == "unAssigned" && !p.isOut);
+			var bc = inn.overManager.getNewBall();
+			bc.setBallChar(Vector3.zero, Vector3.forward * 10, BallType.SPIN, 0, 25);
+			bc.isWicket = true;
+			bc.outType = OUT_TYPE.BOLD;
+			striker.setOut(bc);
+			BatSelectionCutscene.instance.hasShownCutScene = false;	// (marked shown by RunTo while no one was out)
+			BallInformationHolder.ballInfo.ballchar = bc;
+			inn.changeState_ballDelivered_BeginState();
+			RunTo(() => inn.inningStates == "bowlerWaiting_1" && inn.executedStartBowling);
+			Assert.Same(next, t.currentBatsman);
+			Assert.Equal("unAssigned", striker.playerRole);
+		}
+
 		// The player hits to the covers and runs one at twice the speed (an item from the inventory): each batsman ends at the other end, and the other has the strike; the next ball he
 		// sets off and cancels: no run, each back at his own end
 		[Fact]

@@ -60,14 +60,21 @@ namespace Game.Tests
 		static T[] Items<T>(ReOrderableList l) where T : Component =>
 			Enumerable.Range(0, l.verticalLayoutTransform.childCount).Select(i => l.verticalLayoutTransform.GetChild(i).GetComponentInChildren<T>()).ToArray();
 
-		// the first visit: the team's name, its players, then its strategy saved with the default logo
-		static void CreateTeam(string name)
+		// the first visit: the team's name, its logo picked from those listed (or the default), its players, then its strategy saved
+		static void CreateTeam(string name, string logo = null)
 		{
 			Press("Multiplayer");
 			var selector = InstantiateMpTeamSelector.instance.InstantiatePrefab();
 			Assert.True(selector.gameObject.activeInHierarchy);
 			selector.teamNameInput.text = name;
 			selector.teamNameInput.onEndEdit.Invoke(name);
+			if (logo != null)
+			{
+				Press("EditLogo");
+				var rows = InstantiateLogoSelector.instance.logoSelector_Instance.logoTable.texts;
+				Assert.Equal(Enumerable.Range(1, 6).Select(i => "LOGO " + i), rows.Select(r => r.texts[0].text));
+				Press(rows.First(r => r.texts[0].text == logo).GetComponent<Button>());
+			}
 			Press("AutoSelect");
 			Press("ConfirmTeam");
 			Assert.False(selector.gameObject.activeSelf);
@@ -79,12 +86,12 @@ namespace Game.Tests
 		public void TheDashboardOpensAndAFirstVisitNamesTheTeamAndSavesItsPlayersAndLogo()
 		{
 			StartGame(500);
-			CreateTeam("Mumbai Strikers");
+			CreateTeam("Mumbai Strikers", "LOGO 3");
 
 			var dash = LoadMPDashBoardScreen.instance;
 			Assert.True(dash.gameObject.activeInHierarchy);
 			Assert.Equal("Mumbai Strikers", NkSessionMgr.mgr.profile.team_name);
-			Assert.Equal("LOGO 1", NkSessionMgr.mgr.profile.team_logo);
+			Assert.Equal("LOGO 3", NkSessionMgr.mgr.profile.team_logo);
 			Assert.Equal("Mumbai Strikers", dash.mpUserTeamText.text);
 			Assert.Equal("500", dash.walletText.text);
 			Strategy saved = null;
@@ -169,9 +176,11 @@ namespace Game.Tests
 				["bowling_seq"] = Seq },
 		};
 
-		// the server's part of a challenge: its settings, and a new challenge between the two players named, the fee charged
-		static void ServeChallenges(List<JObject> created)
+		// the server's part of a challenge: its settings, a new challenge between the two players named (the fee charged),
+		// accepted when its match starts, completed (won above 30 runs) with the result posted
+		static void ServeChallenges(List<JObject> created, List<JObject> completed)
 		{
+			JObject c = null;
 			NServer.RegisterRpc("challenge_config_rpc.get_config", (p, u) => "{\"allowed_overs\":[2,5],\"challenge_fee\":[100,1000],\"waiting_duration\":20,\"winner_reward\":180}");
 			NServer.RegisterRpc("challenge_rpc.create_challenge", (p, u) =>
 			{
@@ -180,7 +189,15 @@ namespace Game.Tests
 				var ids = r["user_ids"].ToObject<string[]>();
 				Wallet((long)Wallet()["coins"] - (long)r["challenge_fee"]);
 				var mine = JObject.Parse(NServer.ReadStorage(NakamaManager.Bucket, NakamaManager.Team_Collection, NakamaManager.Team_Strategy_Record, u));
-				return Challenge("c" + created.Count, "started", Side(ids[0], NkSessionMgr.mgr.profile.team_name, mine), Side(ids[1], "RIVALS", Squad(2)), r["no_of_overs"], r["challenge_fee"]).ToString();
+				return (c = Challenge("c" + created.Count, "started", Side(ids[0], NkSessionMgr.mgr.profile.team_name, mine), Side(ids[1], "RIVALS", Squad(2)), r["no_of_overs"], r["challenge_fee"])).ToString();
+			});
+			NServer.RegisterRpc("challenge_rpc.accept_challenge", (p, u) => { c["state"] = "accepted"; return c.ToString(); });
+			NServer.RegisterRpc("challenge_rpc.complete_challenge", (p, u) =>
+			{
+				completed.Add(JObject.Parse(p));
+				c["state"] = "completed";
+				c["c_receiver"]["challenge_match"]["result"] = (int)completed[0]["runs_scored"] > 30 ? "won" : "lose";
+				return c.ToString();
 			});
 		}
 
@@ -192,7 +209,8 @@ namespace Game.Tests
 			StartGame(150);
 			CreateTeam("Chennai Kings");
 			var created = new List<JObject>();
-			ServeChallenges(created);
+			var completed = new List<JObject>();
+			ServeChallenges(created, completed);
 			Bots();
 			for (int round = 0; round < 2; round++)
 			{
@@ -217,6 +235,18 @@ namespace Game.Tests
 				Assert.Equal("180", mm.totalAmount.text);
 				Engine.Step();
 				Assert.Equal("50", MPWallet.instance._fetchMPWallet.walletValue);
+				if (round == 0)
+				{
+					// the match loads with the overs chosen, is played (by the host's auto-play), its result posted and shown
+					Host.Scenes.AutoPlay = true;
+					Engine.Run(300, () => Engine.LoadedScene == "GameSceneG");
+					Assert.Equal(5, Match.mmd.noOfOvers);
+					Assert.Equal("RIVALS", Match.mmd.opponentTeam.fullName);
+					Engine.Run(3000, () => completed.Count > 0);
+					Engine.Run(3);
+					Assert.Equal(Match.mmd.yourTeam.battingInnings1.overManager.totalRuns, (int)completed.Single()["runs_scored"]);
+					Assert.Equal((int)completed[0]["runs_scored"] > 30 ? "YOU WON" : "YOU LOSE", MatchSummary.ms.mpResultScreen.winStatus.text);
+				}
 
 				// the next start: the player has coins again, and the weekly leaderboard has players to challenge
 				created.Clear();
@@ -387,11 +417,17 @@ namespace Game.Tests
 			Press(mine[0].btn);
 			Assert.True(MPLeaderBoardScreen.instance.leaderBoardPanel.activeSelf);
 			Press("FixturesTab");
+			Host.Scenes.AutoPlay = true;
 			Press(MPLeaderBoardScreen.instance.allFixturesItems[0].transform.Find("PlayFixture").GetComponent<Button>());
 			Engine.Run(30, () => Engine.LoadedScene == "GameSceneG");
 			Assert.Equal("m0", Match.mmd.mpMatch.match_id);
 			Assert.Equal("Kolkata Knights", Match.mmd.yourTeam.fullName);
 			Assert.Equal("Bot Blasters", Match.mmd.opponentTeam.fullName);
+			// played (by the host's auto-play): the fixture's result reaches the server after the match
+			Engine.Run(3000, () => posted.Count == 2);
+			var r = posted.Last();
+			Assert.Equal("m0 " + Me + " bot-1", r["match_id"] + " " + r["user"]["user_id"] + " " + r["ai"]["user_id"]);
+			Assert.Equal(Match.mmd.yourTeam.battingInnings1.overManager.totalRuns, (int)r["user"]["runs_scored"]);
 		}
 
 		[Fact]

@@ -38,11 +38,12 @@ namespace Game.Tests
 		{
 			StandInHosts.BaseUrl = hosts;
 			NAZARASDK.Offerwall.offerCoins = 0;
+			NAZARASDK.Mediation.adReady = NAZARASDK.Mediation.videoAvailable = false;
 			server?.Close();
 		}
 
-		// the game's hosts played by a server on this machine: the kill switch answers its answer, any other path "ok"
-		void Serve(string killSwitch)
+		// the game's hosts played by a server on this machine: the kill switch and the remote flags answer theirs, any other path "ok"
+		void Serve(string killSwitch, string flags = "{\"killProControls\":\"false\"}")
 		{
 			var free = new TcpListener(IPAddress.Loopback, 0);
 			free.Start();
@@ -57,7 +58,7 @@ namespace Game.Tests
 					try
 					{
 						var c = server.GetContext();
-						c.Response.Close(Encoding.UTF8.GetBytes(c.Request.Url.AbsolutePath.EndsWith("PaymentInfo") ? killSwitch : "ok"), false);
+						c.Response.Close(Encoding.UTF8.GetBytes(c.Request.Url.AbsolutePath.EndsWith("PaymentInfo") ? killSwitch : c.Request.Url.AbsolutePath.EndsWith("Killprocontrols") ? flags : "ok"), false);
 					}
 					catch (Exception) { }
 			});
@@ -150,19 +151,86 @@ namespace Game.Tests
 			Assert.NotNull(GameObject.Find("SignIn"));
 		}
 
+		// the kill switch picks the ad path; the remote flag kills the power bar controls the player chose, offline as last answered
 		[Theory]
-		[InlineData(null, false)]
-		[InlineData("show", false)]
-		[InlineData("block", true)]
-		public void TheKillSwitchAnswerPicksTheAdPath(string answer, bool neocortex)
+		[InlineData(null, false, true)]
+		[InlineData("show", false, false)]
+		[InlineData("block", true, true)]
+		public void TheKillSwitchAndRemoteFlagAnswersPickTheAdPathAndControls(string answer, bool neocortex, bool killPro)
 		{
+			PlayerPrefs.SetInt("KillProControls", 1);
+			PlayerPrefs.SetInt("hasNormalBattingControls2", 0);
 			if (answer != null)
-				Serve(answer);
+				Serve(answer, "{\"killProControls\":\"" + killPro.ToString().ToLower() + "\"}");
 			Open(neocortex ? 100 : 300);
+			Assert.Equal(killPro, ServerApi.KillProControls);
+			Assert.Equal(!killPro, Prefences.p.hasAdvanceBattingControls());
 
 			Assert.Equal(neocortex, SwitchKill.IsNcAdsAvailable);
 			Assert.Equal(neocortex, SwitchKill.instance.NCadsEventHandler.activeSelf);
 			Assert.Equal(!neocortex, SwitchKill.instance.NSDK.activeSelf);
+		}
+
+		[Fact]
+		public void InAMatchAVideoOrInterstitialRunsOnlyWhenATestsAdIsReadyAndPaysItsReward()
+		{
+			Open();
+			PlayerPrefs.SetInt("helicopter", 0);
+			foreach (var b in new[] { "QuickMatch", "Next", "Play" }) Press(b);
+			Engine.Run(30, () => Engine.LoadedScene == "GameSceneG");
+			Engine.Step();
+			// the toss lost (this seed), the opponent sends the user to bowl: a video lets him bat
+			UnityEngine.Random.InitState(2);
+			Press("Heads");
+			Engine.Run(400, () => Toss_Controller.instance.tossLostScreen.activeSelf);
+			Assert.False(Match.mmd.userBatsFirst);
+			NAZARASDK.Mediation.videoAvailable = true;
+			Press("videoAdButtonForBat");
+			Assert.True(Match.mmd.userBatsFirst);
+			MatchTests.Toss();
+			CutSceneManager.csm.resetCutScenesAndManager(true);
+			CutSceneManager.csm.scenesAvailableToShow = false;
+
+			// no special shot left: no video, the code's alert; a video pays one, which is played at once
+			var modal = ModalPanel.Instance();
+			Press("HelicopterShot");
+			Assert.Equal("No Reward Videos Available to show.", modal.questionText.text);
+			Press("yesButton");
+			NAZARASDK.Mediation.videoAvailable = true;
+			Press("HelicopterShot");
+			Press("yesButton");
+			Assert.Equal((1, "You Succesfully Got 1 Helicopter Shot."), (InventoryData.instance.helicopters, modal.questionText.text));
+			Press("yesButton");
+			Assert.Equal(0, InventoryData.instance.helicopters);
+			Assert.Same(ShotSelector.ss.helicopterShot, BatsmanInputProcessor.bip.specialShot);
+
+			// the pause menu's interstitial, shown only when one is ready
+			Press("Pause");
+			NAZARASDK.Mediation.adReady = true;
+			Press("Pause");
+			Assert.False(NAZARASDK.Mediation.adReady);
+			var ads = NAZARASDK.Analytics.events.Where(e => e.Key == "Ads_Request").Select(e => e.Value["ad_location"] + " " + e.Value["ad_available"]);
+			Assert.Equal(new[] { "battingToss yes", "Pause yes" }, ads);
+		}
+
+		[Fact]
+		public void OnlineTheMenuAndMatchEventsReachAnalyticsWithTheirProperties()
+		{
+			Serve("show");
+			Host.Scenes.AutoPlay = true;
+			Open();
+			foreach (var b in new[] { "QuickMatch", "Next", "Play" }) Press(b);
+			Engine.Run(600, () => Engine.LoadedScene == "GameSceneG" && MatchSummary.ms.screenPanel.activeSelf);
+			var m = Match.mmd;
+			foreach (var events in new[] { NAZARASDK.Analytics.events, appICE.events })
+			{
+				Assert.Equal("Quick_match", events.Last(e => e.Key == "Homescreen").Value["action"]);
+				var start = events.Single(e => e.Key == "Match_start").Value;
+				Assert.Equal((m.yourTeam.fullName, m.opponentTeam.fullName, "2"), (start["Player_Team"], start["AI_Team"], start["Overs"]));
+				var end = events.Single(e => e.Key == "Match_End").Value;
+				Assert.Equal((m.yourTeam.battingInnings1.overManager.totalRuns.ToString(), "2", MatchSummary.ms.upperMessage.text),
+					(end["runs"], end["total_Overs"], new[] { "MATCH TIE", "YOU WON", "YOU LOST" }[Array.IndexOf(new[] { "Tie", "Win", "Lose" }, end["action"])]));
+			}
 		}
 	}
 }

@@ -356,6 +356,11 @@ public class MatchSummary : MonoBehaviour
 			this.completeChallenge_retryCount = 0;
 			mimemexUpdateResultOnServer(Match.mmd.yourTeam.battingInnings1);
 		}
+		else if (Match.mmd.isMultiplayerMatch && Match.mmd.mpTournament != null)
+		{
+			this.calculateMultiplayerData(Match.mmd.yourTeam, Match.mmd.opponentTeam);
+			this.updateReusltOnServer();
+		}
 		string text;
 		string text2;
 		string message = " ";

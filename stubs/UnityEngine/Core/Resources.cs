@@ -1,4 +1,4 @@
-// Part of the Unity engine stand-in: Resources (TextAsset files read from the Resources folder beside the running assembly; other assets come back as blank placeholders) and TextAsset.
+// Part of the Unity engine stand-in: Resources (what the host registered, and TextAsset files read from the Resources folder beside the running assembly; other assets come back as blank placeholders) and TextAsset.
 using System;
 using System.IO;
 using System.Linq;
@@ -32,8 +32,11 @@ namespace UnityEngine
 		}
 		public static T[] LoadAll<T>(string path) where T : Object
 		{
+			// what the host registered under that folder, then what ships in it
 			var d = Path.Combine(Root, path);
-			return Directory.Exists(d) ? Directory.GetFiles(d).Select(f => Load<T>(Path.Combine(path, Path.GetFileNameWithoutExtension(f)))).Where(o => o != null).ToArray() : new T[0];
+			var registered = Engine.resources.Where(r => r.Key.StartsWith(path.TrimEnd('/') + "/") && r.Value is T).Select(r => (T)r.Value);
+			var shipped = Directory.Exists(d) ? Directory.GetFiles(d).Select(f => Load<T>(Path.Combine(path, Path.GetFileNameWithoutExtension(f)))) : new T[0];
+			return registered.Concat(shipped).Where(o => o != null).Distinct().ToArray();
 		}
 	}
 }

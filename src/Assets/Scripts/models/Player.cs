@@ -381,7 +381,8 @@ public class Player : MonoBehaviour
         bc.fieldedBy = this;
         bc.fieldedAt = transform.position;
         ball.moveUsingBallPath = false;
-        if (catching && !bc.hasBounced && chaseTime <= timeToBounce + 0.1f && !bc.isNoBall && !bc.isFreeHit)
+        //caught before its first bounce (the ball's hasBounced is set at the hit already, when its path lands inside the ground)
+        if (catching && chaseTime <= timeToBounce + 0.1f && !bc.isNoBall && !bc.isFreeHit)
         {
             bc.isWicket = true;
             bc.outType = OUT_TYPE.CATCH;

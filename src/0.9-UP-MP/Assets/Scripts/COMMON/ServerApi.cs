@@ -19,6 +19,7 @@ public class ServerApi
     public static void Initialise(MonoBehaviour mb1)
     {
         mb = mb1;
+        getKillProControls(mb);
     }
 
     public static void getKillProControls(MonoBehaviour mb)
