@@ -47,7 +47,7 @@ namespace Host
 			typeof(fielderCam), typeof(Umpire), typeof(UmpireDecisionPops), typeof(GameHUD), typeof(PauseMenu), typeof(AutoPlayScreen), typeof(InningSummary), typeof(SessionStartEndCallScript), typeof(MatchSummary),
 			typeof(CutSceneManager), typeof(EmptyCutScene), typeof(TossCutScene), typeof(StadiumCutScene), typeof(TeamWalkinCutScene), typeof(BatSelectionCutscene), typeof(BowlerSelectionCutScene),
 			typeof(BattingScoreCardCutScene), typeof(BowlingScorecardCutScene), typeof(CurrentBatsmanStatsCutScene), typeof(CurrentBolwerStatsCutScene), typeof(CurrentBatsman50Or100),
-			typeof(WalkinBatsmanCutScene), typeof(WalkoutBatsmanCutScene), typeof(InningOverCutScene), typeof(InningDayCutScene), typeof(TargetCutScene), typeof(HawkEyeCutScene), typeof(PlayServicesScript),
+			typeof(WalkinBatsmanCutScene), typeof(WalkoutBatsmanCutScene), typeof(InningOverCutScene), typeof(InningDayCutScene), typeof(TargetCutScene), typeof(HawkEyeCutScene), typeof(WagonWheelCutScene), typeof(PlayServicesScript),
 			typeof(BattingScorecard), typeof(BowlingScoreCard), typeof(ModalPanel),
 		};
 
@@ -61,9 +61,10 @@ namespace Host
 			var root = new GameObject("GameScene");
 			root.SetActive(false);
 			foreach (var t in gameScene) Add(root, t.Name, t);
-			Add(root, "daySummary", typeof(InningSummary));
+			var day = (InningSummary)Add(root, "daySummary", typeof(InningSummary));
 			((SwitchingCoroutine)Add(root, "SwitchingCoroutine", typeof(SwitchingCoroutine))).Switch_To_MEC = true;
 			Wire(root);
+			Add(day.screenPanel, "CustomTimer", typeof(CustomTimer));	// a Test's break between sessions, counted down while the day's summary shows
 			// the field placings: odi ones, test ones from 17, the user's own last
 			var field = Add(root, "FieldManager", typeof(FieldManager)).gameObject;
 			field.AddComponent<FieldArrangementSelector>().Directions = Enumerable.Range(0, 6).Select(i => Quaternion.Euler(0, i * 60, 0) * Vector3.forward).ToList();
@@ -89,6 +90,9 @@ namespace Host
 			Get<HawkEyeCutScene>().cameraGO.AddComponent<Camera>();
 			foreach (var c in root.GetComponentsInChildren<CutScene>(true)) if (c.GetType().GetField("cam")?.GetValue(c) is GameObject g) g.AddComponent<Camera>();
 			Get<HawkEyeCutScene>().lineRenderer.gameObject.AddComponent<MeshRenderer>();
+			var ww = Get<WagonWheelCutScene>();
+			ww.enabled = false;	// its Start draws the over just bowled: the umpire starts it with that over's Hawk-Eye
+			Add(ww.WagonWheelHawkEye.AddComponent<LineRenderer>().gameObject, "Ball", typeof(MeshRenderer));	// its first line, with the ball
 			foreach (var g in new[] { Get<LoadGameScenes>().pitchType, Get<LoadGameScenes>().stadiumType, Get<LoadGameScenes>().weatherType }) g.AddComponent<UnityEngine.UI.Image>();
 			// the score cards' rows: eleven a page, each batting row with its eight texts
 			foreach (var d in root.GetComponentsInChildren<BattingScoreCardInningData>(true)) Array.Resize(ref d.playerSCItem, 11);

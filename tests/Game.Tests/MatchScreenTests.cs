@@ -275,12 +275,58 @@ namespace Game.Tests
 			shown.Clear();
 			foreach (int r in new[] { 6, 6, 6, 6, 6, 1, 6, 6, 6, 6 }) Bowl(r, false, On());
 			Assert.Equal(54, next.runsScored);
-			// besides the batsman's stats between balls: the first over's Hawk-Eye, the score card and the bowler at the second, the fifty
-			Assert.Equal(new CutScene[] { HawkEyeCutScene.instance, BattingScoreCardCutScene.instance, CurrentBolwerStatsCutScene.instance, CurrentBatsman50Or100.instance },
+			// besides the batsman's stats between balls: the first over's Hawk-Eye and wagon wheel, the score card and the bowler at the second, the fifty
+			Assert.Equal(new CutScene[] { HawkEyeCutScene.instance, WagonWheelCutScene.instance, BattingScoreCardCutScene.instance, CurrentBolwerStatsCutScene.instance, CurrentBatsman50Or100.instance },
 				shown.Select(s => s.Item1).Where(c => c != CurrentBatsmanStatsCutScene.instance));
 			Assert.True(next.hasCelebrated50);
 			Assert.Equal("bowlerRuning_2", inn.inningStates);
 			Assert.True(cm.currentMainCamera.gameObject.activeSelf);
+		}
+
+		// At the second over, queued behind the Hawk-Eye, the first over's wagon wheel shows on its camera a line (the deliverer's ball
+		// path, to the batting wicket) for each ball struck by the bat, ends by itself, and play goes on.
+		[Fact]
+		public void TheWagonWheelShowsALineForEachBallStruckInTheOverJustBowledAndPlayResumes()
+		{
+			UnityEngine.Random.InitState(1);	// the AI bowler's balls in between take no wicket
+			Play(false, "QuickMatch", "Next", "Play");
+			Skip();
+			var ww = WagonWheelCutScene.instance;
+			var inn = Match.mmd.currentInnings;
+			var last = new BallChar();	// the deliverer's last ball, as a delivery leaves it
+			last.setBallChar(Vector3.zero, Vector3.forward * 10, BallType.SPIN, 0, 25);
+			BallDeliverer.bd.MakeHawkEyeCalculations(last);
+			bool onCam = false;
+			Func<bool> At(string state) => () => (onCam |= CutSceneManager.csm.activeCutScene == ww && ww.cam.activeSelf && !CamManager.cm.currentMainCamera.gameObject.activeSelf) & Tap() && inn.inningStates == state;
+			Engine.Run(900, At("bowlerRuning_2"));
+			foreach (int r in new[] { 1, 0, 4, 2, 0, 6 }) Bowl(r, false, At("bowlerRuning_2"));
+			Assert.True(onCam && ww.hasShownCutScene);
+			var lines = UnityEngine.Object.FindObjectsOfType<LineRenderer>().Where(l => l.name.StartsWith(ww.WagonWheelHawkEye.name) && l.positionCount > 0).ToList();
+			Assert.Equal(inn.overManager.overs[0].balls.Count(b => b.isStruckByBat), lines.Count);	// (the AI bowler's own balls in between, not played at, are not)
+			Assert.NotEmpty(lines);
+			Assert.All(lines, l => Assert.True(l.GetPosition(l.positionCount - 1).z >= StdPositions.s.battingWicket.position.z));
+			Assert.Equal("bowlerRuning_2", inn.inningStates);
+			Assert.True(CamManager.cm.currentMainCamera.gameObject.activeSelf);
+		}
+
+		// At a Test's session break the day's summary counts the break down (from the minutes left when the player last quit one) with
+		// Next hidden; when it runs out the teams are ready and Next shows.
+		[Fact]
+		public void TheBreakBetweenSessionsCountsDownOnTheDaysSummaryThenNextShows()
+		{
+			Play(false, "Test", "Next", "Play");
+			Skip();
+			PlayerPrefs.SetInt("myTimeSpan", 2);
+			var d = InningSummary.dayStatusInstance;
+			InningDayCutScene.instance.screenToShow = 1;	// lunch
+			CutSceneManager.csm.addCutScene(InningDayCutScene.instance);
+			Engine.Run(30 * 31);
+			Assert.Equal("LUNCH BREAK", d.breakTypeText.text);
+			Assert.True(d.timerPanel.activeSelf && !d.nextButtonGO.activeSelf);
+			Assert.Equal("000029", string.Concat(d.hoursText.Take(2).Concat(d.minutesText.Take(2)).Concat(d.secondsText.Take(2)).Select(t => t.text)));	// 1:29 left (shown less a minute)
+			Assert.InRange(30 * 31 + Engine.Run(3600, () => d.nextButtonGO.activeSelf), 3550, 3600);	// two minutes in
+			Assert.False(d.timerPanel.activeSelf);
+			Assert.Equal("TEAMS ARE READY TO PLAY NEXT SESSION", d.bottomSummaryText.text);
 		}
 	}
 }

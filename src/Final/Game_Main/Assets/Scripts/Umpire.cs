@@ -481,6 +481,8 @@ public class Umpire : MonoBehaviour
                     Match.mmd.noOfOvers >= 2 && !TutorialManager.IsFTUEActive)
         {
             CutSceneManager.csm.addCutScene(HawkEyeCutScene.instance);
+            WagonWheelCutScene.instance.enabled = true;
+            CutSceneManager.csm.addCutScene(WagonWheelCutScene.instance);
         }
         #endregion
 
