@@ -82,27 +82,61 @@ namespace Host
 			ui.matchesPanel.SetActive(false);
 			ui.MatchesScrollRect = Node(ui.matchesPanel, "MatchList").transform;
 			Button(ui.matchesPanel.transform, "LiveMatchesBack", ui.backFromMatchesPanel);
-			// a match: its teams, name, date and result; its countdown (days, hours, minutes) and its state's buttons
-			var match = Engine.Prefab("LiveMatch");
+			ui.matchPrefab = LiveMatch("LiveMatch", ui.OnClickPlay, ui.onClickdeleteMatch, false);
+
+			// the special live events: the menu's button opens their screen, whose main part shows once the series came (else the part saying none came)
+			var spl = menu.splLiveModeScreen = Add<Animator>(canvas, "SplLiveModeScreen");
+			spl.gameObject.SetActive(false);
+			var sui = spl.gameObject.AddComponent<SplLiveSeriesUI>();
+			menu.splLiveModeButtonGo = Button(menu.mainmenuAnim, "SplLiveEvents", () => menu.showScreen(menu.splLiveModeScreen)).gameObject;
+			Node(spl.gameObject, "SplBackground");
+			var splMain = Node(spl.gameObject, "SplMain");
+			splMain.SetActive(false);
+			Node(spl.gameObject, "SplNoData");
+			sui.seriesScrollRect = Node(splMain, "SplSeriesList").transform;
+			sui.matchesScroll = Add<ScrollRect>(splMain, "SplMatches");
+			sui.MatchesScrollRect = Node(sui.matchesScroll.gameObject, "SplMatchList").transform;
+			// a series: its mark when chosen, its names and its dates
+			sui.eventPrefab = Engine.Prefab("SplSeries");
+			sui.eventPrefab.AddComponent<Button>().onClick.AddListener(sui.OnClickSeries);
+			Node(sui.eventPrefab, "Chosen");
+			var names = Node(sui.eventPrefab, "Names");
+			foreach (var n in new[] { "Name1", "Name2", "Name3" })
+				Add<Text>(names, n);
+			Add<Text>(sui.eventPrefab, "Dates");
+			sui.matchPrefab = LiveMatch("SplMatch", sui.OnClickPlay, sui.onClickdeleteMatch, true);
+		}
+
+		// a live match: its teams, name, date and result; its countdown (days, hours, minutes) and its state's buttons;
+		// a special event's match holds its countdown in a part of its own, beside its frame and icon
+		static GameObject LiveMatch(string name, UnityEngine.Events.UnityAction play, UnityEngine.Events.UnityAction delete, bool timerPart)
+		{
+			var match = Engine.Prefab(name);
 			var info = Add<CanvasGroup>(match, "Info").gameObject;
 			foreach (var n in new[] { "Flag1", "Flag2" })
 				Add<Image>(info, n);
 			foreach (var n in new[] { "Name", "Team1", "Team2", "Date", "Venue", "Result" })
 				Add<Text>(info, n);
 			var data = Add<CanvasGroup>(match, "Countdown").gameObject;
+			var timer = timerPart ? Node(data, "Timer") : data;
 			foreach (var n in new[] { "Days", "Hours", "Minutes" })
 			{
-				var d = Node(data, n);
+				var d = Node(timer, n);
 				for (int i = 0; i < 4; i++)
 					Add<Text>(d, n + i);
 			}
+			if (timerPart)
+			{
+				Node(data, "TimerFrame");
+				Node(data, "TimerIcon");
+			}
 			Add<Button>(data, "Locked");
 			Add<Button>(data, "Expired");
-			Button(data.transform, "PlayLive", ui.OnClickPlay);
+			Button(data.transform, "PlayLive", play);
 			Add<Text>(data, "EndsIn");
-			Button(data.transform, "ResumeLive", ui.OnClickPlay);
-			Button(data.transform, "DeleteLive", ui.onClickdeleteMatch);
-			ui.matchPrefab = match;
+			Button(data.transform, "ResumeLive", play);
+			Button(data.transform, "DeleteLive", delete);
+			return match;
 		}
 
 		// a row of option buttons made from a template with an image and a label

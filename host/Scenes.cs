@@ -32,6 +32,7 @@ namespace Host
 			var data = new GameObject("GameData");
 			data.AddComponent<AllPlayerData>();
 			data.AddComponent<AllTeamData>();
+			data.AddComponent<PlayerPrefCountry>();	// the country first offered, from the time zone
 			data.AddComponent<ServerDataConfigTeams>();
 			var nsdk = new GameObject("NSDK");
 			nsdk.SetActive(false);

@@ -90,11 +90,11 @@ namespace Game.Tests
 			{""Number"":3,""Name"":""1ST T20"",""Venue"":""MUMBAI"",""Team1"":""IND"",""Team2"":""AUS"",""Date"":""10-12-2026 5:00:00 PM"",""StartDate"":""10-12-2026 5:00:00 PM"",""EndDate"":""11-12-2026 5:00:00 PM"",""GameMode"":""T20""}]}]}";
 
 		// each shown match: its name, the button of its state, and its countdown (days, hours, minutes)
-		static string[] LiveMatches() => LiveEventsUI.instance.MatchesScrollRect.Cast<Transform>().Where(m => m.gameObject.activeSelf).Select(m =>
+		static string[] LiveMatches(Transform list = null) => (list ?? LiveEventsUI.instance.MatchesScrollRect).Cast<Transform>().Where(m => m.gameObject.activeSelf).Select(m =>
 		{
 			var c = m.GetChild(1);
 			return m.GetChild(0).GetChild(2).GetComponent<Text>().text + " " + c.Cast<Transform>().First(b => b.GetComponent<Button>() && b.gameObject.activeSelf).name + " "
-				+ c.GetChild(6).GetComponent<Text>().text + string.Concat(Enumerable.Range(0, 3).SelectMany(i => new[] { 2, 3 }.Select(j => c.GetChild(i).GetChild(j).GetComponent<Text>().text)));
+				+ c.GetChild(6).GetComponent<Text>().text + string.Concat(c.GetComponentsInChildren<Text>().Where(t => t.name[^1] is '2' or '3').Select(t => t.text));
 		}).ToArray();
 
 		[Fact]
@@ -141,6 +141,53 @@ namespace Game.Tests
 				api.Dispose();
 				StandInHosts.BaseUrl = hosts;
 			}
+		}
+
+		[Fact]
+		public void SpecialLiveMatchesAreListedFromTheLiveApiAndPlayed()
+		{
+			var api = new LiveApi.LiveApiServer();
+			var hosts = StandInHosts.BaseUrl;
+			api.Json["/1.0/Specialliveevent"] = @"{""serverTime"":""10-12-2026 6:00:00 PM"",""isSpecialLiveEventFeatureActive"":""true"",""specialLiveMatchesData"":[{""Name1"":""LEGENDS"",""Name2"":""CUP"",""Name3"":""2026"",
+				""StartDate"":""08-12-2026 9:00:00 AM"",""EndDate"":""20-12-2026 9:00:00 PM"",""liveMatch"":[
+				{""Name"":""OPENER"",""Team1"":""IND"",""Team2"":""PAK"",""Date"":""08-12-2026 9:00:00 AM"",""StartDate"":""08-12-2026 9:00:00 AM"",""EndDate"":""09-12-2026 9:00:00 AM"",""GameMode"":""T20""},
+				{""Name"":""FINAL"",""Team1"":""IND"",""Team2"":""ENG"",""Date"":""11-12-2026 8:30:00 PM"",""StartDate"":""11-12-2026 8:30:00 PM"",""EndDate"":""12-12-2026 8:30:00 PM"",""GameMode"":""ODI""},
+				{""Name"":""SEMI"",""Team1"":""IND"",""Team2"":""AUS"",""Date"":""10-12-2026 5:00:00 PM"",""StartDate"":""10-12-2026 5:00:00 PM"",""EndDate"":""11-12-2026 5:00:00 PM"",""GameMode"":""T20""}]}]}";
+			StandInHosts.BaseUrl = api.BaseUrl;
+			try
+			{
+				StartGame();
+				RunUntil(() => SplLiveSeriesData.instance.isSplEventsDataAvailable);
+				Press(GameObject.Find("SplLiveEvents").GetComponent<Button>());
+				var list = SplLiveSeriesUI.instance.MatchesScrollRect;
+				Assert.Equal(new[] { "SEMI PlayLive ENDS IN :002300", "FINAL Locked UNLOCKS IN :010230", "OPENER Expired ENDS IN :000000" }, LiveMatches(list));
+
+				Click(list.GetChild(0).Find("Countdown/PlayLive").GetComponent<Button>());
+				Press(GameObject.Find("TeamSelectionScreen/Next").GetComponent<Button>());
+				Press(GameObject.Find("GameSettingScreen/Play").GetComponent<Button>());
+				Engine.Run(30, () => Engine.LoadedScene == "GameSceneG");
+				Assert.Equal(("GameSceneG", "T20"), (Engine.LoadedScene, Match.mmd.gameMode.name));
+				Assert.Equal((AllTeamData.atd.getTeamFromShortName("IND"), AllTeamData.atd.getTeamFromShortName("AUS")), (Match.mmd.yourTeam, Match.mmd.opponentTeam));
+			}
+			finally
+			{
+				api.Dispose();
+				StandInHosts.BaseUrl = hosts;
+			}
+		}
+
+		// a one-shot timer counts the time the game was paused: one due in that time goes, a later one catches up
+		[Fact]
+		public void OneShotTimersCatchUpAfterAPause()
+		{
+			Engine.Reset();
+			var timers = new GameObject("OneShotTimerManager").AddComponent<OneShotTimerManager>();
+			timers.getNewTimer("bonus", 1);
+			timers.getNewTimer("chest", 60);
+			Engine.Broadcast("OnApplicationPause", true);
+			Thread.Sleep(1100);
+			Engine.Broadcast("OnApplicationPause", false);
+			Assert.Equal(new[] { "chest 1" }, timers.allTimers.Select(t => t.timerName + " " + t.passedTime));
 		}
 	}
 }

@@ -43,6 +43,7 @@ public class SplLiveSeriesData : MonoBehaviour {
 		isLastServerRequestDone = true;
 		isSplEventsDataAvailable = false;
 		isUserPlayingSplLiveMode = false;
+		StartCoroutine (getEventsData ());
 	}
 
 	public DateTime getTimeSinceLastRequest(){

@@ -43,15 +43,7 @@ public class TournamentManager : MonoBehaviour
 
 	public void saveCurrentTournamentConfig ()
 	{
-		//the teams are saved by their short names, by which the tournament screen finds them again
-		CurrentTournamentConfig c = currentTournamentConfig;
-		List<Team> teams = c.tournamentTeams;
-		Team user = c.userTeam;
-		c.tournamentTeams = teams.ConvertAll (t => new Team { teamName = t.teamName });
-		c.userTeam = new Team { teamName = user.teamName };
-		PlayerPrefs.SetString ("tempTour_" + c.name, JsonUtility.ToJson (c));
-		c.tournamentTeams = teams;
-		c.userTeam = user;
+		PlayerPrefs.SetString ("tempTour_" + currentTournamentConfig.name, JsonUtility.ToJson (currentTournamentConfig));
 		PlayerPrefs.SetString ("LastSelectedMatchIndex", currentTournamentConfig.currentMatchIndex.ToString ());
 		PlayerPrefs.Save ();
 	}

@@ -1,4 +1,5 @@
-// Part of the Unity engine stand-in: JsonUtility, handing on to Newtonsoft.Json with public and [SerializeField] fields only, as Unity does.
+// Part of the Unity engine stand-in: JsonUtility, handing on to Newtonsoft.Json with public and [SerializeField] fields only, as Unity does:
+// a field holding an engine object (UnityEngine.Object) is written as its {"instanceID"} and left as it was when read; lists and arrays are replaced when read.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,7 +24,31 @@ namespace UnityEngine
 			{
 				var p = base.CreateProperty(member, memberSerialization);
 				p.Readable = p.Writable = true;
+				Type item = p.PropertyType.IsArray ? p.PropertyType.GetElementType() : p.PropertyType.IsGenericType ? p.PropertyType.GetGenericArguments()[0] : null;
+				if (typeof(Object).IsAssignableFrom(p.PropertyType))
+					p.Converter = Reference.Instance;
+				else if (item != null && typeof(Object).IsAssignableFrom(item))
+					p.ItemConverter = Reference.Instance;
+				if (p.PropertyType != typeof(string) && typeof(System.Collections.IEnumerable).IsAssignableFrom(p.PropertyType))
+					p.ObjectCreationHandling = ObjectCreationHandling.Replace;
 				return p;
+			}
+		}
+		class Reference : JsonConverter
+		{
+			public static readonly Reference Instance = new Reference();
+			public override bool CanConvert(Type t) => typeof(Object).IsAssignableFrom(t);
+			public override void WriteJson(JsonWriter w, object value, JsonSerializer s)
+			{
+				w.WriteStartObject();
+				w.WritePropertyName("instanceID");
+				w.WriteValue((Object)value ? ((Object)value).GetInstanceID() : 0);
+				w.WriteEndObject();
+			}
+			public override object ReadJson(JsonReader r, Type t, object existing, JsonSerializer s)
+			{
+				r.Skip();
+				return existing;
 			}
 		}
 		static readonly JsonSerializerSettings settings = new JsonSerializerSettings { ContractResolver = new Fields(), ReferenceLoopHandling = ReferenceLoopHandling.Ignore };

@@ -1763,6 +1763,11 @@ public class LoadGameMenu : MonoBehaviour
                 Match.mmd.opponentTeam = teamDataArray[1];
             }
         }
+        else if (isSplLiveModeBtnClick)
+        {
+            Match.mmd.yourTeam = teamDataArray[yourTeamIndexSplLiveMode];
+            Match.mmd.opponentTeam = teamDataArray[opponentTeamIndexSplLiveMode];
+        }
         if (Prefences.p.IsSoundActive())
         {
             btnSound.GetComponent<AudioSource>().Play();

@@ -37,7 +37,8 @@ public class OneShotTimerManager : MonoBehaviour
     {
         JsonUtility.FromJsonOverwrite(PlayerPrefs.GetString("OneShotTimerManager-json", "{}"), this);
         DateTime currentTime = DateTime.Now;
-        TimeSpan timeSpentInclosed = pausedOn - currentTime;
+        TimeSpan timeSpentInclosed = currentTime - pausedOn;
+        UpdateWith((int)timeSpentInclosed.TotalSeconds);
     }
 
     float t;
