@@ -270,6 +270,7 @@ namespace Game.Tests
 		public void RunsAreTakenAndCancelledAndTheBatsmenEndAtTheRightCreases()
 		{
 			var inn = Play();
+			UnityEngine.Random.InitState(1);	// deliveries and strokes that keep the ball on the ground
 			var t = inn.battingTeam;
 			foreach (var runs in new[] { 1, 0 })
 			{
@@ -303,6 +304,7 @@ namespace Game.Tests
 		public void AFielderChasesAndThrowsTheKeeperTakesItAndStumpsARunOut()
 		{
 			var inn = Play();
+			UnityEngine.Random.InitState(1);	// a delivery and stroke that keep the ball on the ground
 			RunTo(() => inn.inningStates == "balldelivered_3" && BallInformationHolder.ballInfo.transform.position.z > 2);
 			Swipe(-100, -100);
 			RunTo("ballHitTravelling_5");
