@@ -23,7 +23,8 @@ namespace Host
 				var d = InningSummary.dayStatusInstance;
 				var t = Toss_Controller.instance;	// the toss: heads, and the first choice offered
 				if (t.coinSelectionScreen.activeInHierarchy) t.headBtn();
-				if (t.tossWonScreen.activeInHierarchy || t.tossLostScreen.activeInHierarchy) (t.tossWonScreen.activeSelf || t.lostScreenBattingBtn.activeSelf ? (Action)t.selectBattingBtn : t.selectBowlingBtn)();
+				if (t.tossWonScreen.activeInHierarchy || t.lostScreenBattingBtn.activeInHierarchy) t.selectBattingBtn();
+				else if (t.tossLostScreen.activeInHierarchy) t.selectBowlingBtn();
 				if (d.screenPanel.activeSelf) d.nextButton();	// the player reads the day's summary and goes on
 				if (i == null || i.isComplete || i.testSimulate || i.inningStates != "beginState_0" || CutSceneManager.csm.scenesAvailableToShow) return;
 				m.tillDayEnd = m.gameMode.mode == Mode.TEST;

@@ -22,18 +22,7 @@ namespace Game.Tests
 		// a quick match from the main menu, the player's side batting first or bowling
 		static Innings Play(bool userBats = true)
 		{
-			Host.Scenes.AutoPlay = false;
-			Application.LoadLevel(0);
-			Engine.Run(300, () => Engine.LoadedScene == "MainMenu");
-			Engine.Run(10);
-			foreach (var b in new[] { "QuickMatch", "Next", "Play" })
-			{
-				GameObject.Find(b).GetComponent<Button>().onClick.Invoke();
-				Engine.Step();
-			}
-			Engine.Run(30, () => Engine.LoadedScene == "GameSceneG");
-			Engine.Step();
-			MatchTests.Toss(userBats);
+			MatchTests.Load(false, userBats, "QuickMatch", "Next", "Play");
 			return Match.mmd.currentInnings;
 		}
 

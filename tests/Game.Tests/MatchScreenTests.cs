@@ -19,21 +19,7 @@ namespace Game.Tests
 			Host.Scenes.Register();
 		}
 
-		static void Play(bool autoPlay, params string[] buttons)
-		{
-			Host.Scenes.AutoPlay = autoPlay;
-			Application.LoadLevel(0);
-			Engine.Run(300, () => Engine.LoadedScene == "MainMenu");
-			Engine.Run(10);
-			foreach (var b in buttons)
-			{
-				GameObject.Find(b).GetComponent<Button>().onClick.Invoke();
-				Engine.Step();
-			}
-			Engine.Run(30, () => Engine.LoadedScene == "GameSceneG");
-			Engine.Step();
-			if (!autoPlay) MatchTests.Toss();
-		}
+		static void Play(bool autoPlay, params string[] buttons) => MatchTests.Load(autoPlay, true, buttons);
 
 		// the innings' opening cut scenes (squad, walk-in, score card) skipped
 		static void Skip()

@@ -18,7 +18,8 @@ namespace Game.Tests
 			Host.Scenes.Register();
 		}
 
-		static void Play(bool autoPlay, params string[] buttons)
+		// from the start, the menu's buttons pressed, to the game scene; without the auto-play, the toss taken with the player's side batting or bowling
+		internal static void Load(bool autoPlay, bool bat, params string[] buttons)
 		{
 			Host.Scenes.AutoPlay = autoPlay;
 			Application.LoadLevel(0);
@@ -31,9 +32,14 @@ namespace Game.Tests
 			}
 			Engine.Run(30, () => Engine.LoadedScene == "GameSceneG");
 			Engine.Step();
+			if (!autoPlay) Toss(bat);
+		}
+
+		static void Play(bool autoPlay, params string[] buttons)
+		{
+			Load(autoPlay, true, buttons);
 			if (!autoPlay)	// the innings' opening cut scenes (squad, walk-in) wait for the player: skipped
 			{
-				Toss();
 				CutSceneManager.csm.resetCutScenesAndManager(true);
 				CutSceneManager.csm.scenesAvailableToShow = false;
 			}
