@@ -128,6 +128,15 @@ namespace Host
 			rol.ROLBatsman = Rol<ROLBatsmanItem>(rol, "Batsmen");
 			rol.ROLBowler = Rol<ROLBowlerItem>(rol, "Bowlers");
 			Own<ROLBowlerItem>(rol.ROLBowler.listItemPrefab.transform.GetChild(0), "FieldPlan", b => b.openFieldPlan());
+			// a row's player: his stats dialog
+			Own<ROLBatsmanItem>(rol.ROLBatsman.listItemPrefab.transform.GetChild(0), "BatsmanInfo", b => b.showInfo());
+			Own<ROLBowlerItem>(rol.ROLBowler.listItemPrefab.transform.GetChild(0), "BowlerInfo", b => b.showInfo());
+			var psd = Prefab<PlayerStatsDialog>("PlayerStatsDialog");
+			psd.basicInfo = Grid(psd, "BasicInfo", 1, 6, 0);
+			psd.performanceStats = Grid(psd, "Performance", 3, 2, 1);
+			psd.strengthsWeaknesses = Grid(psd, "StrengthsWeaknesses", 3, 2, 0);
+			Button(psd, "PlayerStatsClose", () => InstantiatePlayerStatsDialog.instance.playerStatsDialog_Instance.closeButton());
+			Add<InstantiatePlayerStatsDialog>(dash, "PlayerStatsDialog").playerStatsDialogPrefab = psd.gameObject;
 			var fv = Add<FieldViewMainMenu>(ts.gameObject, "FieldView");
 			for (int i = 0; i < 12; i++)
 			{
@@ -163,6 +172,7 @@ namespace Host
 			var mpStore = Prefab<MPStoreScreen>("MpStore");
 			var packs = Add<StoreScrollView>(mpStore.mpStorePanel = Node(mpStore.gameObject, "MpStorePanel"), "MpCoinPacks");
 			packs.horizontalLayout = packs.gameObject.AddComponent<HorizontalLayoutGroup>();
+			packs.walletText = Add<Text>(packs.gameObject, "MpWallet");
 			packs.coinImages = new Sprite[3];
 			var pack = Prefab<IAPStoreItem>("MpCoinPack");
 			pack.texts = new[] { Add<Text>(pack.gameObject, "PackName"), Add<Text>(pack.gameObject, "Coins") };
@@ -170,6 +180,22 @@ namespace Host
 			packs.storeItem = pack.gameObject;
 			Button(mpStore, "MpStoreClose", () => MPStoreScreen.instance.hide());
 			Add<InstantiateMpStore>(dash, "MpStore").mpStorePrefab = mpStore.gameObject;
+
+			// a leaderboard's prize won (the rewards module's winner observer opens it): congratulations, the winner's form, thanks
+			var reward = Prefab<MpRewardPanelScreen>("MpRewardPanel");
+			reward._congratsPanel = Node(reward.gameObject, "Congrats");
+			reward._fillFormPanel = Node(reward.gameObject, "WinnerForm");
+			reward._thanksPanel = Node(reward.gameObject, "Thanks");
+			reward.user_nameIF = Add<InputField>(reward._fillFormPanel, "Name");
+			reward.emailIF = Add<InputField>(reward._fillFormPanel, "Email");
+			reward.contactNoIF = Add<InputField>(reward._fillFormPanel, "ContactNo");
+			reward.emailIF.contentType = InputField.ContentType.EmailAddress;
+			reward._fillFormPanel.SetActive(false);
+			reward._thanksPanel.SetActive(false);
+			Button(reward._congratsPanel.transform, "ClaimReward", () => MpRewardPanelScreen.instance.claimBtnClick());
+			Button(reward._fillFormPanel.transform, "SubmitReward", () => MpRewardPanelScreen.instance.submitBtnClick());
+			Button(reward, "RewardClose", () => MpRewardPanelScreen.instance.hide());
+			Add<InstantiateMpRewardPanel>(canvas, "MpRewardPanel").mpRewardPanelPrefab = reward.gameObject;
 
 			var bonus = Prefab<DailyBonus>("MpDailyBonus");
 			Button(bonus, "CollectBonus", () => DailyBonus.instance.CollectRewardsButton());

@@ -43,9 +43,29 @@ namespace Host
 			packs.storeItem = item;
 			packs.coinImages = new Sprite[3];
 			packs.horizontalLayout.transform.SetParent(packs.transform);
+			packs.walletText = Add<Text>(packs.gameObject, "Wallet");
 			Button(screen, "InventoryTab", sm.loadBuyInventoryScreen);
 			Button(screen, "CoinsTab", sm.loadBuyCoinsScreen);
 			sm.noAdsButton = Button(screen, "NoAds", sm.buyNoAds).gameObject;
+
+			// free coins, offered on the main menu and in the store: Facebook's sign-in, then its share and invite (signed out, only sign-in takes a press)
+			new GameObject("MyFBConsole").AddComponent<MyFBConsole>();
+			var free = Add<FreeCoinsPanel>(canvas, "FreeCoinsPanel");
+			foreach (var (g, text, name, click) in new (GameObject, Text, string, UnityEngine.Events.UnityAction)[] {
+				(free.fbLoginBtn, free.fbLoginBtnText, "FBLogin", free.FBLoginBtn), (free.fbLoginBtn2, null, "FBLogin2", free.FBLoginBtn),
+				(free.fbInviteBtn, free.fbInviteBtnText, "FBInvite", free.FBInviteBtn), (free.fbInviteBtn2, null, "FBInvite2", free.FBInviteBtn),
+				(free.fbShareBtn, free.fbShareBtnText, "FBShare", () => free.FBShareBtn("FreeCoins")), (free.fbShareBtn2, null, "FBShare2", () => free.FBShareBtn("FreeCoins")) })
+			{
+				g.name = name;
+				g.transform.SetParent(free.transform);
+				g.AddComponent<Button>().onClick.AddListener(click);
+				text?.transform.SetParent(g.transform);
+			}
+			Button(free, "FreeCoinsBack", free.backBtn);
+			free.gameObject.SetActive(false);
+			Button(menu.mainmenuAnim, "FreeCoins", free.Show);
+			sm.freeCoinsPanel = free.gameObject;
+			Button(screen, "GetFreeCoins", sm.getFreeCoinsBtn);
 		}
 	}
 }

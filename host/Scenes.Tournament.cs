@@ -40,6 +40,11 @@ namespace Host
 			var fixture = Engine.Prefab("Fixture").AddComponent<TournamentMatch>();
 			fixture.btn = Add<Button>(fixture.gameObject, "PlayFixture");
 			fixture.statusText = Add<Text>(fixture.btn.gameObject, "Status");
+			// a locked fixture's overlay, over the whole card, takes the taps that would reach its button
+			fixture.fadeImage = Add<Image>(fixture.gameObject, "LockOverlay").gameObject;
+			var fade = fixture.fadeImage.AddComponent<RectTransform>();
+			fade.anchorMin = Vector2.zero;
+			fade.anchorMax = new Vector2(1, 1);
 			ms.item = fixture.gameObject;
 			ms.winningCard = Engine.Prefab("Winning Card").AddComponent<TournamentMatch>().gameObject;
 			Button(ms, "TournamentReset", ms.resetTournamentConfig);

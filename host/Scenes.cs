@@ -146,18 +146,31 @@ namespace Host
 			Button(teams, "Next", menu.loadGameSetting);
 			Button(teams, "Back", menu.BacktoModeScreen);
 
+			// the match setup: a row each of the overs, difficulties and modes offered, and a button that steps each row on
 			var setup = menu.gameSettingAnim = Add<Animator>(canvas, "GameSettingScreen");
-			Button(setup, "Overs", menu.loadOverNxt);
-			Button(setup, "Difficulty", menu.loadDiffNxt);
-			Button(setup, "Mode", menu.loadGameModeNxt);
+			var gs = setup.gameObject.AddComponent<GameSettingScreen>();
+			gs.overLayout = Options(gs, "OverOptions");
+			gs.difficultyLayout = Options(gs, "DifficultyOptions");
+			gs.modeLayout = Options(gs, "ModeOptions");
+			Button(gs.overLayout, "Overs", menu.loadOverNxt).onClick.AddListener(gs.generateView);
+			Button(gs.difficultyLayout, "Difficulty", menu.loadDiffNxt).onClick.AddListener(gs.generateView);
+			Button(gs.modeLayout, "Mode", menu.loadGameModeNxt).onClick.AddListener(gs.generateView);
 			Button(setup, "Play", menu.loadToMainGame);
 			Button(setup, "Back", menu.backToTeamSel);
 
 			// the settings screen starts shown, as saved in the scene; the menu's Start shows the main screen instead
 			var settings = menu.currentlyVisible = menu.settingScreenAnim = Add<Animator>(canvas, "SettingScreen");
 			var prefab = Engine.Prefab("Settings");
-			prefab.AddComponent<Settings>();
-			Button(prefab.transform, "Sound", () => global::Settings.instance.onClickSound());
+			var st = prefab.AddComponent<Settings>();
+			System.Func<global::Settings> s = () => global::Settings.instance;
+			st.soundText = Add<Text>(Button(prefab.transform, "Sound", () => s().onClickSound()).gameObject, "SoundText");
+			st.musicText = Add<Text>(Button(prefab.transform, "Music", () => s().onClickMusic()).gameObject, "MusicText");
+			st.replayText = Add<Text>(Button(prefab.transform, "Replay", () => s().onClickReplay()).gameObject, "ReplayText");
+			st.controlsText = Add<Text>(Button(prefab.transform, "Controls", () => s().onClickControls()).gameObject, "ControlsText");
+			Button(prefab.transform, "Support", () => s().onClickSupport());
+			st.termsGO = Node(prefab, "Terms");
+			st.termsGO.SetActive(false);
+			Button(st.termsGO.transform, "CloseSupport", () => s().onClickCloseSupportPanel());
 			settings.gameObject.AddComponent<InstantiateSettingScreen>().settingScreenPrefab = prefab;
 			Button(settings, "Back", menu.backFromSettingsButton);
 

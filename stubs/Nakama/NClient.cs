@@ -65,6 +65,7 @@ namespace Nakama
             T result;
             try { result = NServer.Down ? throw Unreachable() : call(); }
             catch (NError e) { errback?.Invoke(e); return; }
+            finally { NServer.Save(); }
             callback?.Invoke(result);
             var pending = NServer.Pending;
             NServer.Pending = null;

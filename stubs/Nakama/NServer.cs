@@ -1,9 +1,12 @@
-// Stands in for the Nakama server behind the 0.10 client: users, storage, leaderboards, matchmaking and RPCs kept in process memory.
+// Stands in for the Nakama server behind the 0.10 client: users, storage, leaderboards, matchmaking and RPCs in process memory;
+// the users, their device ids, storage and leaderboards are kept between starts in a JSON file under GAME_DATA_DIR (Application.persistentDataPath).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace Nakama
@@ -14,10 +17,10 @@ namespace Nakama
         public static bool Down; // while set, the server cannot be reached: every call answers a ConnectFailure error
         public static long ClockOffsetMs; // how far the server's clock runs ahead of this machine's
         internal static long Now => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + ClockOffsetMs;
-        internal static readonly Dictionary<string, NSelf> Users = new();
-        internal static readonly Dictionary<string, string> Ids = new(); // "device:<id>" -> user id
-        internal static readonly Dictionary<string, NStorageData> Storage = new();
-        internal static readonly Dictionary<string, List<NLeaderboardRecord>> Leaderboards = new();
+        internal static Dictionary<string, NSelf> Users => Kept.Users;
+        internal static Dictionary<string, string> Ids => Kept.Ids; // "device:<id>" -> user id
+        internal static Dictionary<string, NStorageData> Storage => Kept.Storage;
+        internal static Dictionary<string, List<NLeaderboardRecord>> Leaderboards => Kept.Leaderboards;
         internal static readonly List<NClient> Connected = new();
         internal static readonly List<(string key, NClient client, string ticket)> Pool = new();
         internal static Action Pending;
@@ -26,16 +29,48 @@ namespace Nakama
         // A test plays the server's part of an RPC: handler(payload, userId) answers the result payload; an exception it throws answers an error.
         public static void RegisterRpc(string id, Func<string, string, string> handler) => rpcs[id] = handler;
 
+        class State
+        {
+            public Dictionary<string, NSelf> Users = new();
+            public Dictionary<string, string> Ids = new();
+            public Dictionary<string, NStorageData> Storage = new();
+            public Dictionary<string, List<NLeaderboardRecord>> Leaderboards = new();
+        }
+        static State state;
+        static string stateFile;
+        static string File => Path.Combine(UnityEngine.Application.persistentDataPath, "nakama-server.json");
+        // the state of the file under the current GAME_DATA_DIR: read when first used there
+        static State Kept { get { if (state == null || stateFile != File) Reload(); return state; } }
+
+        // As the server is found at a start of the game: its kept state read back, no client connected.
+        public static void Reload()
+        {
+            stateFile = File;
+            state = System.IO.File.Exists(stateFile) ? JsonConvert.DeserializeObject<State>(System.IO.File.ReadAllText(stateFile)) : new State();
+            Connected.Clear(); Pool.Clear(); Pending = null;
+        }
+
+        internal static void Save()
+        {
+            var json = JsonConvert.SerializeObject(Kept);
+            System.IO.File.WriteAllText(stateFile, json);
+        }
+
         public static void Reset()
         {
             Users.Clear(); Ids.Clear(); Storage.Clear(); Leaderboards.Clear(); Connected.Clear(); Pool.Clear(); rpcs.Clear();
             Pending = null; Down = false; ClockOffsetMs = 0;
+            Save();
         }
 
         // Server-side writes (as the server's own code does them); userId null is an object that the system owns.
         public static string WriteStorage(string bucket, string collection, string record, string userId, string value,
             StoragePermissionRead read = StoragePermissionRead.PublicRead, StoragePermissionWrite write = StoragePermissionWrite.OwnerWrite)
-            => Put(bucket, collection, record, userId, value, read, write).Version;
+        {
+            var version = Put(bucket, collection, record, userId, value, read, write).Version;
+            Save();
+            return version;
+        }
 
         public static string ReadStorage(string bucket, string collection, string record, string userId)
             => Storage.TryGetValue(Key(bucket, collection, record, userId), out var o) ? o.Value : null;
@@ -45,6 +80,7 @@ namespace Nakama
             if (!Leaderboards.TryGetValue(leaderboardId, out var lb)) Leaderboards[leaderboardId] = lb = new List<NLeaderboardRecord>();
             lb.RemoveAll(r => r.OwnerId == ownerId);
             lb.Add(new NLeaderboardRecord { LeaderboardId = leaderboardId, OwnerId = ownerId, Handle = handle, Score = score, Metadata = metadata });
+            Save();
         }
 
         public static void Notify(string userId, string subject, string content, long code)

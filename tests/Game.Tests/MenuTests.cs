@@ -78,6 +78,48 @@ namespace Game.Tests
 				Press("Back");
 			}
 		}
+
+		[Fact]
+		public void MusicReplaysAndControlsAreSetInTheSettingsAndKeptAcrossARestart()
+		{
+			Press("Settings");
+			Press("Music");
+			Press("Replay");
+			Press("Controls");
+			Press("Support");
+			Assert.True(Settings.instance.termsGO.activeInHierarchy);
+			Press("CloseSupport");
+			Press("Back");
+
+			PlayerPrefs.Reload();
+			Engine.Reset();
+			Host.Scenes.Register();
+			Application.LoadLevel(0);
+			Engine.Run(300, () => Engine.LoadedScene == "MainMenu");
+			Engine.Run(10);
+			Press("Settings");
+			var s = Settings.instance;
+			Assert.Equal(("OFF", "ON", "ADVANCE", false), (s.musicText.text, s.replayText.text, s.controlsText.text, s.termsGO.activeSelf));
+			Assert.Equal((false, true, true), (Prefences.p.IsMusicActive(), Prefences.p.IsReplayActive(), Prefences.p.hasAdvanceBattingControls()));
+		}
+
+		// the match setup's rows show what the step buttons chose, and a row's option picks it
+		[Fact]
+		public void TheMatchSetupRowsFollowTheStepButtonsAndPickOversDifficultyAndMode()
+		{
+			Press("QuickMatch");
+			Press("Next");
+			var rows = GameSettingScreen.instance;
+			Assert.Equal(Match.mmd.gameMode.defaultOverIndex, rows.overLayout.selectedIndex);
+			Press("Overs");
+			Assert.Equal(Array.IndexOf(Match.mmd.gameMode.allowedOvers, LoadGameMenu.overNo_), rows.overLayout.selectedIndex);
+			foreach (var row in new[] { rows.overLayout, rows.difficultyLayout, rows.modeLayout })
+				Array.FindLast(row.GetComponentsInChildren<Button>(), b => b.GetComponentInChildren<Text>() != null).onClick.Invoke();
+			var g = Match.mmd.gameMode;
+			Press("Play");
+			Engine.Run(30, () => Engine.LoadedScene == "GameSceneG");
+			Assert.Equal((g.allowedOvers[g.allowedOvers.Length - 1], "HARD", g.allowedModes[g.allowedModes.Length - 1]), (Match.mmd.noOfOvers, Match.mmd.difficulty, Match.mmd.gameMode.mode));
+		}
 	
 		// an unfinished quick match, kept as the umpire keeps it at the end of an over
 		static void SaveQuickMatch(string version)

@@ -17,6 +17,7 @@ namespace Game.Tests
 		public MpScreenTests()
 		{
 			Environment.SetEnvironmentVariable("GAME_PREFS_FILE", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json"));
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game-tests-").FullName);
 			PlayerPrefs.Reload();
 			Dispose();
 		}
@@ -139,6 +140,58 @@ namespace Game.Tests
 			Assert.Equal(bowlers, shown.Select(b => b.playerInfo.keyName));
 			Assert.Equal(9, shown[1].fieldPlanIndex);
 			Assert.Equal("PLAN 9", shown[1].fieldPlan.text);
+		}
+
+		// the next run of the game: the server's state read back from its file, the session and the team from it
+		[Fact]
+		public void ASecondStartRestoresTheSessionAndTheTeamAndStrategySavedOnTheServer()
+		{
+			StartGame(500);
+			CreateTeam("Goa Gladiators");
+			var (token, me) = (NkSessionMgr.mgr._session.Token, Me);
+			Press(LoadMPDashBoardScreen.instance.strategyBtn);
+			var order = Items<ROLBatsmanItem>(TeamStrategyScreen.instance.orderedData.ROLBatsman).Select(b => b.playerInfo.keyName).ToList();
+
+			NServer.Reload();
+			PlayerPrefs.Reload();
+			StartGame();
+			Assert.Equal((token, me), (NkSessionMgr.mgr._session.Token, Me));
+			Press("Multiplayer");
+			Assert.Equal("Goa Gladiators", LoadMPDashBoardScreen.instance.mpUserTeamText.text);
+			Press(LoadMPDashBoardScreen.instance.strategyBtn);
+			Assert.Equal(order, Items<ROLBatsmanItem>(TeamStrategyScreen.instance.orderedData.ROLBatsman).Select(b => b.playerInfo.keyName));
+		}
+
+		[Fact]
+		public void AStrategyRowsPlayerOpensHisStatsDialog()
+		{
+			StartGame(500);
+			CreateTeam("Surat Smashers");
+			Press(LoadMPDashBoardScreen.instance.strategyBtn);
+			var rol = TeamStrategyScreen.instance.orderedData;
+			foreach (var (row, button) in new (Component, string)[] { (Items<ROLBatsmanItem>(rol.ROLBatsman)[2], "BatsmanInfo"), (Items<ROLBowlerItem>(rol.ROLBowler)[0], "BowlerInfo") })
+			{
+				Press(row.transform.Find(button).GetComponent<Button>());
+				var dialog = InstantiatePlayerStatsDialog.instance.playerStatsDialog_Instance;
+				Assert.True(dialog.gameObject.activeInHierarchy);
+				var p = row is ROLBatsmanItem b ? b.playerInfo : ((ROLBowlerItem)row).playerInfo;
+				Assert.Equal("NAME : " + p.name, dialog.basicInfo.texts[0].texts[0].text);
+				Press("PlayerStatsClose");
+				Assert.False(dialog.gameObject.activeSelf);
+			}
+		}
+
+		// the rewards module tells that the player won a leaderboard's prize: the reward panel shows, its claim opens the winner's form
+		[Fact]
+		public void ALeaderboardPrizeWonOpensTheRewardPanelAndItsClaimTheForm()
+		{
+			StartGame();
+			new SydaTec.IsWinnerObserver().onSuccess("{\"Success\":true,\"Data\":[{\"campaignid\":7,\"frequency\":\"Weekly\",\"giftimage\":\"\",\"isclaimed\":false}]}");
+			var panel = MpRewardPanelScreen.instance;
+			Assert.True(panel.gameObject.activeInHierarchy);
+			Press("ClaimReward");
+			Assert.Equal((false, true), (panel._congratsPanel.activeSelf, panel._fillFormPanel.activeSelf));
+			Assert.Equal("7", PlayerPrefs.GetString("USER_WINNER_CAMPAIGN_ID"));
 		}
 
 		static string Me => NkSessionMgr.mgr.userId;

@@ -15,6 +15,7 @@ namespace Game.Tests
 	{
 		public MultiplayerTests()
 		{
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game-tests-").FullName);
 			NewDevice();
 			NServer.Reset();
 		}

@@ -27,6 +27,7 @@ namespace Game.Tests
 		public StoreTests()
 		{
 			Environment.SetEnvironmentVariable("GAME_PREFS_FILE", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json"));
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game-tests-").FullName);
 			PlayerPrefs.Reload();
 			Engine.Reset();
 			Host.Scenes.Register();
@@ -98,7 +99,7 @@ namespace Game.Tests
 			GoogleIAB.payNextPurchase();
 			Press("NoAds");
 			Assert.Equal(1000, MPWallet.instance._fetchMPWallet.walletAmount);
-			Assert.Equal("1000", StoreScrollView.instance.walletText.text);
+			Assert.Equal("1000", GameObject.Find("StoreScreen/CoinPacks/Wallet").GetComponent<Text>().text);
 			Assert.Equal("true", PlayerPrefs.GetString("removeads"));
 			Assert.Equal("removead", NAZARASDK.Analytics.events.Single(e => e.Key == "Store_IAP_Completed").Value["product_type"]);
 			Assert.Equal("inapp", appICE.events.Single(e => e.Key == "Store_Buy_Remove_Ads").Value["purchase_type"]);
@@ -118,6 +119,22 @@ namespace Game.Tests
 				Press("Store");
 				Assert.Equal(coins.ToString(), InventoryManagement.instance.coinsText.text);
 			}
+		}
+
+		// signed out of Facebook, the free coins offer only its sign-in, which answers no account and so counts no log-in
+		[Fact]
+		public void FreeCoinsAreOfferedInTheStoreAndSignedOutOnlyFacebooksSignInIsOpen()
+		{
+			Open();
+			Press("Store");
+			Press("GetFreeCoins");
+			var free = FreeCoinsPanel.instance;
+			Assert.True(free.gameObject.activeInHierarchy);
+			Assert.Equal((true, false, false), (free.fbLoginBtn.GetComponent<Button>().interactable, free.fbInviteBtn.GetComponent<Button>().interactable, free.fbShareBtn.GetComponent<Button>().interactable));
+			Press("FBLogin");
+			Assert.False(PlayerPrefs.HasKey("IsFirstFBLogin"));
+			Press("FreeCoinsBack");
+			Assert.False(free.gameObject.activeSelf);
 		}
 
 		[Fact]

@@ -62,7 +62,12 @@ namespace Game.Tests
 			Press(GameObject.Find("TournamentNext").GetComponent<Button>());
 			Assert.Equal(new[] { "PAKISTAN PLAY", "AUSTRALIA LOCKED", "ENGLAND LOCKED" }, Fixtures().Take(3));
 
-			Press(TournamentMatchSelectionScrollView.instance.gridLayout.GetComponentsInChildren<TournamentMatch>()[0].btn);
+			// a locked fixture's overlay keeps the tap from its button
+			var fixtures = TournamentMatchSelectionScrollView.instance.gridLayout.GetComponentsInChildren<TournamentMatch>();
+			Press(fixtures[1].btn);
+			Engine.Run(30);
+			Assert.Equal("MainMenu", Engine.LoadedScene);
+			Press(fixtures[0].btn);
 			Engine.Run(30, () => Engine.LoadedScene == "GameSceneG");
 			Assert.Equal("GameSceneG", Engine.LoadedScene);
 			Assert.Equal(("IND", "PAK", 5), (Match.mmd.yourTeam.teamName, Match.mmd.opponentTeam.teamName, Match.mmd.noOfOvers));
