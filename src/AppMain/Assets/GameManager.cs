@@ -1,8 +1,9 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using simulation;
 
-//runs the match scene: opens a new match with the coin toss, starts the match once it is over, then each frame plays the queued cut scenes or, when none is queued, the match
+//runs the match scene: opens a new match with the coin toss (a chase with its made-up first innings), starts the match once it is over, then each frame plays the queued cut scenes or, when none is queued, the match
 public class GameManager : MonoBehaviour {
 	public static GameManager gm;
 	public string currentState;
@@ -24,8 +25,21 @@ public class GameManager : MonoBehaviour {
 		matchTime = DateTime.Now;
 		PlayerGOholder.pp.generatePlayers ();
 		//a resumed match goes on as it was saved
-		if (!SaveMode.instance.isUserPlayingSaveMode)
+		if (SaveMode.instance.isUserPlayingSaveMode)
+			return;
+		Match m = Match.mmd;
+		//no toss: a chase is batted against a made-up first innings, and a challenge's sender bats first (that innings is his challenge)
+		if (m.gameMode.mode == Mode.CHASETARGET) {
+			m.target = (int)(SimulationTargets.runRateBattingWRTDayOvers.getValue (m.noOfOvers) * m.noOfOvers);
+			m.wicketsLost = (int)(SimulationTargets.fowRateWRTDayOvers.getValue (m.noOfOvers) * m.noOfOvers);
+			m.fakeData = new FakeData ();
+			m.fakeData.generateFakeData (m.target, m.noOfOvers, m.wicketsLost);
+			m.userBatsFirst = true;
+		} else if (m.isMultiplayerMatch && m.rcbChallengeData.state == "draft") {
+			m.userBatsFirst = true;
+		} else {
 			CutSceneManager.csm.addCutScene (TossCutScene.instance);
+		}
 	}
 
 	void Update () {

@@ -61,12 +61,11 @@ public class SnappScrollingVertical : MonoBehaviour
 		select (selectedPanID + 1);
 	}
 
+	//at either end the list stays put and reports the end item, so that the screen's selection follows the list
 	void select (int id)
 	{
-		if (id < 0 || id >= items.Length)
-			return;
-		selectedPanID = id;
+		selectedPanID = Mathf.Clamp (id, 0, items.Length - 1);
 		tempAdjustments ();
-		onSelected (id);
+		onSelected (selectedPanID);
 	}
 }

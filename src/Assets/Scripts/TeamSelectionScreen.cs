@@ -52,7 +52,7 @@ public class TeamSelectionScreen : MonoBehaviour
         ssvYourTeam.tempAdjustments();
         ssvOpponentTeam.tempAdjustments();
          yourTeamSelectedID = 0;
-        opponentTeamSelectedID = 0;
+        opponentTeamSelectedID = 1;
 
         defaultYourIndex =  LoadGameMenu.instance.getTeamIndex(MlAppConfig.config.defaultYourTeam);
         defaultOppoIndex = LoadGameMenu.instance.getTeamIndex(MlAppConfig.config.defaultOpptTeam);

@@ -15,7 +15,7 @@ public class GameMode {
 
 	public static GameMode quick = create ("QUICK", new Mode[] { Mode.FULLGAME, Mode.CHASETARGET }, new int[] { 2, 5, 10 }, new int[] { 1, 1, 2 });
 	public static GameMode tournamentBlitz = create ("TOURNAMENT", new Mode[] { Mode.FULLGAME }, new int[] { 2, 5, 10 }, new int[] { 1, 1, 2 });
-	public static GameMode t20 = create ("T20", new Mode[] { Mode.T20 }, new int[] { 20 }, new int[] { 4 });
+	public static GameMode t20 = create ("T20", new Mode[] { Mode.FULLGAME }, new int[] { 20 }, new int[] { 4 });
 	public static GameMode oneDay = create ("ONE DAY", new Mode[] { Mode.FULLGAME }, new int[] { 50 }, new int[] { 10 });
 	public static GameMode testMatch = create ("TEST", new Mode[] { Mode.TEST }, new int[] { 90 }, new int[] { 90 }, new int[] { 200 });
 	public static GameMode multiplayer = create ("MULTIPLAYER", new Mode[] { Mode.FULLGAME, Mode.FULLGAME }, new int[] { 2, 5 }, new int[] { 1, 1 });

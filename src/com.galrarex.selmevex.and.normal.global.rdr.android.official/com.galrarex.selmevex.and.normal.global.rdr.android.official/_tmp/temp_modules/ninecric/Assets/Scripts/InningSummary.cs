@@ -526,6 +526,7 @@ public class InningSummary : MonoBehaviour {
 					BeltarixSDKML.instance.adLocation = "inningSummary";
 					BeltarixSDKML.instance.adType = "video";
 					BeltarixSDKML.instance.ShowVideoAds ();
+					calculateForEvents (innings);
 					Adscalls.instance.FIRST_Test_Match_Inning ("N/A", whichInning.ToString (), whichDay.ToString (), totalRuns.ToString (), totalOvers.ToString (), difficulty, playerTeam, aiTeam);
 				}
 				showVideoAdOnInningEnd = true;
