@@ -28,7 +28,7 @@ namespace Game.Tests
 
 		[Theory]
 		[InlineData("QuickMatch", 5, Mode.CHASETARGET)]
-		[InlineData("T20", 20, Mode.T20)]
+		[InlineData("T20", 20, Mode.FULLGAME)]
 		[InlineData("ODI", 50, Mode.FULLGAME)]
 		[InlineData("Test", 90, Mode.TEST)]
 		public void AMatchIsSetUpOnTheMenuAndTheGameSceneStartsWithIt(string matchButton, int overs, Mode mode)
@@ -89,7 +89,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ASavedMatchIsDiscardedOrResumedAndOneFromAnOlderVersionIsDropped()
+		public void ASavedMatchFromAnOlderVersionIsDroppedAndOneNotWantedIsDiscarded()
 		{
 			var modal = ModalPanel.Instance();
 			SaveQuickMatch("0.9");
@@ -107,15 +107,43 @@ namespace Game.Tests
 			Assert.False(RSManager.ContainsKey(SaveMode.QuickMatchUniqueKey));
 			Assert.False(PlayerPrefs.HasKey(SaveMode.QuickMatchUniqueKey + "_info"));
 			Assert.True(TeamSelectionScreen.instance.gameObject.activeInHierarchy);
-			Press("Back");
+		}
 
-			SaveQuickMatch(Application.version);
+		// the first innings batted ball by ball (12 singles), quit on its summary by the pause menu; a new start resumes it there
+		[Fact]
+		public void AQuickMatchQuitAfterItsFirstInningsIsResumedWithItsScoreAndPlayedOnToItsResult()
+		{
 			Press("QuickMatch");
-			Press("yesButton");
+			Press("Next");
+			Press("Play");
 			Engine.Run(30, () => Engine.LoadedScene == "GameSceneG");
-			Assert.Equal("GameSceneG", Engine.LoadedScene);
+			Engine.Step();
+			MatchTests.Toss();
+			MatchModeTests.Skip();
+			while (!Match.mmd.currentInnings.isComplete) MatchModeTests.Ball(1);
+			Engine.Step();
+			Press("Pause");
+			Press("saveAndQuitBtn");
+			Engine.Run(300, () => Engine.LoadedScene == "MainMenu");
+
+			Engine.Reset();
+			Host.Scenes.Register();
+			Application.LoadLevel(0);
+			Engine.Run(300, () => Engine.LoadedScene == "MainMenu");
+			Engine.Run(10);
+			Press("QuickMatch");
+			Assert.Equal("You have an unfinished game!\nAUS v IND : AUS 0/0 (TRG :13)\nWould you like to continue?", ModalPanel.Instance().questionText.text);
+			Press("yesButton");
+			Engine.Run(30, () => InningSummary.instance?.screenPanel.activeSelf == true);
+			var m = Match.mmd;
 			Assert.True(SaveMode.instance.isUserPlayingSaveMode);
-			Assert.True(RSManager.ContainsKey(SaveMode.QuickMatchUniqueKey));
+			Assert.Equal("YOU NEED TO DEFEND A TOTAL OF 12 RUNS TO WIN ", InningSummary.instance.matchSummary.text);
+			Assert.Equal((1, "12/0 (2.0)"), (m.currentInnings.inningIndex, m.allInnings[0].overManager.totalRuns + "/" + m.allInnings[0].wicketsFallen + " (" + m.allInnings[0].overManager.oversStatusString() + ")"));
+			InningSummary.instance.nextButton();	// the summary's Next
+			Engine.Step();
+			MatchModeTests.Skip();
+			while (!MatchSummary.ms.screenPanel.activeSelf && m.currentInnings.overManager.overs.Count <= 2) MatchModeTests.Ball(0);
+			Assert.Equal(("YOU WON", "YOU HAVE WON THE MATCH BY 12 RUNS"), (MatchSummary.ms.upperMessage.text, MatchSummary.ms.matchSummary.text));
 		}
 
 		[Theory]

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using simulation;
 
-//runs the match scene: opens a new match with the coin toss (a chase with its made-up first innings), starts the match once it is over, then each frame plays the queued cut scenes or, when none is queued, the match
+//runs the match scene: opens a new match with the coin toss (a chase with its made-up first innings instead), starts the match once it is over, then each frame plays the queued cut scenes or, when none is queued, the match
 public class GameManager : MonoBehaviour {
 	public static GameManager gm;
 	public string currentState;
