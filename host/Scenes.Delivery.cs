@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 namespace Host
 {
@@ -40,9 +41,19 @@ namespace Host
 			ball.gameObject.AddComponent<Rigidbody>();
 			Get<BallDeliverer>().ball = ball.transform;
 			Add(root, "BallDustParticle", typeof(BallDustParticle));
-			// the field radar shown to the bowling side
-			Get<FieldView>().selector.AddComponent<UnityEngine.UI.Image>();
-			Get<FieldView>().fldSelectorOrigin.AddComponent<UnityEngine.UI.GraphicRaycaster>();
+			// the field radar shown to the bowling side; tapped, it opens the field editor: its markers, the presets in turn, a field set by hand, apply
+			var fv = Get<FieldView>();
+			fv.selector.AddComponent<UnityEngine.UI.Image>();
+			fv.fldSelectorOrigin.AddComponent<UnityEngine.UI.GraphicRaycaster>();
+			for (int i = 0; i < 16; i++) fv.fldSelectorOrigin.transform.GetChild(i).gameObject.AddComponent<UnityEngine.UI.Image>();
+			fv.fieldName.AddComponent<UnityEngine.UI.Text>();
+			foreach (var g in new[] { fv.preField, fv.nxtField, fv.presetbtn, fv.manualbtn }) g.transform.SetParent(fv.allButtons.transform);
+			Button(fv.radarRoot.transform, "zoomOutRadar", fv.zoomOutRadar);
+			Button(fv.preField.transform, "changeFieldPre_", fv.changeFieldPre_);
+			Button(fv.nxtField.transform, "changeFieldNext_", fv.changeFieldNext_);
+			Button(fv.presetbtn.transform, "onClickPreset", fv.onClickPreset);
+			Button(fv.manualbtn.transform, "onClickManual", fv.onClickManual);
+			Button(fv.selectbtn.transform, "zoomInRadar", fv.zoomInRadar).gameObject.AddComponent<UnityEngine.UI.Text>();	// labelled APPLY, or CLOSE
 			var bm = Get<BattingManager>();
 			At(bm.battingPosition, 0.3f, 0, 9.3f); At(bm.resetPositionForBatsman, 0.3f, 0, 9.3f);
 			bm.actual.SetParent(bm.battingPosition);
@@ -83,6 +94,15 @@ namespace Host
 				At(shot.cube, 0.3f, 0.5f, 8.3f);
 				return shot;
 			}).ToArray();
+			// the special shots (each named as its field), taken on their buttons (the game sets the swipe): how high each goes
+			foreach (var (t, lo, hi) in new[] { (typeof(HelicopterShot), 20f, 40f), (typeof(ReverseShot), 0f, 5f), (typeof(ScoopShot), 25f, 45f), (typeof(UpperCutShot), 15f, 35f) })
+			{
+				var f = typeof(ShotSelector).GetField(char.ToLower(t.Name[0]) + t.Name.Substring(1));
+				var shot = (ShotBase)Add(ss.gameObject, f.Name, t);
+				(shot.shotName, shot.minElevation, shot.maxElevation, shot.maxForce) = (t.Name, lo, hi, 1);
+				At(shot.cube, 0.3f, 0.5f, 8.3f);
+				f.SetValue(ss, shot);
+			}
 			// the bowling side's controls: swing dial then speed meter (one button, tapped twice), bowling side, special balls
 			var bu = Get<BowlingUser>();
 			var cam = Get<CamManager>().gamePlayCam;	// behind the bowler, down the pitch
@@ -94,16 +114,18 @@ namespace Host
 			var sb = Add<SpecialBallPanel>(root, "SpecialBallPanel");
 			foreach (var n in new[] { "googly", "flipper", "carrom", "doosra", "yorker", "reverseSwing" })
 				Button(sb, n + "Btn", () => typeof(SpecialBallPanel).GetMethod(n + "Btn").Invoke(sb, null));
-			// the next bowler's card: a row for each bowler (tapped: its buttonPressed), Next
+			// the next bowler's card: a row for each bowler (tapped: the tapped row's buttonPressed), Next, shown with the card
 			var card = Add<BowlerSelectionCard>(root, "BowlerSelectionCard");
-			var row = Add<BowlerSelectionCardItem>(card.gameObject, "Bowler");
+			card.animator.transform.SetParent(card.transform);
+			var row = Add<BowlerSelectionCardItem>(card.animator.gameObject, "Bowler");
 			row.gameObject.AddComponent<RectTransform>();
 			row.gameObject.AddComponent<UnityEngine.UI.Image>();
+			row.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(() => EventSystem.current.currentSelectedGameObject.GetComponent<BowlerSelectionCardItem>().buttonPressed());
 			for (int i = 0; i < 6; i++) Add<UnityEngine.UI.Text>(row.gameObject, "Text" + i);
 			row.selected = row.unSelected = new Color[7];
 			card.playerSCItem = new BowlerSelectionCardItem[11];
 			card.playerSCItem[0] = row;
-			card.nextButtonGO = Button(card, "Next", card.nextButton).gameObject;
+			card.nextButtonGO = Button(card.animator, "Next", card.nextButton).gameObject;
 			// the batting squad: a row for each of the eleven (name, type, age; tapped to pick the striker or the non-striker)
 			var squad = Add<PlayerAssign>(root, "PlayerAssign");
 			squad.pal = new PlayerSelectionBtn[11];
@@ -130,10 +152,16 @@ namespace Host
 			a.transform.SetParent(p.transform, false);
 			a.gameObject.AddComponent<AnimationEventReciever>();
 			foreach (var h in new[] { p.ballingHandPosition, p.animationBallTransform }) { h.SetParent(p.transform, false); h.localPosition = new Vector3(0.3f, 1.2f, 0.4f); }	// his hand
-			// his bat's face, a hand's width either side of his stance
+			// his bat's face, a hand's width either side of his stance, its toe 0.1 m up: a ball met at the face (or up to 0.05 m past an edge, as
+			// the game takes it) has its centre higher than its radius (0.03 m), where the game's flight after the hit starts and lands
 			p.bf = Add<BatFace>(p.gameObject, "BatFace");
 			p.bf.transform.localPosition = Vector3.zero;
-			foreach (var (e, x, y) in new[] { (p.bf.topEdge, -0.5f, 1f), (p.bf.botEdge, 0.5f, 0.05f) }) { e.SetParent(p.bf.transform); e.localPosition = new Vector3(x, y, 0); }
+			foreach (var (e, x, y) in new[] { (p.bf.topEdge, -0.5f, 1f), (p.bf.botEdge, 0.5f, 0.1f) }) { e.SetParent(p.bf.transform); e.localPosition = new Vector3(x, y, 0); }
+			// his body (the game turns it on for the striker): legs a stride apart along the crease, in front of his stumps, up to his shoulders
+			var body = p.playerCollider.transform;
+			body.gameObject.tag = "BatsmanCollider";
+			body.SetParent(p.transform, false);
+			(body.localPosition, body.localScale) = (new Vector3(0, 0.75f, 0), new Vector3(0.8f, 1.5f, 0.3f));
 			var t = a.transitions;
 			// the bowler's run-up for his action, the ball leaving his hand (the throw event) after it, then back to his mark
 			foreach (var act in new[] { BowlingAction.spinLeft, BowlingAction.spinRight, BowlingAction.fastLeft, BowlingAction.fastRight, BowlingAction.sfastLeft, BowlingAction.sfastRight })

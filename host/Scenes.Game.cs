@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.Events;
 
 namespace Host
 {
@@ -49,7 +50,7 @@ namespace Host
 			typeof(CutSceneManager), typeof(EmptyCutScene), typeof(TossCutScene), typeof(StadiumCutScene), typeof(TeamWalkinCutScene), typeof(BatSelectionCutscene), typeof(BowlerSelectionCutScene),
 			typeof(BattingScoreCardCutScene), typeof(BowlingScorecardCutScene), typeof(CurrentBatsmanStatsCutScene), typeof(CurrentBolwerStatsCutScene), typeof(CurrentBatsman50Or100),
 			typeof(WalkinBatsmanCutScene), typeof(WalkoutBatsmanCutScene), typeof(InningOverCutScene), typeof(InningDayCutScene), typeof(TargetCutScene), typeof(HawkEyeCutScene), typeof(WagonWheelCutScene), typeof(PlayServicesScript),
-			typeof(BattingScorecard), typeof(BowlingScoreCard), typeof(ModalPanel),
+			typeof(BattingScorecard), typeof(BowlingScoreCard), typeof(ModalPanel), typeof(ManualFielding),
 		};
 
 		static void GameSceneObjects()
@@ -59,6 +60,7 @@ namespace Host
 			data.name = "MatchMakingData";
 			for (int i = 1; i <= 4; i++)
 				if (data.transform.Find("OverManagerForInning" + i) == null) Add(data, "OverManagerForInning" + i, typeof(OverManagement));
+			new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
 			var root = new GameObject("GameScene");
 			root.SetActive(false);
 			foreach (var t in gameScene) Add(root, t.Name, t);
@@ -109,7 +111,7 @@ namespace Host
 			Button(Get<BattingScorecard>().animator, "ScoreCardNext", Get<BattingScorecard>().nextButton);
 			Button(Get<BowlingScoreCard>().animator, "ScoreCardNext", Get<BowlingScoreCard>().nextButton);
 			Get<PauseMenu>().gameObject.AddComponent<CanvasGroup>();
-			Get<ModalPanel>().modalPanelObject.SetActive(false);
+			ScreenButtons(root);
 			Get<ShadowMaker>().gameObject.AddComponent<MeshRenderer>();
 			foreach (var p in PlayerGOholder.pp.yourPlayers.Concat(PlayerGOholder.pp.oppPlayers))	// each player's blob shadow, put under the batsman's feet
 				if (!p.GetComponentInChildren<ShadowMaker>(true)) Add(p.gameObject, "Shadow", typeof(ShadowMaker)).gameObject.AddComponent<MeshRenderer>();
@@ -121,6 +123,44 @@ namespace Host
 			DeliveryObjects(root);
 			Get<BallDeliverer>().ball.gameObject.AddComponent<RecordElement>();	// the replay's recorded objects
 			root.SetActive(true);
+		}
+
+		// the buttons of the pause menu, the auto-play screen, the innings' and the match's summaries and the dialog, each named after the
+		// method that it calls and shown with its panel
+		static void ScreenButtons(GameObject root)
+		{
+			T Get<T>() => root.GetComponentsInChildren<T>(true)[0];
+			void In(GameObject parent, params GameObject[] gs) { foreach (var g in gs) g.transform.SetParent(parent.transform); }
+			void On(GameObject parent, params UnityAction[] clicks) { foreach (var c in clicks) Button(parent.transform, c.Method.Name, c); }
+			var pm = Get<PauseMenu>();
+			In(pm.pausePanel, pm.simulationBtnGrp);
+			In(pm.simulationBtnGrp, pm.autoPlayButtonGO, pm.declareButtonGO);
+			On(pm.pausePanel, pm.resumeBtn, pm.restartBtn, pm.toggleCameraBtn, pm.saveAndQuitBtn, pm.mainMenuBtn, pm.showBattingScreCardBtn, pm.showBowlingScoreCardBtn, pm.returnFromSubScreen);
+			On(pm.autoPlayButtonGO, pm.autoPlayBtn);
+			On(pm.declareButtonGO, pm.declareBtn);
+			var ap = Get<AutoPlayScreen>();
+			In(ap.parentPanel, ap.autoPlay10ButtonGO, ap.autoPlayDayButtonGO);
+			On(ap.autoPlay10ButtonGO, ap.autoPlay10Button);
+			On(ap.autoPlayDayButtonGO, ap.autoPlayDayButton);
+			On(ap.parentPanel, ap.backButton);
+			ap.parentPanel.SetActive(false);
+			foreach (var s in root.GetComponentsInChildren<InningSummary>(true))	// the innings' summary, and the day's with a Test's break
+			{
+				In(s.screenPanel, s.nextButtonGO, s.homeBtnGO, s.timerPanel);
+				On(s.nextButtonGO, s.nextButton);
+				On(s.homeBtnGO, s.homeBtn);
+				On(s.timerPanel, s.resmueNowBtn);
+			}
+			var ms = Get<MatchSummary>();
+			In(ms.screenPanel, ms.nextButtonGO);
+			On(ms.nextButtonGO, ms.nextButton);
+			var modal = Get<ModalPanel>();	// as the menu's: yes, no and close inside the dialog, each with its label
+			foreach (var (b, t) in new[] { (modal.yesButton, modal.yesButtonText), (modal.noButton, modal.noButtonText), (modal.closeButton, null) })
+			{
+				b.transform.SetParent(modal.modalPanelObject.transform);
+				t?.transform.SetParent(b.transform);
+			}
+			modal.modalPanelObject.SetActive(false);
 		}
 
 		// the scene's links: a field of one of the game's components names the scene's single manager of that type, else its own child

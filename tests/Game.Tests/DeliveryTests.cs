@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -60,7 +61,13 @@ namespace Game.Tests
 			return row.p;
 		}
 		static void Frames(int n) => RunTo(() => n-- <= 0);
-		static void Press(string name) => GameObject.Find(name).GetComponent<Button>().onClick.Invoke();
+		static void Press(string name) => Press(GameObject.Find(name).GetComponent<Button>());
+		// a tap selects the button, as Unity's input does, then runs its listeners
+		static void Press(Button b)
+		{
+			EventSystem.current.SetSelectedGameObject(b.gameObject);
+			b.onClick.Invoke();
+		}
 
 		// where the bowler's action lets the ball go: its own release point, moved across with the run-up when he bowls from the other side
 		static Vector3 Release(BowlingAction a) => ((Transform)typeof(StdPositions).GetField("ReleasePos_" + a.actionName + "_RightSide").GetValue(StdPositions.s)).position
@@ -110,7 +117,7 @@ namespace Game.Tests
 			Assert.False(inn.isAIBowling);
 			RunTo(() => BowlerSelectionCard.bosc.animator.gameObject.activeSelf);
 			var row = BowlerSelectionCard.bosc.playerSCItem.First(r => r.player != null && r.player.info.isRightHandedBowler && !r.player.info.ability.isSpinBowler);
-			row.buttonPressed();
+			Press(row.GetComponent<Button>());
 			Press("Next");
 			RunTo(() => inn.executedStartBowling);	// the bowling controls up
 			Frames(1);
@@ -200,6 +207,75 @@ namespace Game.Tests
 			}
 		}
 
+		// The player takes a helicopter shot (the last in his inventory) and swipes as the ball comes: the game plays that stroke, straight back
+		// past the bowler and lofted, and the ball's runs reach the score
+		[Fact]
+		public void AHelicopterShotTakenOnItsButtonIsPlayedToItsResult()
+		{
+			var inn = Play();
+			RunTo("bowlerRuning_2");
+			InventoryData.instance.helicopters = 1;
+			Press("HelicopterShot");
+			Assert.Equal(0, PlayerPrefs.GetInt("helicopters"));
+			RunTo(() => inn.inningStates == "balldelivered_3" && BallInformationHolder.ballInfo.transform.position.z > 0);
+			Swipe(100, 0);
+			RunTo("ballHitTravelling_5");
+			Assert.Same(ShotSelector.ss.helicopterShot, ShotSelector.ss.maxScoreShot);
+			var v = BallInformationHolder.ballInfo.ForceVelocityChange;
+			Assert.True(v.z < 0 && Mathf.Abs(v.x) < -v.z / 5 && v.y > 0, v.ToString());
+			var bc = BallInformationHolder.ballInfo.ballchar;
+			RunTo("beginState_0");
+			Assert.True(bc.isStruckByBat);
+			Assert.Equal(bc.getScore(), inn.overManager.totalRuns);
+			Assert.Same(bc, inn.overManager.lastBall);
+		}
+
+		// The player leaves the AI bowler's balls alone: one pitching in line strikes his pads in front of the stumps, and the umpire gives him out LBW
+		[Fact]
+		public void ABallLeftThatWouldHitTheStumpsStrikesThePadsAndIsOutLbw()
+		{
+			var inn = Play();
+			UnityEngine.Random.InitState(17);	// the AI's deliveries: one of the first few straight at the stumps
+			var striker = inn.battingTeam.currentBatsman;
+			bool outPop = false;
+			for (int i = 0; i < 8 && !striker.isOut; i++) { RunTo("balldelivered_3"); RunTo("beginState_0", () => outPop |= UmpireDecisionPops.instance.outPop.activeSelf); }
+			var bc = striker.deliveryWhichGotUOut;
+			Assert.Equal(OUT_TYPE.LBW, bc?.outType);
+			Assert.True(outPop && !bc.isStruckByBat);
+			Assert.Equal(new[] { bc }, inn.overManager.fowDeliveries);
+		}
+
+		// The bowling side's player opens the field editor from the radar, steps to the next preset field and applies it: his fielders take
+		// it at once, and it stays for the next ball
+		[Fact]
+		public void AFieldChosenInTheEditorIsTheFieldForTheNextBall()
+		{
+			var inn = Play(false);
+			RunTo(() => BowlerSelectionCard.bosc.animator.gameObject.activeSelf);
+			Press(BowlerSelectionCard.bosc.playerSCItem.First(r => r.player != null).GetComponent<Button>());
+			Press("Next");
+			RunTo(() => inn.executedStartBowling);
+			Frames(1);
+			var fm = FieldManager.fm;
+			int before = fm.activeIndex;
+			Press("zoomOutRadar");
+			Press("changeFieldNext_");
+			Press("zoomInRadar");
+			var field = fm.fieldArrangements[FieldView.instance.arrangementIndex];
+			Assert.NotEqual(before, fm.activeIndex);
+			Assert.Same(field, fm.currentArrangement);
+			Frames(7);
+			Press("SpinSwing");
+			Frames(12);
+			Press("SpinSwing");
+			RunTo("balldelivered_3");
+			RunTo(() => inn.inningStates == "bowlerWaiting_1" && inn.executedStartBowling);
+			Assert.Same(field, fm.currentArrangement);
+			var fielders = inn.bowlingTeam.rosterPlayers.Where(p => p.playerRole == "fielder3").ToList();
+			Assert.Equal(field.fieldPositions.Length, fielders.Count);
+			Assert.All(fielders, p => Assert.True(field.fieldPositions.Contains(p.fieldPosition) && MyMath.DistanceXZ(p.transform.position, p.fieldPosition.position) < 3.5f));
+		}
+
 		// A lofted drive, a fielder standing where it comes down to his reach: he goes for the catch and takes it before it bounces; the striker is out caught
 		[Fact]
 		public void AFielderUnderALoftedHitCatchesItAndTheStrikerIsOut()
@@ -235,7 +311,7 @@ namespace Game.Tests
 			var inn = Play(false);
 			var t = inn.battingTeam;
 			RunTo(() => BowlerSelectionCard.bosc.animator.gameObject.activeSelf);
-			BowlerSelectionCard.bosc.playerSCItem.First(r => r.player != null).buttonPressed();
+			Press(BowlerSelectionCard.bosc.playerSCItem.First(r => r.player != null).GetComponent<Button>());
 			Press("Next");
 			RunTo(() => inn.executedStartBowling);
 			var striker = t.currentBatsman;

@@ -107,10 +107,11 @@ namespace Game.Tests
 			Assert.Equal(1, PauseMenu.pm.canvasGroup.alpha);
 		}
 
-		// Pause stops the clock and shows the innings; resume goes on; a Test innings declared from the pause menu ends and the next
-		// one starts; quit goes back to the main menu.
+		// Pause stops the clock and shows the innings; resume goes on; the auto-play screen offers ten overs for a video, none is ready so the
+		// player is told and is back on the pause menu; a Test innings declared from the pause menu ends and the next one starts; quit goes
+		// back to the main menu.
 		[Fact]
-		public void PauseResumeDeclareInATestAndQuitToTheMenu()
+		public void PauseResumeAutoPlayDeclareInATestAndQuitToTheMenu()
 		{
 			Play(false, "Test", "Next", "Play");
 			Skip();
@@ -119,22 +120,31 @@ namespace Game.Tests
 			var inn = m.currentInnings;
 			Bowl(1);
 			Bowl(4);
-			pm.pauseBtn();
+			MatchTests.Press("Pause");
 			Assert.True(pm.pausePanel.activeSelf);
 			Assert.Equal(0, Time.timeScale);
 			Assert.Equal("INNINGS 1 - DAY 1 / SESSION 1", pm.status.text);
 			Assert.Equal(new[] { "SCORE", "5/0", "OVER", "0.2" }, pm.miniScoreCards[0].table.texts.Take(2).SelectMany(r => r.texts.Take(2)).Select(t => t.text));
-			Assert.True(pm.declareButtonGO.activeSelf && pm.autoPlayButtonGO.activeSelf);
 			float t0 = Time.time;
 			Engine.Run(60);
 			Assert.Equal(t0, Time.time);
-			pm.resumeBtn();
+			MatchTests.Press("resumeBtn");
 			Assert.False(pm.pausePanel.activeSelf);
 			Assert.True(Time.timeScale > 0);
 
-			pm.pauseBtn();
-			pm.declareBtn();
-			ModalPanel.Instance().yesButton.onClick.Invoke();
+			MatchTests.Press("Pause");
+			MatchTests.Press("autoPlayBtn");
+			Assert.True(AutoPlayScreen.instance.parentPanel.activeSelf && !pm.pausePanel.activeSelf);
+			MatchTests.Press("autoPlay10Button");
+			MatchTests.Press("yesButton");
+			Engine.Run(2);
+			Assert.Equal("Sorry, no video ad available.\nPlease try again later", ModalPanel.Instance().questionText.text);
+			MatchTests.Press("yesButton");	// its OK
+			Assert.True(pm.pausePanel.activeSelf && !AutoPlayScreen.instance.parentPanel.activeSelf);
+			Assert.False(inn.testSimulate);
+
+			MatchTests.Press("declareBtn");
+			MatchTests.Press("yesButton");
 			Assert.False(pm.pausePanel.activeSelf);
 			Assert.True(inn.isComplete && inn.declaredInnings);
 			Engine.Run(600, () => Tap() && m.currentInnings != inn);
@@ -142,7 +152,8 @@ namespace Game.Tests
 			Assert.Same(inn.bowlingTeam, m.currentInnings.battingTeam);
 			Assert.True(InningSummary.instance.screenPanel.activeSelf);
 
-			pm.mainMenuBtn();
+			MatchTests.Press("Pause");
+			MatchTests.Press("mainMenuBtn");
 			Engine.Run(60, () => Engine.LoadedScene == "MainMenu");
 			Assert.Equal("MainMenu", Engine.LoadedScene);
 			Assert.Null(GameManager.gm);

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -33,6 +34,14 @@ namespace Game.Tests
 			Engine.Run(30, () => Engine.LoadedScene == "GameSceneG");
 			Engine.Step();
 			if (!autoPlay) Toss(bat);
+		}
+
+		// a tap on the button shown by that name selects it, as Unity's input does, then runs its listeners
+		internal static void Press(string name)
+		{
+			var b = UnityEngine.Object.FindObjectsOfType<Button>().First(x => x.name == name);
+			EventSystem.current.SetSelectedGameObject(b.gameObject);
+			b.onClick.Invoke();
 		}
 
 		static void Play(bool autoPlay, params string[] buttons)
@@ -92,6 +101,28 @@ namespace Game.Tests
 			int chase = innings[1].overManager.totalRuns;
 			Assert.True(chase >= m.target || innings[1].wicketsFallen == 10 || innings[1].overManager.overs.Count > m.noOfOvers);
 			Assert.Equal(chase == m.target - 1 ? "MATCH TIE" : chase >= m.target == m.userBatsFirst ? "YOU LOST" : "YOU WON", MatchSummary.ms.upperMessage.text);
+		}
+
+		// After an auto-played match the player reads the innings' summary and the match's, and each Next goes on: the second back to the
+		// main menu, where a second match starts and is played to its own result
+		[Fact]
+		public void TheMatchSummarysNextGoesBackToTheMenuAndASecondMatchIsPlayed()
+		{
+			Play(true, "QuickMatch", "Next", "Play");
+			Engine.Run(100, () => InningSummary.instance.screenPanel.activeSelf);
+			Press("nextButton");
+			Assert.False(InningSummary.instance.screenPanel.activeSelf);
+			Engine.Run(600, () => MatchSummary.ms.screenPanel.activeSelf);
+			var first = Match.mmd.allInnings[1];
+			Press("nextButton");
+			Engine.Run(60, () => Engine.LoadedScene == "MainMenu");
+			Assert.Equal("MainMenu", Engine.LoadedScene);
+			Engine.Run(10);
+			foreach (var b in new[] { "QuickMatch", "Next", "Play" }) { Press(b); Engine.Step(); }
+			Engine.Run(600, () => Engine.LoadedScene == "GameSceneG" && MatchSummary.ms && MatchSummary.ms.screenPanel.activeSelf);
+			Assert.True(MatchSummary.ms.screenPanel.activeSelf);
+			Assert.NotSame(first, Match.mmd.allInnings[1]);
+			Assert.True(Match.mmd.allInnings[1].isComplete);
 		}
 
 		// A delivery as the bowling, batting and fielding leave it for the umpire (no physics here): the pop-ups he shows; then the next

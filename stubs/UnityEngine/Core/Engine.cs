@@ -45,10 +45,11 @@ namespace UnityEngine
 			var bs = behaviours.ToArray();
 			foreach (var b in bs) if (b.engineLive && !b.engineStarted) { b.engineStarted = true; Call(b, "Start"); }
 			foreach (var b in bs) if (b.engineLive && b.engineStarted) Call(b, "FixedUpdate");
+			Resume(typeof(WaitForFixedUpdate));
 			foreach (var b in bs) if (b.engineLive && b.engineStarted) Call(b, "Update");
-			Resume(false);
+			Resume(null);
 			foreach (var b in bs) if (b.engineLive && b.engineStarted) Call(b, "LateUpdate");
-			Resume(true);
+			Resume(typeof(WaitForEndOfFrame));
 			foreach (var d in doomed.Where(d => d.at <= Time.time).ToArray()) { doomed.Remove(d); Kill(d.o); }
 			if (QuitRequested && !quitSent) { quitSent = true; Broadcast("OnApplicationQuit"); }
 			Load();
@@ -178,11 +179,12 @@ namespace UnityEngine
 			c.done = true;
 			coroutines.Remove(c);
 		}
-		static void Resume(bool endOfFrame)
+		// the coroutines that wait for this point of the frame: after the fixed step, at the frame's end, else (null) after Update
+		static void Resume(Type at)
 		{
 			foreach (var c in coroutines.ToArray())
 			{
-				if (c.done || (c.wait is WaitForEndOfFrame) != endOfFrame || !endOfFrame && c.frame == Time.frameCount) continue;
+				if (c.done || (c.wait is WaitForEndOfFrame || c.wait is WaitForFixedUpdate ? c.wait.GetType() : null) != at || at != typeof(WaitForEndOfFrame) && c.frame == Time.frameCount) continue;
 				if (c.wait switch { WaitForSeconds _ => Time.time >= c.until, Coroutine k => k.done, AsyncOperation a => a.isDone, _ => true }) Advance(c);
 			}
 		}
