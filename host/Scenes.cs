@@ -219,7 +219,6 @@ namespace Host
 			Button(bp, "ScoopShot", bp.scoopShotBtn);
 			Button(bp, "UpperCutShot", bp.upperCutShotBtn);
 			Button(PauseMenu.pm.transform.parent, "Pause", PauseMenu.pm.pauseBtn);
-			Button(PauseMenu.pm.pausePanel.transform, "saveAndQuitBtn", PauseMenu.pm.saveAndQuitBtn);
 			var note = new GameObject("NotificationMessage");	// the scene's toast banner
 			note.SetActive(false);
 			Add<Animator>(note, "Message").gameObject.AddComponent<Text>();

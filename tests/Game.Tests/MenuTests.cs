@@ -181,8 +181,7 @@ namespace Game.Tests
 			Assert.True(SaveMode.instance.isUserPlayingSaveMode);
 			Assert.Equal("YOU NEED TO DEFEND A TOTAL OF 12 RUNS TO WIN ", InningSummary.instance.matchSummary.text);
 			Assert.Equal((1, "12/0 (2.0)"), (m.currentInnings.inningIndex, m.allInnings[0].overManager.totalRuns + "/" + m.allInnings[0].wicketsFallen + " (" + m.allInnings[0].overManager.oversStatusString() + ")"));
-			InningSummary.instance.nextButton();	// the summary's Next
-			Engine.Step();
+			Press("nextButton");
 			MatchModeTests.Skip();
 			while (!MatchSummary.ms.screenPanel.activeSelf && m.currentInnings.overManager.overs.Count <= 2) MatchModeTests.Ball(0);
 			Assert.Equal(("YOU WON", "YOU HAVE WON THE MATCH BY 12 RUNS"), (MatchSummary.ms.upperMessage.text, MatchSummary.ms.matchSummary.text));
