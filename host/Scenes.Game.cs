@@ -111,6 +111,12 @@ namespace Host
 			Button(Get<BattingScorecard>().animator, "ScoreCardNext", Get<BattingScorecard>().nextButton);
 			Button(Get<BowlingScoreCard>().animator, "ScoreCardNext", Get<BowlingScoreCard>().nextButton);
 			Get<PauseMenu>().gameObject.AddComponent<CanvasGroup>();
+			// the tutorial's hints, each hidden under the tutorial manager until its step shows it
+			var tm = Get<TutorialManager>();
+			foreach (var f in typeof(TutorialManager).GetFields()) if (f.GetValue(tm) is GameObject g) { g.transform.SetParent(tm.transform); g.SetActive(false); }
+			tm.speedSelectionInfo.transform.SetParent(tm.transform);
+			tm.speedSelectionInfo.alpha = 0;
+			Add(root, "FadeOut", typeof(UnityEngine.UI.Image)).gameObject.AddComponent<FadeOutOnAwake>();	// the scene's fade in, run again at the tutorial's innings break
 			ScreenButtons(root);
 			Get<ShadowMaker>().gameObject.AddComponent<MeshRenderer>();
 			foreach (var p in PlayerGOholder.pp.yourPlayers.Concat(PlayerGOholder.pp.oppPlayers))	// each player's blob shadow, put under the batsman's feet
@@ -154,6 +160,9 @@ namespace Host
 			var ms = Get<MatchSummary>();
 			In(ms.screenPanel, ms.nextButtonGO);
 			On(ms.nextButtonGO, ms.nextButton);
+			In(ms.gameObject, ms.tutorialComplete);	// the tutorial's end, shown in place of the summary: its button back to the menu
+			ms.tutorialComplete.SetActive(false);
+			On(ms.tutorialComplete, ms.nextButton);
 			var modal = Get<ModalPanel>();	// as the menu's: yes, no and close inside the dialog, each with its label
 			foreach (var (b, t) in new[] { (modal.yesButton, modal.yesButtonText), (modal.noButton, modal.noButtonText), (modal.closeButton, null) })
 			{

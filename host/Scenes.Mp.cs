@@ -41,6 +41,16 @@ namespace Host
 			return t;
 		}
 
+		// a screen's first-time steps (MpMainMenuFTUE): its dark background, hidden until a step shows it, and above it the places where a
+		// step lifts what it points at
+		static GameObject FtueBG(Component screen, out Transform left, out Transform right)
+		{
+			var bg = Node(screen.gameObject, "FtueBG");
+			bg.SetActive(false);
+			(left, right) = (Node(screen.gameObject, "FtueLeft").transform, Node(screen.gameObject, "FtueRight").transform);
+			return bg;
+		}
+
 		static GameObject[] Items<T>(GameObject parent, int n, Action<T> wire) where T : Component =>
 			Enumerable.Range(0, n).Select(i => { var c = Add<T>(parent, typeof(T).Name + i); wire(c); return c.gameObject; }).ToArray();
 
@@ -69,6 +79,8 @@ namespace Host
 			d.joinRoomBtn.onClick.AddListener(() => LoadMPDashBoardScreen.instance.mpJoinRoomBtnClick());
 			d.backBtn.onClick.AddListener(() => LoadMPDashBoardScreen.instance.backToMainMenuBtnClick());
 			Button(d, "PlayChallenge", () => LoadGameMenu.instance.loadMpMatchSettings());
+			(d.editTeamGO, d.joinRoomGO) = (d.editTeamBtn.gameObject, d.joinRoomBtn.gameObject);
+			d.ftueBG = FtueBG(d, out d.ftueParent, out _);
 			Add<InstantiateMpDashboardScreen>(dash, "MpDashBoard").mpDashBoardScreenPrefab = d.gameObject;
 			// the player's tournaments: each resumes its fixtures, or shows its result
 			var mine = Add<MPUserTournamentStatus>(d.gameObject, "MyTournaments");
@@ -87,6 +99,7 @@ namespace Host
 			ri.texts = new[] { "Name", "Prize", "Fee", "Join" }.Select(n => Add<Text>(ri.gameObject, n)).ToArray();
 			ri.joinRoomBtn = Add<Button>(ri.gameObject, "JoinRoom");
 			rooms.mpRoomItem = ri.gameObject;
+			rooms.ftueBG = FtueBG(rooms, out rooms.ftueParent, out _);
 			Button(room, "RoomsBack", () => MPJoinRoomScreen.instance.hide());
 			Add<InstantiateMpJoinRoom>(dash, "MpJoinRoom").mpJoinRoomPrefab = room.gameObject;
 			var jt = Prefab<MpJoinTournamentScreen>("MpJoinTournament");
@@ -100,15 +113,24 @@ namespace Host
 			Button(tb, "PointsTab", () => MPLeaderBoardScreen.instance.leaderBoardBtn());
 			Button(tb, "FixturesTab", () => MPLeaderBoardScreen.instance.fixtureBtn());
 			Button(tb, "TournamentBack", () => MPLeaderBoardScreen.instance.closePanel());
+			tb.ftueBG = FtueBG(tb, out tb.ftueParent, out _);
+			tb.ftueFixtureItem = Items<MPFixtureItem>(tb.ftueParent.gameObject, 1, f => f.playBtnGO = Own<MPFixtureItem>(f, "PlayFixture", x => x.playBtn()).gameObject)[0];
+			tb.ftueFixtureItem.SetActive(false);
 			Add<InstantiateMPLeaderBoardScreen>(dash, "MpTournamentBoard").mpLeaderBoardScreenPrefab = tb.gameObject;
 
 			// the team: name, players, confirm
 			var sel = Prefab<MpTeamSelector>("MpTeamSelector");
 			Func<MpTeamSelector> s = () => InstantiateMpTeamSelector.instance.InstantiatePrefab();
-			Button(sel, "AutoSelect", () => s().autoSelectButton());
-			Button(sel, "ConfirmTeam", () => s().confirmTeamButton());
+			sel.teamNameInput.transform.SetParent(sel.transform);
+			sel.autoSelectGO = Button(sel, "AutoSelect", () => s().autoSelectButton()).gameObject;
+			sel.confirmTeamGO = Button(sel, "ConfirmTeam", () => s().confirmTeamButton()).gameObject;
+			sel.confirmTeamGO.AddComponent<BounceEffectUI>();
 			Button(sel, "TeamBack", () => s().backButton());
-			Button(sel, "EditLogo", () => s().editLogoButton());
+			sel.editLogoGO = Button(sel, "EditLogo", () => s().editLogoButton()).gameObject;
+			(sel.editNameGO, sel.selectPlayerGO, sel.teamSelectionCriteria) = (sel.teamNameInput.gameObject, Node(sel.gameObject, "Players"), sel.teamSelectionCriteriaText.gameObject);
+			sel.teamSelectionCriteria.transform.SetParent(sel.transform);
+			sel.teamSelectionCriteria.SetActive(false);
+			sel.ftueBG = FtueBG(sel, out sel.ftueParentLeft, out sel.ftueParentRight);
 			Add<InstantiateMpTeamSelector>(dash, "MpTeamSelector").mpTeamSelectorPrefab = sel.gameObject;
 			// the logos (art: blank sprites under their names), a row each in the logo dialog; a row's click picks its logo
 			for (int i = 1; i <= 6; i++)
@@ -143,8 +165,11 @@ namespace Host
 				int k = i;
 				Button(fv, "Plan " + i, () => { TeamStrategyScreen.instance.selectedBowler.setFieldPLan(k); FieldViewMainMenu.instance.hideFieldRadar(); });
 			}
-			Button(ts, "SetStrategy", () => TeamStrategyScreen.instance.nextBtn());
-			Button(ts, "StrategyBack", () => TeamStrategyScreen.instance.backBtn());
+			ts.confirmTeamGO = Button(ts, "SetStrategy", () => TeamStrategyScreen.instance.nextBtn()).gameObject;
+			ts.confirmTeamGO.AddComponent<BounceEffectUI>();
+			ts.backButtonGO = Button(ts, "StrategyBack", () => TeamStrategyScreen.instance.backBtn()).gameObject;
+			(ts.batsmanReOrderPanelGO, ts.bowlersReOrderPanelGO) = (rol.ROLBatsman.gameObject, rol.ROLBowler.gameObject);
+			ts.ftueBG = FtueBG(ts, out ts.ftueParentLeft, out ts.ftueParentRight);
 			Add<InstantiateTeamStrategyScreen>(dash, "TeamStrategy").teamStrategyScreenPrefab = ts.gameObject;
 
 			// a challenge: overs and entry fee, then the search for an opponent
@@ -196,6 +221,13 @@ namespace Host
 			Button(reward._fillFormPanel.transform, "SubmitReward", () => MpRewardPanelScreen.instance.submitBtnClick());
 			Button(reward, "RewardClose", () => MpRewardPanelScreen.instance.hide());
 			Add<InstantiateMpRewardPanel>(canvas, "MpRewardPanel").mpRewardPanelPrefab = reward.gameObject;
+
+			// the first-time steps' pop-up message
+			var pop = Add<CustomPopUp>(canvas, "CustomPopUp");
+			pop.popUp.transform.SetParent(pop.transform);
+			pop.popUp.SetActive(false);
+			pop.messageText.transform.SetParent(pop.popUp.transform);
+			pop.popUpRect = pop.popUp.AddComponent<RectTransform>();
 
 			var bonus = Prefab<DailyBonus>("MpDailyBonus");
 			Button(bonus, "CollectBonus", () => DailyBonus.instance.CollectRewardsButton());

@@ -19,9 +19,10 @@ namespace Host
 
 		public static void Splash()
 		{
-			// a shipped build's testing flags: its analytics events on
+			// a shipped build's testing flags: its analytics events and its tutorials on (the always-active testing switches off)
 			var tm = new GameObject("TestingManager").AddComponent<TestingManager>();
 			tm.enableAppIceEvents = tm.enableTDEvents = true;
+			tm.makeTutorialActive = tm.makeMPMainMenuTutorialActive = true;
 			new GameObject("Prefences").AddComponent<Prefences>();
 			var sfx = new GameObject("SfxPlayer");
 			sfx.SetActive(false);
@@ -218,7 +219,7 @@ namespace Host
 			Button(bp, "ReverseShot", bp.reverseShotBtn);
 			Button(bp, "ScoopShot", bp.scoopShotBtn);
 			Button(bp, "UpperCutShot", bp.upperCutShotBtn);
-			Button(PauseMenu.pm.transform.parent, "Pause", PauseMenu.pm.pauseBtn);
+			Button(PauseMenu.pm.transform.parent, "Pause", () => LoadGameScenes.instance.loadpauseScreen());	// in the tutorial it offers to leave it
 			var note = new GameObject("NotificationMessage");	// the scene's toast banner
 			note.SetActive(false);
 			Add<Animator>(note, "Message").gameObject.AddComponent<Text>();

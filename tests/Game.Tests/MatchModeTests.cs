@@ -114,6 +114,7 @@ namespace Game.Tests
 			{
 				Application.LoadLevel(0);
 				Engine.Run(3000, () => { Thread.Sleep(1); return Engine.LoadedScene == "MainMenu" && LiveSeriesData.instance.isEventsDataAvailable; });
+				StartTests.SkipTutorial();
 				foreach (var b in new[] { "LiveEvents", "OpenSeries", "PlayLive" }) Press(b);
 				// the event's second team is the opponent; picking it for the player's side moves the opponent to the first
 				var teams = TeamSelectionScreen.instance;
@@ -142,8 +143,7 @@ namespace Game.Tests
 		[Fact]
 		public void AChallengesSenderWhoWouldBowlFirstBatsAndPostsHisOwnInnings()
 		{
-			Application.LoadLevel(0);
-			Engine.Run(300, () => Engine.LoadedScene == "MainMenu" && NkSessionMgr.mgr._session != null && MPWallet.instance._fetchMPWallet != null);
+			StartTests.ToMainMenu(() => NkSessionMgr.mgr._session != null && MPWallet.instance._fetchMPWallet != null);
 			Engine.Run(10);
 			string me = NkSessionMgr.mgr.userId;
 			NServer.WriteStorage(NakamaManager.Bucket, NakamaManager.Wallet_Collection, NakamaManager.Wallet_Record, me, "{\"coins\":500}", StoragePermissionRead.OwnerRead, StoragePermissionWrite.NoWrite);

@@ -23,8 +23,7 @@ namespace Game.Tests
 		internal static void Load(bool autoPlay, bool bat, params string[] buttons)
 		{
 			Host.Scenes.AutoPlay = autoPlay;
-			Application.LoadLevel(0);
-			Engine.Run(300, () => Engine.LoadedScene == "MainMenu");
+			StartTests.ToMainMenu();
 			Engine.Run(10);
 			foreach (var b in buttons)
 			{

@@ -15,8 +15,7 @@ namespace Game.Tests
 			PlayerPrefs.Reload();
 			Engine.Reset();
 			Host.Scenes.Register();
-			Application.LoadLevel(0);
-			Engine.Run(300, () => Engine.LoadedScene == "MainMenu");
+			StartTests.ToMainMenu();
 			Engine.Run(10);
 		}
 
@@ -94,8 +93,7 @@ namespace Game.Tests
 			PlayerPrefs.Reload();
 			Engine.Reset();
 			Host.Scenes.Register();
-			Application.LoadLevel(0);
-			Engine.Run(300, () => Engine.LoadedScene == "MainMenu");
+			StartTests.ToMainMenu();
 			Engine.Run(10);
 			Press("Settings");
 			var s = Settings.instance;
@@ -170,8 +168,7 @@ namespace Game.Tests
 
 			Engine.Reset();
 			Host.Scenes.Register();
-			Application.LoadLevel(0);
-			Engine.Run(300, () => Engine.LoadedScene == "MainMenu");
+			StartTests.ToMainMenu();
 			Engine.Run(10);
 			Press("QuickMatch");
 			Assert.Equal("You have an unfinished game!\nAUS v IND : AUS 0/0 (TRG :13)\nWould you like to continue?", ModalPanel.Instance().questionText.text);

@@ -35,8 +35,7 @@ namespace Game.Tests
 		{
 			Engine.Reset();
 			Host.Scenes.Register();
-			Application.LoadLevel(0);
-			Engine.Run(300, () => Engine.LoadedScene == "MainMenu" && NkSessionMgr.mgr._session != null && MPWallet.instance._fetchMPWallet != null);
+			StartTests.ToMainMenu(() => NkSessionMgr.mgr._session != null && MPWallet.instance._fetchMPWallet != null);
 			Engine.Run(10);
 		}
 

@@ -32,9 +32,7 @@ namespace Game.Tests
 
 		static NkSessionMgr Start()
 		{
-			Application.LoadLevel(0);
-			Engine.Run(300, () => Engine.LoadedScene == "MainMenu" && NkSessionMgr.mgr._session != null);
-			Engine.Step();
+			StartTests.ToMainMenu(() => NkSessionMgr.mgr._session != null);
 			return NkSessionMgr.mgr;
 		}
 

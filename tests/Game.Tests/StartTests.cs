@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -18,12 +19,28 @@ namespace Game.Tests
 			Host.Scenes.Register();
 		}
 
+		// the start from the splash (its frames paced by the clock: it waits on its internet check, a real request answered on a thread of
+		// its own) to the main menu and what a test waits for there. A new player's offer of the tutorial is declined (SKIP)
+		internal static void ToMainMenu(Func<bool> until = null, bool skipTutorial = true)
+		{
+			Application.LoadLevel(0);
+			Engine.Run(3000, () => { Thread.Sleep(1); return Engine.LoadedScene == "MainMenu"; });
+			Engine.Run(300, until ?? (() => true));
+			Engine.Step();	// the menu's Start, where the offer is made
+			if (skipTutorial) SkipTutorial();
+		}
+
+		// the tutorial's offer, if the menu shows it, declined on its dialog as a player not here for it does
+		internal static void SkipTutorial()
+		{
+			var m = ModalPanel.Instance();
+			if (Engine.LoadedScene == "MainMenu" && m.modalPanelObject.activeSelf && m.questionText.text == MlAppConfig.config.tutorialMsg) m.noButton.onClick.Invoke();
+		}
+
 		[Fact]
 		public void FirstSceneReachesMainMenuWithTheSplashWorkDone()
 		{
-			Application.LoadLevel(0);
-			Engine.Run(300, () => Engine.LoadedScene == "MainMenu");
-			Engine.Step();
+			ToMainMenu();
 
 			Assert.Equal("MainMenu", Engine.LoadedScene);
 			Assert.Equal(Animator.StringToHash("Comming"), AnHash.Comming);

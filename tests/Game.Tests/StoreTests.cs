@@ -71,6 +71,7 @@ namespace Game.Tests
 			Application.LoadLevel(0);
 			for (int i = 0; i < frames && Engine.LoadedScene != "MainMenu"; i++) { Engine.Step(); Thread.Sleep(5); }
 			Engine.Run(10);
+			StartTests.SkipTutorial();
 		}
 
 		static void Press(string button)

@@ -24,8 +24,7 @@ namespace Game.Tests
 		{
 			Engine.Reset();
 			Host.Scenes.Register();
-			Application.LoadLevel(0);
-			Engine.Run(300, () => Engine.LoadedScene == "MainMenu");
+			StartTests.ToMainMenu();
 			Engine.Run(10);
 		}
 

@@ -1,4 +1,4 @@
-// Part of the Unity engine stand-in: Input with no device behind it (no touches unless a test sets Input.touches, no keys, mouse at 0), Screen and Random.
+// Part of the Unity engine stand-in: Input with no device behind it (no touches unless a test sets Input.touches, the first as the mouse button; no keys, mouse at 0), Screen and Random.
 namespace UnityEngine
 {
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -20,9 +20,10 @@ namespace UnityEngine
 		public static Vector3 mousePosition => Vector3.zero;
 		public static bool GetKey(KeyCode key) => false;
 		public static bool GetKeyDown(KeyCode key) => false;
-		public static bool GetMouseButton(int button) => false;
-		public static bool GetMouseButtonDown(int button) => false;
-		public static bool GetMouseButtonUp(int button) => false;
+		// the first finger plays the left mouse button, as Unity's touch-to-mouse simulation does
+		public static bool GetMouseButton(int button) => button == 0 && touchCount > 0 && touches[0].phase < TouchPhase.Ended;
+		public static bool GetMouseButtonDown(int button) => button == 0 && touchCount > 0 && touches[0].phase == TouchPhase.Began;
+		public static bool GetMouseButtonUp(int button) => button == 0 && touchCount > 0 && touches[0].phase >= TouchPhase.Ended;
 	}
 	public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
 	public static class Screen

@@ -115,10 +115,10 @@ public class TutorialManager : MonoBehaviour
 	public void showPlay3Balls () { show (play3Balls, true); }
 	public void hidePlay3Balls () { show (play3Balls, false); }
 
-	//the ball is on its way in the tutorial's first over: ask for the swipe
+	//the ball is on its way in the tutorial's first over: ask for the swipe, until it is played
 	public void ballTravellingOnPitch ()
 	{
-		if (isFTUEActive && Match.mmd.currentInnings.overManager.currentOver.overNo == 1 && !swipeToPlayShot.activeSelf) {
+		if (isFTUEActive && Match.mmd.currentInnings.overManager.currentOver.overNo == 1 && !swipeToPlayShot.activeSelf && !BallInformationHolder.ballInfo.ballchar.userSwipeAccepted) {
 			show (swipeToPlayShot, true);
 			show (pitchUIInstructions, true);
 		}
