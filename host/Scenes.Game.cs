@@ -11,36 +11,6 @@ namespace Host
 	public static partial class Scenes
 	{
 		static readonly Assembly game = typeof(Match).Assembly;
-		// the host's auto-play: each innings is played out by the game's own simulation (AutoPlayScreen's hook), a Test match a day at a time
-		public static bool AutoPlay;
-
-		class AutoPlayer : MonoBehaviour
-		{
-			int day = 1;
-			void Update()
-			{
-				var m = Match.mmd;
-				var i = m.currentInnings;
-				var d = InningSummary.dayStatusInstance;
-				var t = Toss_Controller.instance;	// the toss: heads, and the first choice offered
-				if (t.coinSelectionScreen.activeInHierarchy) t.headBtn();
-				if (t.tossWonScreen.activeInHierarchy || t.lostScreenBattingBtn.activeInHierarchy) t.selectBattingBtn();
-				else if (t.tossLostScreen.activeInHierarchy) t.selectBowlingBtn();
-				if (d.screenPanel.activeSelf) d.nextButton();	// the player reads the day's summary and goes on
-				if (i == null || i.isComplete || i.testSimulate || i.inningStates != "beginState_0" || CutSceneManager.csm.scenesAvailableToShow) return;
-				m.tillDayEnd = m.gameMode.mode == Mode.TEST;
-				if (m.tillDayEnd && DaySystem.getDayInt() > day)	// stumps: the day's summary, as the innings shows it at a day's end
-				{
-					day = DaySystem.getDayInt();
-					InningDayCutScene.instance.screenToShow = 3;
-					CutSceneManager.csm.addCutScene(InningDayCutScene.instance);
-					return;
-				}
-				m.oversToSimulate = m.tillDayEnd ? DaySystem.oversRemainingInDay() : m.noOfOvers;
-				i.testSimulate = true;
-			}
-		}
-
 		static readonly Type[] gameScene = {
 			typeof(InventoryData), typeof(LoadGameScenes), typeof(FirstTimeLoadingMethods), typeof(GreedyCampaignLoader), typeof(StdPositions), typeof(CamManager), typeof(Stadium), typeof(StadiumScoreBoard), typeof(StadiumBanners), typeof(ShadowMaker), typeof(BounceAt),
 			typeof(FieldView), typeof(BallInformationHolder), typeof(BallDeliverer), typeof(BowlerManager), typeof(BowlingAI), typeof(BattingManager),

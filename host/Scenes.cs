@@ -11,7 +11,6 @@ namespace Host
 	{
 		public static void Register()
 		{
-			AutoPlay = false;	// until the start asks for it
 			Engine.RegisterScene("Splash", Splash);
 			Engine.RegisterScene("MainMenu", MainMenu);
 			Engine.RegisterScene("GameSceneG", GameSceneG);
@@ -193,7 +192,6 @@ namespace Host
 
 		public static void GameSceneG()
 		{
-			if (AutoPlay) new GameObject("AutoPlayer").AddComponent<AutoPlayer>();	// ahead of the game's driver in each frame
 			new GameObject("GameManager").AddComponent<GameManager>();
 			GameSceneObjects();
 			// the coin toss screens, shown by the toss cut scene

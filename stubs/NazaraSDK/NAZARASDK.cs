@@ -1,4 +1,4 @@
-// Stands in for the Nazara SDK (SydaTec.NAZARASDK) with no device and no SDK server: permissions granted, API init fails, no campaign, no ad or offer unless a test's own call says so, analytics kept in the process.
+// Stands in for the Nazara SDK (SydaTec.NAZARASDK) with no device and no SDK server: permissions granted, API init fails, no campaign, no ad or offer unless a test's own call (or GAME_ADS_READY=1) says so, analytics kept in the process.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -52,16 +52,17 @@ namespace SydaTec
 		{
 			public static Dictionary<string, string> getInstallData() => new Dictionary<string, string>();
 		}
-		// No ad is ready: only a test sets adReady / videoAvailable. Showing a ready one uses it up and tells the callback given to init.
+		// No ad is ready: only a test sets adReady / videoAvailable, or alwaysReady (env GAME_ADS_READY=1: every interstitial and
+		// rewarded video is). Showing a ready one uses it up and tells the callback given to init that it was watched to its end.
 		public static class Mediation
 		{
-			public static bool adReady, videoAvailable;
+			public static bool adReady, videoAvailable, alwaysReady = Environment.GetEnvironmentVariable("GAME_ADS_READY") == "1";
 			static AndroidJavaProxy video, interstitial;
 			public static void init(AndroidJavaObject context, AndroidJavaProxy videoCallback, AndroidJavaProxy interstitialCallback) { video = videoCallback; interstitial = interstitialCallback; }
-			public static bool isAdReady() => adReady;
-			public static bool isVideoAvailable() => videoAvailable;
-			public static void showAd() { if (adReady) { adReady = false; interstitial?.Invoke("onAdClosed", new object[] { new Dictionary<string, string>() }); } }
-			public static void showVideo() { if (videoAvailable) { videoAvailable = false; video?.Invoke("onVideoFinished", new object[] { new Dictionary<string, string>() }); } }
+			public static bool isAdReady() => adReady || alwaysReady;
+			public static bool isVideoAvailable() => videoAvailable || alwaysReady;
+			public static void showAd() { if (isAdReady()) { adReady = false; interstitial?.Invoke("onAdClosed", new object[] { new Dictionary<string, string>() }); } }
+			public static void showVideo() { if (isVideoAvailable()) { videoAvailable = false; video?.Invoke("onVideoFinished", new object[] { new Dictionary<string, string>() }); } }
 		}
 		public static class RewardMerchandise
 		{

@@ -65,7 +65,7 @@ public static class RSManager
 	{
 		if (!PlayerPrefs.HasKey(key)) return null;
 		var json = PlayerPrefs.GetString(key);
-		var refs = new References { root = target as GameObject ?? GameObject.Find(JsonConvert.DeserializeObject<Saved>(json).root) };
+		var refs = new References { root = target as GameObject ?? GameObject.Find(JsonConvert.DeserializeObject<Saved>(json, new JsonSerializerSettings { MaxDepth = null }).root) };
 		foreach (var part in JsonConvert.DeserializeObject<Saved>(json, Settings(refs)).parts)
 		{
 			if (!(refs.Find(part.Key) is Component c) || c == null) continue;
@@ -89,7 +89,7 @@ public static class RSManager
 	static JsonSerializerSettings Settings(References refs) => new JsonSerializerSettings
 	{
 		ContractResolver = new FieldResolver(), Converters = { refs },
-		TypeNameHandling = TypeNameHandling.Auto, PreserveReferencesHandling = PreserveReferencesHandling.Objects,
+		TypeNameHandling = TypeNameHandling.Auto, PreserveReferencesHandling = PreserveReferencesHandling.Objects, MaxDepth = null,	// a Test's overs, each linked to the last
 	};
 
 	static bool Serializable(Type t) => t.IsPrimitive || t.IsEnum || t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t)

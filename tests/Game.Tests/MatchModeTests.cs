@@ -29,7 +29,6 @@ namespace Game.Tests
 		{
 			NServer.Reset();
 			NakamaManager.instance = new NakamaManager();
-			Host.Scenes.AutoPlay = false;
 		}
 
 		static void Press(string name)
@@ -64,12 +63,28 @@ namespace Game.Tests
 			Skip();
 		}
 
+		// a match played out ball by ball (the game auto-plays only a Test), each ball's runs by its number, the screens between the balls
+		// skipped and each innings' summary left by its Next (a multiplayer match's stays up), until the match's result shows or the check holds
+		internal static void PlayOut(Func<int, int> runs, Func<bool> until = null)
+		{
+			Innings left = null;
+			for (int n = 0, frames = 0; !(until?.Invoke() ?? MatchSummary.ms.screenPanel.activeSelf) && frames++ < 30000;)
+			{
+				var inn = Match.mmd.currentInnings;
+				if (InningSummary.instance.screenPanel.activeSelf && left != inn && Host.Program.Press("nextButton")) left = inn;
+				if (inn.isComplete) { Engine.Step(); continue; }
+				CutSceneManager.csm.resetCutScenesAndManager(true);
+				CutSceneManager.csm.scenesAvailableToShow = false;
+				Ball(runs(n++));
+			}
+		}
+
 		[Fact]
 		public void AT20InningsEndsWithItsTwentyOversAndTheSecondBegins()
 		{
-			MatchTests.Load(true, true, "T20", "Next", "Play");
+			MatchTests.Load(false, true, "T20", "Next", "Play");
 			var m = Match.mmd;
-			Engine.Run(300, () => m.currentInnings.inningIndex == 1);
+			PlayOut(n => n % 4, () => m.currentInnings.inningIndex == 1);
 			var first = m.allInnings[0];
 			int overs = first.overManager.overs.Count(o => o.balls.Count > 0);
 			Assert.Equal(20, m.noOfOvers);

@@ -54,12 +54,12 @@ namespace Game.Tests
 			Engine.Run(600, until ?? (() => inn.inningStates == "beginState_0"));
 		}
 
-		// The score cards from the pause menu at the chase's end, each figure checked against the innings' balls as the simulation played them.
+		// The score cards from the pause menu at the chase's end, each figure checked against the innings' balls as they were played.
 		[Fact]
 		public void TheScoreCardsShowTheInningsFiguresComputedFromItsBalls()
 		{
-			Play(true, "QuickMatch", "Next", "Play");
-			Engine.Run(100, () => MatchSummary.ms.screenPanel.activeSelf);
+			Play(false, "QuickMatch", "Next", "Play");
+			MatchModeTests.PlayOut(n => new[] { 1, 4, 0, 6, 2 }[n % 5]);
 			var inn = Match.mmd.currentInnings;
 			Assert.Equal(1, inn.inningIndex);
 			var balls = inn.overManager.overs.SelectMany(o => o.balls).ToList();

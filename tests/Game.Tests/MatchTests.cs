@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using SydaTec;
 using Xunit;
 
 namespace Game.Tests
@@ -22,7 +23,6 @@ namespace Game.Tests
 		// from the start, the menu's buttons pressed, to the game scene; without the auto-play, the toss taken with the player's side batting or bowling
 		internal static void Load(bool autoPlay, bool bat, params string[] buttons)
 		{
-			Host.Scenes.AutoPlay = autoPlay;
 			Application.LoadLevel(0);
 			Engine.Run(300, () => Engine.LoadedScene == "MainMenu");
 			Engine.Run(10);
@@ -63,63 +63,26 @@ namespace Game.Tests
 			Engine.Run(10, () => GameManager.gm.currentState == GameStates.MatchRunning1 && csm.activeCutScene != null);
 		}
 
-		[Fact]
-		public void AQuickMatchAutoPlaysBallByBallToItsResult()
-		{
-			Play(true, "QuickMatch", "Next", "Play");
-			Engine.Run(100, () => MatchSummary.ms.screenPanel.activeSelf);
-			Assert.True(MatchSummary.ms.screenPanel.activeSelf);
-			var m = Match.mmd;
-			Assert.Equal(2, m.noOfOvers);
-			var innings = new[] { m.allInnings[0], m.allInnings[1] };
-			foreach (var inn in innings)
-			{
-				var om = inn.overManager;
-				var overs = om.overs.Where(o => o.balls.Count > 0).ToList();
-				var balls = overs.SelectMany(o => o.balls).ToList();
-				Assert.True(inn.isComplete);
-				Assert.NotEmpty(balls);
-				Assert.Equal(om.totalRuns, balls.Sum(b => b.getScore()));
-				Assert.Equal(om.totalRuns, balls.Last().scoreTillThisDelivery);
-				Assert.Equal(inn.wicketsFallen, balls.Count(b => b.isWicket));
-				Assert.Equal(balls.Where(b => b.isWicket), om.fowDeliveries);
-				Assert.All(om.fowDeliveries, b => Assert.True(b.outPlayer.getData(inn.inningIndex).isOut));
-				int extras = overs.Sum(o => o.getExtras());
-				Assert.Equal(om.totalRuns - extras, inn.battingTeam.rosterPlayers.Sum(p => p.getData(inn.inningIndex).runsScored));
-				// six balls an over, one bowler an over, another each over, none over his limit
-				Assert.All(overs.Take(overs.Count - 1), o => Assert.Equal(6, o.getCountableDeliveries()));
-				Assert.InRange(overs.Count, 1, m.noOfOvers);
-				Assert.All(overs, o => Assert.All(o.balls, b => Assert.Same(o.bowledBy, b.bowler)));
-				Assert.All(overs.Skip(1), o => Assert.NotSame(o.previousOver.bowledBy, o.bowledBy));
-				Assert.All(overs.GroupBy(o => o.bowledBy), g => Assert.InRange(g.Count(), 1, m.overLimitPerBowler));
-				Assert.Contains(inn.bowlingTeam.rosterPlayers, p => p == overs[0].bowledBy);
-			}
-			// the auto-player's toss chose who bats first
-			Assert.Same(m.getFirstBattingTeam(), innings[0].battingTeam);
-			Assert.Same(m.getFirstBattingTeam(), innings[1].bowlingTeam);
-			Assert.Equal(innings[0].overManager.totalRuns + 1, m.target);
-			int chase = innings[1].overManager.totalRuns;
-			Assert.True(chase >= m.target || innings[1].wicketsFallen == 10 || innings[1].overManager.overs.Count > m.noOfOvers);
-			Assert.Equal(chase == m.target - 1 ? "MATCH TIE" : chase >= m.target == m.userBatsFirst ? "YOU LOST" : "YOU WON", MatchSummary.ms.upperMessage.text);
-		}
-
-		// After an auto-played match the player reads the innings' summary and the match's, and each Next goes on: the second back to the
+		// After a match played out the player reads the innings' summary and the match's, and each Next goes on: the second back to the
 		// main menu, where a second match starts and is played to its own result
 		[Fact]
 		public void TheMatchSummarysNextGoesBackToTheMenuAndASecondMatchIsPlayed()
 		{
-			Play(true, "QuickMatch", "Next", "Play");
-			Engine.Run(100, () => InningSummary.instance.screenPanel.activeSelf);
+			Play(false, "QuickMatch", "Next", "Play");
+			MatchModeTests.PlayOut(n => 1, () => InningSummary.instance.screenPanel.activeSelf);
 			Press("nextButton");
 			Assert.False(InningSummary.instance.screenPanel.activeSelf);
-			Engine.Run(600, () => MatchSummary.ms.screenPanel.activeSelf);
+			MatchModeTests.PlayOut(n => 0);
 			var first = Match.mmd.allInnings[1];
 			Press("nextButton");
 			Engine.Run(60, () => Engine.LoadedScene == "MainMenu");
 			Assert.Equal("MainMenu", Engine.LoadedScene);
 			Engine.Run(10);
 			foreach (var b in new[] { "QuickMatch", "Next", "Play" }) { Press(b); Engine.Step(); }
-			Engine.Run(600, () => Engine.LoadedScene == "GameSceneG" && MatchSummary.ms && MatchSummary.ms.screenPanel.activeSelf);
+			Engine.Run(30, () => Engine.LoadedScene == "GameSceneG");
+			Engine.Step();
+			Toss();
+			MatchModeTests.PlayOut(n => 1);
 			Assert.True(MatchSummary.ms.screenPanel.activeSelf);
 			Assert.NotSame(first, Match.mmd.allInnings[1]);
 			Assert.True(Match.mmd.allInnings[1].isComplete);
@@ -211,30 +174,74 @@ namespace Game.Tests
 			Assert.Equal(runs + 4, Match.mmd.currentInnings.overManager.totalRuns);
 		}
 
+		// A Test auto-played as a player asks for it (the pause menu's auto-play, the rest of the day for a rewarded video, ready by the
+		// test's own call): the game's simulation plays each day, its own check shows stumps on the day's summary, and the fifth day's end
+		// (or a result) ends the match, each innings' balls adding up to its score
 		[Fact]
-		public void ATestMatchAutoPlaysDayByDayWithItsSummariesToTheEndOfTheFifthDay()
+		public void ATestMatchAutoPlaysDayByDayWithItsSummariesToItsResult()
 		{
-			Play(true, "Test", "Next", "Play");
+			Load(true, true, "Test", "Next", "Play");
 			var m = Match.mmd;
 			var summaries = new System.Collections.Generic.List<string>();
-			Engine.Run(3000, () =>
+			NAZARASDK.Mediation.alwaysReady = true;
+			try
 			{
-				var d = InningSummary.dayStatusInstance;
-				if (d.screenPanel.activeSelf && !summaries.Contains(d.breakTypeText.text))
+				Assert.True(Host.Program.AutoPlay(6000, () =>
 				{
-					summaries.Add(d.breakTypeText.text);
-					// stumps after each 90 overs of the match, the next day opening with its first session
-					Assert.Equal(90 * summaries.Count, m.allInnings.Where(i => i != null).Sum(i => i.overManager.overs.Count) - 1);
-					Assert.Equal((summaries.Count + 1, 1), (DaySystem.getDayInt(), DaySystem.getSessionInt()));
-					Assert.EndsWith("DAY " + summaries.Count + " / SESSION 3 ", d.subText.text);
-				}
-				return MatchSummary.ms.screenPanel.activeSelf;
-			});
-			// the days in turn, until the fifth day's end (or a result) ends the match
+					var d = InningSummary.dayStatusInstance;
+					if (d.screenPanel.activeSelf && !summaries.Contains(d.breakTypeText.text))
+					{
+						summaries.Add(d.breakTypeText.text);
+						// stumps after each 90 overs of the match, the next day opening with its first session
+						Assert.Equal(90 * summaries.Count, m.allInnings.Where(i => i != null).Sum(i => i.overManager.overs.Count) - 1);
+						Assert.Equal((summaries.Count + 1, 1), (DaySystem.getDayInt(), DaySystem.getSessionInt()));
+						Assert.EndsWith("DAY " + summaries.Count + " / SESSION 3 ", d.subText.text);
+					}
+					return MatchSummary.ms.screenPanel.activeSelf;
+				}));
+			}
+			finally { NAZARASDK.Mediation.alwaysReady = false; }
 			Assert.InRange(summaries.Count, 2, 4);
 			Assert.Equal(Enumerable.Range(1, summaries.Count).Select(n => "STUMPS DAY " + n), summaries);
-			Assert.True(MatchSummary.ms.screenPanel.activeSelf);
 			Assert.True(DaySystem.isDayOver(5) || m.currentInnings.inningIndex >= 2);
+			Assert.All(m.allInnings.Where(i => i != null), i => Assert.Equal(i.overManager.totalRuns, i.overManager.overs.SelectMany(o => o.balls).Sum(b => b.getScore())));
+		}
+
+		// With no video ready the auto-play screen tells the player so, and he plays the ball himself; quit after it, the Test is resumed at
+		// the next start and, a video ready, auto-plays on to its result with no exception on the way
+		[Fact]
+		public void ATestResumedAfterAPlayedBallAutoPlaysToItsResult()
+		{
+			Load(false, true, "Test", "Next", "Play");
+			Assert.False(Host.Program.AutoPlay(3000));
+			Assert.Equal("Sorry, no video ad available.\nPlease try again later", ModalPanel.Instance().questionText.text);
+			Press("yesButton");	// its OK: back on the pause menu
+			Press("resumeBtn");
+			var inn = Match.mmd.currentInnings;
+			Engine.Run(900, () => inn.overManager.currentOver.balls.Count == 1 && inn.inningStates == "bowlerWaiting_1");
+			Press("Pause");
+			Press("saveAndQuitBtn");
+			Engine.Run(300, () => Engine.LoadedScene == "MainMenu");
+
+			Engine.Reset();
+			Host.Scenes.Register();
+			var console = Console.Out;
+			var log = new StringWriter();
+			Console.SetOut(log);
+			NAZARASDK.Mediation.alwaysReady = true;
+			try
+			{
+				Load(true, true, "Test", "yesButton");
+				Assert.True(SaveMode.instance.isUserPlayingSaveMode);
+				Assert.Single(Match.mmd.currentInnings.overManager.currentOver.balls);
+				Assert.True(Host.Program.AutoPlay(6000));
+			}
+			finally
+			{
+				Console.SetOut(console);
+				NAZARASDK.Mediation.alwaysReady = false;
+			}
+			Assert.DoesNotContain("Exception: ", log.ToString());
 		}
 	}
 }

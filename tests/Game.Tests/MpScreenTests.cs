@@ -28,7 +28,6 @@ namespace Game.Tests
 			NServer.Reset();
 			NakamaManager.instance = new NakamaManager();
 			DataStorage.leaderboardDirty.Clear();
-			Host.Scenes.AutoPlay = false;
 		}
 
 		static void StartGame()
@@ -290,12 +289,13 @@ namespace Game.Tests
 				Assert.Equal("50", MPWallet.instance._fetchMPWallet.walletValue);
 				if (round == 0)
 				{
-					// the match loads with the overs chosen, is played (by the host's auto-play), its result posted and shown
-					Host.Scenes.AutoPlay = true;
+					// the match loads with the overs chosen, is played out, its result posted and shown
 					Engine.Run(300, () => Engine.LoadedScene == "GameSceneG");
 					Assert.Equal(5, Match.mmd.noOfOvers);
 					Assert.Equal("RIVALS", Match.mmd.opponentTeam.fullName);
-					Engine.Run(3000, () => completed.Count > 0);
+					Engine.Step();
+					MatchTests.Toss();
+					MatchModeTests.PlayOut(n => 1, () => completed.Count > 0);
 					Engine.Run(3);
 					Assert.Equal(Match.mmd.yourTeam.battingInnings1.overManager.totalRuns, (int)completed.Single()["runs_scored"]);
 					Assert.Equal((int)completed[0]["runs_scored"] > 30 ? "YOU WON" : "YOU LOSE", MatchSummary.ms.mpResultScreen.winStatus.text);
@@ -379,13 +379,14 @@ namespace Game.Tests
 				c["c_receiver"]["challenge_match"]["result"] = (int)done["runs_scored"] > 30 ? "won" : "lose";
 				return c.ToString();
 			});
-			Host.Scenes.AutoPlay = true;
 			Press("Inbox");
 			Press(box.inboxItems[2].yesBtn);
 			Engine.Run(30, () => Engine.LoadedScene == "GameSceneG");
 			Assert.Equal("Pune Panthers", Match.mmd.yourTeam.fullName);
 			Assert.Equal("RIVAL C", Match.mmd.opponentTeam.fullName);
-			Engine.Run(3000, () => done != null);
+			Engine.Step();
+			MatchTests.Toss();
+			MatchModeTests.PlayOut(n => 1, () => done != null);
 			Engine.Run(3);
 			Assert.Equal(Match.mmd.yourTeam.battingInnings1.overManager.totalRuns, (int)done["runs_scored"]);
 			Assert.Equal((int)done["runs_scored"] > 30 ? "YOU WON" : "YOU LOSE", MatchSummary.ms.mpResultScreen.winStatus.text);
@@ -470,14 +471,15 @@ namespace Game.Tests
 			Press(mine[0].btn);
 			Assert.True(MPLeaderBoardScreen.instance.leaderBoardPanel.activeSelf);
 			Press("FixturesTab");
-			Host.Scenes.AutoPlay = true;
 			Press(MPLeaderBoardScreen.instance.allFixturesItems[0].transform.Find("PlayFixture").GetComponent<Button>());
 			Engine.Run(30, () => Engine.LoadedScene == "GameSceneG");
 			Assert.Equal("m0", Match.mmd.mpMatch.match_id);
 			Assert.Equal("Kolkata Knights", Match.mmd.yourTeam.fullName);
 			Assert.Equal("Bot Blasters", Match.mmd.opponentTeam.fullName);
-			// played (by the host's auto-play): the fixture's result reaches the server after the match
-			Engine.Run(3000, () => posted.Count == 2);
+			// played out: the fixture's result reaches the server after the match
+			Engine.Step();
+			MatchTests.Toss();
+			MatchModeTests.PlayOut(n => 1, () => posted.Count == 2);
 			var r = posted.Last();
 			Assert.Equal("m0 " + Me + " bot-1", r["match_id"] + " " + r["user"]["user_id"] + " " + r["ai"]["user_id"]);
 			Assert.Equal(Match.mmd.yourTeam.battingInnings1.overManager.totalRuns, (int)r["user"]["runs_scored"]);

@@ -234,10 +234,10 @@ namespace Game.Tests
 		public void OnlineTheMenuAndMatchEventsReachAnalyticsWithTheirProperties()
 		{
 			Serve("show");
-			Host.Scenes.AutoPlay = true;
 			Open();
 			foreach (var b in new[] { "QuickMatch", "Next", "Play" }) Press(b);
-			Engine.Run(600, () => Engine.LoadedScene == "GameSceneG" && MatchSummary.ms.screenPanel.activeSelf);
+			MatchTests.Toss();
+			MatchModeTests.PlayOut(n => 1);
 			var m = Match.mmd;
 			foreach (var events in new[] { NAZARASDK.Analytics.events, appICE.events })
 			{
