@@ -53,6 +53,7 @@ namespace Host
 					var p = (FieldPosition)Add(fa.gameObject, "Position" + k, typeof(FieldPosition));
 					p.positionName = i == 19 ? PositionName.CUSTOM : k < 2 ? PositionName.SLIP1 + k : PositionName.NORMAL;
 					p.transform.position = Quaternion.Euler(0, k * 40 + i, 0) * Vector3.forward * (k < 2 ? 15 : 60);
+					p.gameObject.AddComponent<VoxelBusters.RuntimeSerialization.UIDSystem>().Set(p, "Field" + i + "." + k);	// its id in the scene, by which a saved match's fielders find their places again
 				}
 			}
 			T Get<T>() => root.GetComponentsInChildren<T>(true)[0];

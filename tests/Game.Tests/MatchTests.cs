@@ -206,18 +206,19 @@ namespace Game.Tests
 			Assert.All(m.allInnings.Where(i => i != null), i => Assert.Equal(i.overManager.totalRuns, i.overManager.overs.SelectMany(o => o.balls).Sum(b => b.getScore())));
 		}
 
-		// With no video ready the auto-play screen tells the player so, and he plays the ball himself; quit after it, the Test is resumed at
-		// the next start and, a video ready, auto-plays on to its result with no exception on the way
+		// With no video ready the auto-play screen tells the player so; his side bowls an over and he quits at its end. The Test is resumed at
+		// the next start with its fielders in their places, he picks for the next over the bowler whom the game's order names for the one
+		// after, and, a video ready, it auto-plays on to its result with no exception on the way
 		[Fact]
-		public void ATestResumedAfterAPlayedBallAutoPlaysToItsResult()
+		public void ATestResumedAtAnOversEndAutoPlaysToItsResult()
 		{
-			Load(false, true, "Test", "Next", "Play");
+			Load(false, false, "Test", "Next", "Play");
 			Assert.False(Host.Program.AutoPlay(3000));
 			Assert.Equal("Sorry, no video ad available.\nPlease try again later", ModalPanel.Instance().questionText.text);
 			Press("yesButton");	// its OK: back on the pause menu
 			Press("resumeBtn");
-			var inn = Match.mmd.currentInnings;
-			Engine.Run(900, () => inn.overManager.currentOver.balls.Count == 1 && inn.inningStates == "bowlerWaiting_1");
+			MatchModeTests.Skip();
+			for (int k = 0; k < 6; k++) MatchModeTests.Ball(1);
 			Press("Pause");
 			Press("saveAndQuitBtn");
 			Engine.Run(300, () => Engine.LoadedScene == "MainMenu");
@@ -230,9 +231,13 @@ namespace Game.Tests
 			NAZARASDK.Mediation.alwaysReady = true;
 			try
 			{
-				Load(true, true, "Test", "yesButton");
+				Load(true, false, "Test", "yesButton");
 				Assert.True(SaveMode.instance.isUserPlayingSaveMode);
-				Assert.Single(Match.mmd.currentInnings.overManager.currentOver.balls);
+				var inn = Match.mmd.currentInnings;
+				Assert.Equal((2, 0), (inn.overManager.currentOver.overNo, inn.overManager.currentOver.balls.Count));
+				Host.Program.AutoPlay(300, () => CutSceneManager.csm.activeCutScene == BowlerSelectionCutScene.instance);	// its score cards' Next
+				Assert.True(Host.Program.Press(inn.bowlingTeam.bowlers[Match.mmd.gameMode.bowlingSequence.getBowlerIndex(3)].info.name));
+				Press("Next");
 				Assert.True(Host.Program.AutoPlay(6000));
 			}
 			finally

@@ -414,7 +414,7 @@ public class Team
     public void changeToNextBowler(Over currentOver)
     {
         int index = Match.mmd.gameMode.bowlingSequence.getBowlerIndex(currentOver.overNo);
-        exchangeBowlerFielder(currentOver, currentBowler, bowlers[index]);
+        changeToNextBowler(currentOver, bowlers[index]);
     }
 
 
