@@ -38,24 +38,7 @@ namespace Host
 			((SwitchingCoroutine)Add(root, "SwitchingCoroutine", typeof(SwitchingCoroutine))).Switch_To_MEC = true;
 			Wire(root);
 			Add(day.screenPanel, "CustomTimer", typeof(CustomTimer));	// a Test's break between sessions, counted down while the day's summary shows
-			// the field placings: odi ones, test ones from 17, the user's own last
-			var field = Add(root, "FieldManager", typeof(FieldManager)).gameObject;
-			field.AddComponent<FieldArrangementSelector>().Directions = Enumerable.Range(0, 6).Select(i => Quaternion.Euler(0, i * 60, 0) * Vector3.forward).ToList();
-			for (int i = 0; i < 20; i++)
-			{
-				var fa = (FieldArrangement)Add(field, "Field" + i, typeof(FieldArrangement));
-				fa.index = i;
-				fa.matchType = new[] { i < 17 ? "odi" : "test" };
-				fa.bowlerTypeCanBowl = new[] { "SpinBowler", "FastBowler", "SFastBowler" };
-				fa.directions = new[] { "dir" + (i % 6 + 1) };
-				for (int k = 0; k < 9; k++)
-				{
-					var p = (FieldPosition)Add(fa.gameObject, "Position" + k, typeof(FieldPosition));
-					p.positionName = i == 19 ? PositionName.CUSTOM : k < 2 ? PositionName.SLIP1 + k : PositionName.NORMAL;
-					p.transform.position = Quaternion.Euler(0, k * 40 + i, 0) * Vector3.forward * (k < 2 ? 15 : 60);
-					p.gameObject.AddComponent<VoxelBusters.RuntimeSerialization.UIDSystem>().Set(p, "Field" + i + "." + k);	// its id in the scene, by which a saved match's fielders find their places again
-				}
-			}
+			FieldPlacings(root);
 			T Get<T>() => root.GetComponentsInChildren<T>(true)[0];
 			foreach (var f in typeof(CamManager).GetFields())
 				if (f.FieldType == typeof(Transform)) { var cam = ((Transform)f.GetValue(Get<CamManager>())).gameObject; cam.AddComponent<Camera>(); cam.AddComponent<Animator>(); }
@@ -98,7 +81,7 @@ namespace Host
 			Get<BowlingUser>().rightSideSelector.AddComponent<Animator>();
 			Get<BowlingUser>().ballRectTransform.gameObject.AddComponent<UnityEngine.UI.Image>();
 			DeliveryObjects(root);
-			Get<BallDeliverer>().ball.gameObject.AddComponent<RecordElement>();	// the replay's recorded objects
+			Get<BallDeliverer>().ball.gameObject.AddComponent<RecordElement>();	// the replay's recorded objects: the ball, and each player's model (his prefab's)
 			root.SetActive(true);
 		}
 

@@ -56,11 +56,11 @@ namespace Host
 
 		static void MpScreenObjects(GameObject canvas, LoadGameMenu menu)
 		{
-			// the field plans that the team strategy offers
+			// the field plans that the team strategy offers: a match's first twelve fields, by their names and places
 			var fm = new GameObject("FieldManagerMainMenu");
 			fm.SetActive(false);
 			for (int i = 0; i < 12; i++)
-				Add<FieldArrangement>(fm, "Field" + i).arrangementName = "Plan " + i;
+				Field(fm, i);
 			fm.AddComponent<FieldManagerMainMenu>();
 			fm.SetActive(true);
 
@@ -160,6 +160,8 @@ namespace Host
 			Button(psd, "PlayerStatsClose", () => InstantiatePlayerStatsDialog.instance.playerStatsDialog_Instance.closeButton());
 			Add<InstantiatePlayerStatsDialog>(dash, "PlayerStatsDialog").playerStatsDialogPrefab = psd.gameObject;
 			var fv = Add<FieldViewMainMenu>(ts.gameObject, "FieldView");
+			fv.radarOrigin = Node(fv.gameObject, "Radar").transform;	// the radar, a marker for each fielder of the plan shown
+			for (int i = 0; i < 9; i++) Node(fv.radarOrigin.gameObject, "Dot" + i);
 			for (int i = 0; i < 12; i++)
 			{
 				int k = i;

@@ -83,6 +83,8 @@ namespace Host
 			var g = Engine.Prefab("Player");
 			g.AddComponent<UIDSystem>();
 			var p = g.AddComponent<Player>();
+			p.animator = Add<Animator>(g, "Model");	// his model under him, with his animator and what records him for the replay
+			p.animator.gameObject.AddComponent<RecordElement>();
 			p.playerRenderer = g.AddComponent<PlayerRenderer>();
 			p.playerRenderer.bat.gameObject.AddComponent<MeshFilter>();
 			p.playerRenderer.hair.gameObject.AddComponent<MeshFilter>();

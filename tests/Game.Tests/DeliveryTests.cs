@@ -15,6 +15,7 @@ namespace Game.Tests
 		public DeliveryTests()
 		{
 			Environment.SetEnvironmentVariable("GAME_PREFS_FILE", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json"));
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game-tests-").FullName);
 			PlayerPrefs.Reload();
 			Engine.Reset();
 			Host.Scenes.Register();
@@ -230,7 +231,8 @@ namespace Game.Tests
 			Assert.Same(bc, inn.overManager.lastBall);
 		}
 
-		// The player leaves the AI bowler's balls alone: one pitching in line strikes his pads in front of the stumps, and the umpire gives him out LBW
+		// The player leaves the AI bowler's balls alone: one pitching in line strikes his pads in front of the stumps, and the umpire gives him out LBW;
+		// the next that strikes the next batsman's body, passing beside the stumps, is not out
 		[Fact]
 		public void ABallLeftThatWouldHitTheStumpsStrikesThePadsAndIsOutLbw()
 		{
@@ -243,10 +245,20 @@ namespace Game.Tests
 			Assert.Equal(OUT_TYPE.LBW, bc?.outType);
 			Assert.True(outPop && !bc.isStruckByBat);
 			Assert.Equal(new[] { bc }, inn.overManager.fowDeliveries);
+			// the next body hit is judged on its own ball: one that would pass over or beside the stumps is not out
+			(BallChar bc, Vector3 at) hit = default;
+			for (int i = 0; i < 6 && hit.bc == null; i++)
+			{
+				RunTo("balldelivered_3", () => PickNextBatsman());
+				RunTo("beginState_0", () => { if (BallInformationHolder.ballInfo.isBallHitOnBatsmanBody && hit.bc == null) hit = (BallInformationHolder.ballInfo.ballchar, BallDeliverer.bd.ballPositionAtZ(10)); });
+			}
+			var s = StdPositions.s;
+			Assert.False(hit.at.x >= s.leftStumpPosition.position.x && hit.at.x <= s.rightStumpPosition.position.x && hit.at.y <= s.bailposition.position.y, hit.at.ToString());
+			Assert.False(hit.bc.isWicket);
 		}
 
-		// The bowling side's player opens the field editor from the radar, steps to the next preset field and applies it: his fielders take
-		// it at once, and it stays for the next ball
+		// The bowling side's player opens the field editor from the radar, steps to the next preset field, shown by its name, and applies it:
+		// his fielders take it at once, and it stays for the next ball
 		[Fact]
 		public void AFieldChosenInTheEditorIsTheFieldForTheNextBall()
 		{
@@ -258,10 +270,16 @@ namespace Game.Tests
 			Frames(1);
 			var fm = FieldManager.fm;
 			int before = fm.activeIndex;
+			var was = fm.currentArrangement;
 			Press("zoomOutRadar");
 			Press("changeFieldNext_");
-			Press("zoomInRadar");
 			var field = fm.fieldArrangements[FieldView.instance.arrangementIndex];
+			// the editor shows the stepped-to field by its own name, and it is another shape: some of its fielders stand more than 10 m
+			// from every place of the field before
+			Assert.NotEqual(was.arrangementName, field.arrangementName);
+			Assert.Equal(field.arrangementName, FieldView.instance.fieldName.GetComponent<Text>().text);
+			Assert.True(field.fieldPositions.Count(p => was.fieldPositions.All(q => MyMath.DistanceXZ(p.position, q.position) > 10)) >= 2);
+			Press("zoomInRadar");
 			Assert.NotEqual(before, fm.activeIndex);
 			Assert.Same(field, fm.currentArrangement);
 			Frames(7);

@@ -19,6 +19,7 @@ namespace Game.Tests
 		public MatchModeTests()
 		{
 			Environment.SetEnvironmentVariable("GAME_PREFS_FILE", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json"));
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game-tests-").FullName);
 			PlayerPrefs.Reload();
 			Dispose();
 			Engine.Reset();
@@ -147,11 +148,13 @@ namespace Game.Tests
 			}
 		}
 
+		// a side of the server's challenge: the user's team and strategy as he saved them, else the n-th eleven of the multiplayer players
 		static JObject Side(string id, string name, int eleven)
 		{
 			var team = AllPlayerData.apd.allMPPlayerInfo.Skip(eleven * 11).Take(11).Select(i => i.keyName).ToArray();
+			var saved = NServer.ReadStorage(NakamaManager.Bucket, NakamaManager.Team_Collection, NakamaManager.Team_Strategy_Record, id);
 			return new JObject { ["user_id"] = id, ["team_name"] = name, ["team_logo"] = "LOGO 1", ["challenge_match"] = new JObject { ["match_id"] = "m-" + id },
-				["strategy"] = new JObject { ["team"] = new JArray(team), ["bowling_order"] = new JArray(team.Skip(6)), ["field_arrangement"] = new JArray(5, 6, 7, 8, 9) } };
+				["strategy"] = saved != null ? JObject.Parse(saved) : new JObject { ["team"] = new JArray(team), ["bowling_order"] = new JArray(team.Skip(6)), ["field_arrangement"] = new JArray(5, 6, 7, 8, 9) } };
 		}
 
 		// a challenge the player sends: he plays first (the server's challenge a draft), and his innings is posted as the challenge
@@ -176,12 +179,33 @@ namespace Game.Tests
 			selector.teamNameInput.onEndEdit.Invoke("Chennai Kings");
 			foreach (var b in new[] { "AutoSelect", "ConfirmTeam", "SetStrategy", "PlayChallenge", "FindOpponent" }) Press(b);
 			Engine.Run(3000, () => Engine.LoadedScene == "GameSceneG");
-			Engine.Step();
-			MatchTests.Toss(false);	// the sender's choice, were he offered the toss: bowl
-			Skip();
 			var m = Match.mmd;
-			while (m.currentInnings.inningIndex == 0 && !m.currentInnings.isComplete) Ball(1);
-			Engine.Run(10, () => sent.Count > 0);
+			var console = Console.Out;
+			var log = new StringWriter();
+			Console.SetOut(log);
+			try
+			{
+				Engine.Step();
+				MatchTests.Toss(false);	// the sender's choice, were he offered the toss: bowl
+				// his auto-selected eleven on the squad and on the batting score card, every row filled, the keeper marked
+				Engine.Run(60, () => CutSceneManager.csm.activeCutScene == BatSelectionCutscene.instance);
+				var eleven = m.yourTeam.rosterPlayers;
+				Assert.Equal(eleven.Select(p => p.info.fullName), PlayerAssign.instance.pal.Select(r => r.palName.text.Split(" (")[0]));
+				Assert.Single(PlayerAssign.instance.pal, r => r.palName.text.EndsWith("(W)"));
+				Skip();
+				Press("Pause");
+				Press("showBattingScreCardBtn");
+				var rows = BattingScorecard.basc.odiPanel.playerSCItem;
+				Assert.Equal(eleven.Select(p => p.info.name), rows.Select(r => r.playerName.text.Split(" (")[0].TrimEnd(' ', '*')));
+				Assert.Single(rows, r => r.playerName.text.EndsWith("(W)"));
+				Press("returnFromSubScreen");
+				Press("resumeBtn");
+				Skip();
+				while (m.currentInnings.inningIndex == 0 && !m.currentInnings.isComplete) Ball(1);
+				Engine.Run(10, () => sent.Count > 0);
+			}
+			finally { Console.SetOut(console); }
+			Assert.DoesNotContain("Exception: ", log.ToString());
 			Assert.Same(m.yourTeam, m.allInnings[0].battingTeam);
 			Assert.Equal(12, (int)sent.Single()["runs_scored"]);
 			Assert.Equal(me, (string)sent[0]["user_id"]);

@@ -14,6 +14,7 @@ namespace Game.Tests
 		public MatchScreenTests()
 		{
 			Environment.SetEnvironmentVariable("GAME_PREFS_FILE", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json"));
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game-tests-").FullName);
 			PlayerPrefs.Reload();
 			Engine.Reset();
 			Host.Scenes.Register();
@@ -159,20 +160,22 @@ namespace Game.Tests
 			Assert.Null(GameManager.gm);
 		}
 
-		// With replays on in the settings, the ball's frames are recorded from the bowler's run; after a four the umpire plays them back
-		// on the replay camera; a tap skips to the end, the game-play camera comes back and play goes on.
+		// With replays on in the settings, the ball's and the players' frames are recorded from the bowler's run (here the teams' walk-in);
+		// after a four the umpire plays them back on the replay camera, each player's model where it was when the ball was where it is
+		// shown; a tap skips to the end, the game-play camera comes back and play goes on.
 		[Fact]
 		public void TheLastBallsReplayPlaysItsRecordedFramesOnTheReplayCameraAndATapSkipsIt()
 		{
-			Play(false, "QuickMatch", "Next", "Play");
-			Prefences.p.setReplay(true);
+			Play(false, "Settings", "Replay", "Back", "QuickMatch", "Next", "Play");
 			var rm = RecordManager.Instance;
 			var cm = CamManager.cm;
+			var inn = Match.mmd.currentInnings;
 			var ball = BallDeliverer.bd.ball;
 			var rec = ball.GetComponent<RecordElement>();
-			Assert.Contains(rec, rm.recordElements);
+			var men = new[] { inn.battingTeam.currentBatsman, inn.bowlingTeam.currentBowler }.Select(p => p.animator.GetComponent<RecordElement>()).ToList();
+			Assert.All(men.Append(rec), e => Assert.Contains(e, rm.recordElements));
 			rm.startRecording();
-			for (int i = 0; i < 60; i++) { ball.position = new Vector3(0, 1, i); Engine.Step(); }
+			for (int i = 0; i < 60; i++) { Tap(); ball.position = new Vector3(0, 1, i); Engine.Step(); }	// the squad's next: the teams walk in meanwhile
 			Skip();
 			Bowl(4, until: () => rm.isPlaying);
 			Assert.False(rm.isRecording);
@@ -180,16 +183,24 @@ namespace Game.Tests
 			Assert.True(rm.recordCam.activeSelf);
 			Assert.False(cm.currentMainCamera.gameObject.activeSelf);
 			var zs = new List<float>();
-			for (int i = 0; i < 10; i++) { Engine.Step(); zs.Add(ball.position.z); }
+			for (int i = 0; i < 10; i++)
+			{
+				Engine.Step();
+				float z = ball.position.z;
+				zs.Add(z);
+				foreach (var m in men) Assert.True((Vector3.Lerp(m.frames[(int)z].position, m.frames[(int)z + 1].position, z % 1) - m.transform.position).magnitude < 0.01f, m.transform.position + " at " + z);
+			}
 			Assert.True(rm.isPlaying);
 			Assert.InRange(zs[0], 1, 40);
 			Assert.Equal(zs.OrderBy(z => z), zs);
 			Assert.True(zs[9] > zs[0]);
-			rm.stopPlayBack();	// the tap
+			Assert.All(men, m => Assert.NotEqual(m.frames[(int)zs[0]].position, m.frames[(int)zs[9]].position));	// they walked in meanwhile
+			Input.touches = new[] { new Touch { phase = TouchPhase.Ended } };	// the tap
+			Engine.Step();
+			Input.touches = new Touch[0];
 			Assert.False(rm.isPlaying || rm.recordCam.activeSelf);
 			Assert.True(cm.currentMainCamera.gameObject.activeSelf);
 			Assert.Equal(rec.frames[^1].position, ball.position);
-			var inn = Match.mmd.currentInnings;
 			Engine.Run(600, () => inn.inningStates == "beginState_0");
 			Assert.Equal(4, inn.overManager.totalRuns);
 		}

@@ -12,6 +12,7 @@ namespace Game.Tests
 		public MenuTests()
 		{
 			Environment.SetEnvironmentVariable("GAME_PREFS_FILE", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json"));
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game-tests-").FullName);
 			PlayerPrefs.Reload();
 			Engine.Reset();
 			Host.Scenes.Register();

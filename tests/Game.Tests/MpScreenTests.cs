@@ -137,7 +137,7 @@ namespace Game.Tests
 			var shown = Items<ROLBowlerItem>(rol.ROLBowler);
 			Assert.Equal(bowlers, shown.Select(b => b.playerInfo.keyName));
 			Assert.Equal(9, shown[1].fieldPlanIndex);
-			Assert.Equal("PLAN 9", shown[1].fieldPlan.text);
+			Assert.Equal("STANDARD", shown[1].fieldPlan.text);
 		}
 
 		// the next run of the game: the server's state read back from its file, the session and the team from it

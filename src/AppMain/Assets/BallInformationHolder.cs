@@ -582,6 +582,8 @@ public class BallInformationHolder : MonoBehaviour
 	public IEnumerator<float> ChangeStateToUmpire()
 	{
 		ballAlongVithAxis = BallDeliverer.bd.ballPositionAtZ(StdPositions.s.battingWicket.position.z);
+		isBallHitOnStump = false;
+		isBallBounceInPitchLine = false;
 		FieldManager.fm.makeSlipFieldersIdeal();
 		FieldManager.fm.makeFielderIdle();
 		Match.mmd.currentInnings.battingTeam.currentBatsman.animator.SetBool(AnHash.isBallHitOnBatsmanBody, isBallHitOnBatsmanBody);

@@ -79,21 +79,27 @@ public class MpTeamSelector : MonoBehaviour {
         return p.role == "BOWLER" || p.role == "ALL_ROUNDER";
     }
 
-    // the best bowlers, then the best batsmen of the multiplayer players
+    // the one who keeps wicket in a match (Team takes him by his keeping)
+    private static bool keeps(PlayerInfo p) {
+        return p.role == "KEEPER";
+    }
+
+    // the best keeper, the best bowlers, then the best batsmen of the multiplayer players
     public void autoSelectButton() {
         PlayerInfo[] pool = AllPlayerData.apd.allMPPlayerInfo;
         List<PlayerInfo> bowlers = pool.Where(bowls).OrderByDescending(p => p.bowlingSkill).Take(minBowlers).ToList();
-        selectedPlayers = pool.Except(bowlers).OrderByDescending(p => p.battingSkill).Take(teamSize - bowlers.Count).Concat(bowlers).ToList();
+        PlayerInfo keeper = pool.Where(keeps).OrderByDescending(p => p.ability.wicketKeeping).First();
+        selectedPlayers = pool.Where(p => !keeps(p)).Except(bowlers).OrderByDescending(p => p.battingSkill).Take(teamSize - bowlers.Count - 1).Append(keeper).Concat(bowlers).ToList();
         MpMainMenuFTUE.instance.playerSelectionDone();
         MpMainMenuFTUE.instance.showConfirmTeam();
     }
 
     public void teamSelectionCriteriaForFTUE() {
-        teamSelectionCriteriaText.text = "PICK " + teamSize + " PLAYERS WITH AT LEAST " + minBowlers + " BOWLERS OR ALL ROUNDERS";
+        teamSelectionCriteriaText.text = "PICK " + teamSize + " PLAYERS WITH AT LEAST " + minBowlers + " BOWLERS OR ALL ROUNDERS AND A WICKET KEEPER";
     }
 
     public void confirmTeamButton() {
-        if(string.IsNullOrEmpty(teamNameInput.text) || selectedPlayers.Count != teamSize || selectedPlayers.Count(bowls) < minBowlers) {
+        if(string.IsNullOrEmpty(teamNameInput.text) || selectedPlayers.Count != teamSize || selectedPlayers.Count(bowls) < minBowlers || !selectedPlayers.Any(keeps)) {
             teamSelectionCriteriaForFTUE();
             ModalPanel.Instance().Alert("Enter a team name and " + teamSelectionCriteriaText.text.ToLower(), () => { }, "OKAY");
             return;
