@@ -145,11 +145,10 @@ namespace Host
 
 		static Transform Pos(StdPositions s, string name) => (Transform)typeof(StdPositions).GetField(name).GetValue(s);
 
-		// the player's model under him, its controller's states as the code names them, the events its clips send
+		// the player's model (under him in his prefab): its controller's states as the code names them, the events its clips send
 		static void PlayerAnimator(Player p)
 		{
 			var a = p.animator;
-			a.transform.SetParent(p.transform, false);
 			a.gameObject.AddComponent<AnimationEventReciever>();
 			foreach (var h in new[] { p.ballingHandPosition, p.animationBallTransform }) { h.SetParent(p.transform, false); h.localPosition = new Vector3(0.3f, 1.2f, 0.4f); }	// his hand
 			// his bat's face, a hand's width either side of his stance, its toe 0.1 m up: a ball met at the face (or up to 0.05 m past an edge, as

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -12,14 +11,7 @@ namespace Game.Tests
 	// Deliveries in the game scene, ball by ball as the bowling, batting, running and fielding parts play them.
 	public class DeliveryTests
 	{
-		public DeliveryTests()
-		{
-			Environment.SetEnvironmentVariable("GAME_PREFS_FILE", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json"));
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game-tests-").FullName);
-			PlayerPrefs.Reload();
-			Engine.Reset();
-			Host.Scenes.Register();
-		}
+		public DeliveryTests() => StartTests.NewPlayer();
 
 		// a quick match from the main menu, the player's side batting first or bowling
 		static Innings Play(bool userBats = true)

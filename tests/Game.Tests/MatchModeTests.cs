@@ -18,12 +18,8 @@ namespace Game.Tests
 	{
 		public MatchModeTests()
 		{
-			Environment.SetEnvironmentVariable("GAME_PREFS_FILE", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json"));
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game-tests-").FullName);
-			PlayerPrefs.Reload();
+			StartTests.NewPlayer();
 			Dispose();
-			Engine.Reset();
-			Host.Scenes.Register();
 		}
 
 		public void Dispose()

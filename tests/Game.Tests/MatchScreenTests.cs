@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,14 +10,7 @@ namespace Game.Tests
 	// The screens that show and tell a match in the game scene: cut scenes, score cards, pause, replay, cameras, commentary.
 	public class MatchScreenTests
 	{
-		public MatchScreenTests()
-		{
-			Environment.SetEnvironmentVariable("GAME_PREFS_FILE", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json"));
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game-tests-").FullName);
-			PlayerPrefs.Reload();
-			Engine.Reset();
-			Host.Scenes.Register();
-		}
+		public MatchScreenTests() => StartTests.NewPlayer();
 
 		static void Play(bool autoPlay, params string[] buttons) => MatchTests.Load(autoPlay, true, buttons);
 

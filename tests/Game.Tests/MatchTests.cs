@@ -12,14 +12,7 @@ namespace Game.Tests
 	// A match in the game scene, set up on the main menu as a player does, played by the host's auto-play or ball by ball.
 	public class MatchTests
 	{
-		public MatchTests()
-		{
-			Environment.SetEnvironmentVariable("GAME_PREFS_FILE", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json"));
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game-tests-").FullName);
-			PlayerPrefs.Reload();
-			Engine.Reset();
-			Host.Scenes.Register();
-		}
+		public MatchTests() => StartTests.NewPlayer();
 
 		// from the start, the menu's buttons pressed, to the game scene; without the auto-play, the toss taken with the player's side batting or bowling
 		internal static void Load(bool autoPlay, bool bat, params string[] buttons)

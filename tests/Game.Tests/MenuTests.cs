@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -11,11 +10,7 @@ namespace Game.Tests
 	{
 		public MenuTests()
 		{
-			Environment.SetEnvironmentVariable("GAME_PREFS_FILE", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json"));
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game-tests-").FullName);
-			PlayerPrefs.Reload();
-			Engine.Reset();
-			Host.Scenes.Register();
+			StartTests.NewPlayer();
 			StartTests.ToMainMenu();
 			Engine.Run(10);
 		}

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Nakama;
 using Newtonsoft.Json.Linq;
@@ -16,9 +15,7 @@ namespace Game.Tests
 	{
 		public MpScreenTests()
 		{
-			Environment.SetEnvironmentVariable("GAME_PREFS_FILE", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json"));
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game-tests-").FullName);
-			PlayerPrefs.Reload();
+			StartTests.NewPlayer();
 			Dispose();
 		}
 

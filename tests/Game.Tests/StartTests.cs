@@ -10,7 +10,10 @@ namespace Game.Tests
 {
 	public class StartTests
 	{
-		public StartTests()
+		public StartTests() => NewPlayer();
+
+		// a new player: his prefs and the server's data in new files of his own (never the user's), the engine's objects gone, the scenes registered
+		internal static void NewPlayer()
 		{
 			Environment.SetEnvironmentVariable("GAME_PREFS_FILE", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json"));
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game-tests-").FullName);

@@ -26,11 +26,7 @@ namespace Game.Tests
 
 		public StoreTests()
 		{
-			Environment.SetEnvironmentVariable("GAME_PREFS_FILE", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json"));
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game-tests-").FullName);
-			PlayerPrefs.Reload();
-			Engine.Reset();
-			Host.Scenes.Register();
+			StartTests.NewPlayer();
 			NAZARASDK.Analytics.events.Clear();
 			appICE.events.Clear();
 		}

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using UnityEngine;
@@ -13,12 +12,7 @@ namespace Game.Tests
 	// Offline tournaments, live events and timers, from the program's start, pressing the buttons that the host's scenes wire.
 	public class TournamentTests
 	{
-		public TournamentTests()
-		{
-			Environment.SetEnvironmentVariable("GAME_PREFS_FILE", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json"));
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game-tests-").FullName);
-			PlayerPrefs.Reload();
-		}
+		public TournamentTests() => StartTests.NewPlayer();
 
 		static void StartGame()
 		{

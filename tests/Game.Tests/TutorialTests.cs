@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Nakama;
 using UnityEngine;
@@ -13,12 +12,8 @@ namespace Game.Tests
 	{
 		public TutorialTests()
 		{
-			Environment.SetEnvironmentVariable("GAME_PREFS_FILE", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json"));
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game-tests-").FullName);
-			PlayerPrefs.Reload();
+			StartTests.NewPlayer();
 			NServer.Reset();
-			Engine.Reset();
-			Host.Scenes.Register();
 		}
 
 		static bool Offered() => ModalPanel.Instance().modalPanelObject.activeSelf && ModalPanel.Instance().questionText.text == MlAppConfig.config.tutorialMsg;
