@@ -7,7 +7,7 @@ public class GreedyElementBoard : MonoBehaviour
   // Start is called before the first frame update
   void Start()
   {
-      Texture2D placeholder = (Texture2D)Resources.Load("AdTexture/board-native5.png");
+      Texture2D placeholder = (Texture2D)Resources.Load("AdTexture/board-native5");
       GreedyGameAgent.Instance.registerGameObject(gameObject, placeholder, ad_unit);
 
   }
