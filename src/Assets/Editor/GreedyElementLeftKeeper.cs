@@ -7,7 +7,7 @@ public class GreedyElementLeftKeeper : MonoBehaviour
   // Start is called before the first frame update
   void Start()
   {
-      Texture2D placeholder = (Texture2D)Resources.Load("AdTexture/leftsidekeeper-native6.png");
+      Texture2D placeholder = (Texture2D)Resources.Load("AdTexture/leftsidekeeper-native6");
       GreedyGameAgent.Instance.registerGameObject(gameObject, placeholder, ad_unit);
 
 
