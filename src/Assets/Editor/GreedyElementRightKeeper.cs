@@ -7,7 +7,7 @@ public class GreedyElementRightKeeper : MonoBehaviour
   // Start is called before the first frame update
   void Start()
   {
-      Texture2D placeholder = (Texture2D)Resources.Load("AdTexture/rightsidekeeper-native7.png");
+      Texture2D placeholder = (Texture2D)Resources.Load("AdTexture/rightsidekeeper-native7");
       GreedyGameAgent.Instance.registerGameObject(gameObject, placeholder, ad_unit);
 
   }
