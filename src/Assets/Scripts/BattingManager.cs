@@ -329,7 +329,7 @@ public class BattingManager : MonoBehaviour
 					isNextRunPossible = false;
 					onlySingleRun = true;
 					player.goToPosition(BowlerManager.bm.bowlingSide == 1 ? StdPositions.s.batsmanEndPosRight.position : StdPositions.s.batsmanEndPosLeft.position, StdPositions.s.runnerCreasePosRight.position, 0.6f, CompleteCancelRun);
-					player.targetCrease = BowlerManager.bm.bowlingSide == 1 ? StdPositions.s.batsmanEndPosRight : StdPositions.s.batsmanEndPosRight;
+					player.targetCrease = BowlerManager.bm.bowlingSide == 1 ? StdPositions.s.batsmanEndPosRight : StdPositions.s.batsmanEndPosLeft;
 				}
 				else
 				{
@@ -365,7 +365,7 @@ public class BattingManager : MonoBehaviour
 				{
 					isNextRunPossible = false;
 					player.goToPosition(BowlerManager.bm.bowlingSide == 1 ? StdPositions.s.runnerEndPosRight.position : StdPositions.s.runnerEndPosLeft.position, StdPositions.s.battingCrease.position, 0.6f, CompleteCancelRun);
-					player.targetCrease = BowlerManager.bm.bowlingSide == 1 ? StdPositions.s.runnerEndPosLeft : StdPositions.s.runnerEndPosRight;
+					player.targetCrease = BowlerManager.bm.bowlingSide == 1 ? StdPositions.s.runnerEndPosRight : StdPositions.s.runnerEndPosLeft;
 				}
 				else
 				{
