@@ -28,6 +28,6 @@ public class BGAnimation1 : MonoBehaviour
 		}
 		
 		this.gameObject.transform.localPosition = new Vector3 (maxUpandDown/5 * Mathf.Sin (angle1 * toDegrees), 
-                                                                            maxUpandDown/9 * Mathf.Sin (angle1 * toDegrees), this.transform.position.z);
+                                                                            maxUpandDown/9 * Mathf.Sin (angle1 * toDegrees), this.transform.localPosition.z);
 	}
 }
