@@ -11,6 +11,7 @@ public class MSortedList {
 		keys = new float[size];
 		objects = new object[size];
 		Count = 0;
+		Clear();
 	}
 
 	public static MSortedList Create(){
