@@ -621,7 +621,7 @@ public class GameRPCs : MonoBehaviour
 
     public void RPC_GetRankInAllLB(INClient client, List<string> leaderboard_ids, System.Action<MpLeaderboard> callback, System.Action<INError> error)
     {
-        if (!set_MMBox_UIDirty && (client.ServerTime - last_MMB_Fetched) < 10000)
+        if (!set_AllLLB_UIDirty && (client.ServerTime - last_AllLLB_Fetched) < 10000)
         {
             callback(obj_AllLLB);
             return;
@@ -650,7 +650,6 @@ public class GameRPCs : MonoBehaviour
             result.LbPlayers = lbplayers;
             callback(result);
             last_AllLLB_Fetched = client.ServerTime;
-            last_MMB_Fetched = client.ServerTime;
             set_AllLLB_UIDirty = false;
             obj_AllLLB = result;
         }, (err) =>
