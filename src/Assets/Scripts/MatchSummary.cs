@@ -827,6 +827,7 @@ public class MatchSummary : MonoBehaviour
 						this.hideLoadingIcon();
 						this.errorPopUp("Network Error", "Sorry, we are unable to communicate with server. Exit to continue.", "EXIT");
 					}
+					this.retryErrorRPC_FinishTournament--;
 					Debug.Log("RPC_PostToLeaderboard postOnServer() : RPC_PostToLeaderboard : error : maxRetryExhausted");
 				}
 			});
@@ -931,6 +932,7 @@ public class MatchSummary : MonoBehaviour
 						{
 							time = 7f;
 						}
+						this.mpResultScreen.show("SERVER ERROR...", true);
 						Debug.Log("Reconnect() :: _session == null ");
 					});
 					_doAttemptConnect = true;
