@@ -103,7 +103,7 @@ public class ReduceHeirarchy : MonoBehaviour
 		Transform[] all = GetComponentsInChildren<Transform>();
 		foreach(Transform ts in all)
 		{
-			if(ts==transform)
+			if(ts==transform || ts.GetComponent<MeshRenderer>()==null)
 				continue;
 
 			ts.name = ts.GetComponent<MeshRenderer>().sharedMaterial.name.Replace("stadium", string.Empty).Replace("Stadium", string.Empty).Replace("1_", string.Empty);
