@@ -52,9 +52,16 @@ public class PlayerWalkinAnimations : MonoBehaviour
 	{
 		if (moveplayers)
 		{
-			if (Mathf.Abs(startupPoint.transform.position.x - strikerEnd.transform.position.x) > 1f)
+			if (Mathf.Abs(striker.transform.position.x - strikerEnd.transform.position.x) > 1f || Mathf.Abs(runner.transform.position.x - runnerEnd.transform.position.x) > 1f)
 			{
-				striker.transform.Translate(striker.transform.forward * Time.deltaTime * 3f);
+				if (Mathf.Abs(striker.transform.position.x - strikerEnd.transform.position.x) > 1f)
+				{
+					striker.transform.Translate(striker.transform.forward * Time.deltaTime * 3f);
+				}
+				if (Mathf.Abs(runner.transform.position.x - runnerEnd.transform.position.x) > 1f)
+				{
+					runner.transform.Translate(runner.transform.forward * Time.deltaTime * 3f);
+				}
 			}
 			else
 			{
