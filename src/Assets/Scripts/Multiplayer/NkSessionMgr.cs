@@ -153,6 +153,8 @@ public class NkSessionMgr : MonoBehaviour
             Application.RequestAdvertisingIdentifierAsync(
      (string advertisingId, bool trackingEnabled, string errorMsg) =>
      {
+         if (string.IsNullOrEmpty(advertisingId) || advertisingId.Trim('0', '-').Length == 0 || !string.IsNullOrEmpty(errorMsg))
+             advertisingId = SystemInfo.deviceUniqueIdentifier;
          PlayerPrefs.SetString("nk.id", advertisingId);
          this.advertisingId = advertisingId;
          id = advertisingId;
@@ -624,9 +626,10 @@ public class NkSessionMgr : MonoBehaviour
                 BotManager.getBots(botsReq, MlAppConfig.config.cachedBots, (bots) =>
                 {
                     Debug.Log("success bots");
-                    if (bots != null && bots.Length < botsReq)
+                    if (bots == null || bots.Length < botsReq)
                     {
                         error(new NError("insuffecientBots"));
+                        return;
                     }
                     usersList.Add(userId);
 
@@ -658,9 +661,10 @@ public class NkSessionMgr : MonoBehaviour
 
             BotManager.getBots(botsRequired, MlAppConfig.config.cachedBots, (bots) =>
           {
-              if (bots != null && bots.Length < botsRequired)
+              if (bots == null || bots.Length < botsRequired)
               {
                   error(new NError("insuffecientBots"));
+                  return;
               }
 
               foreach (var presence in matched.Presence)
@@ -833,9 +837,10 @@ public class NkSessionMgr : MonoBehaviour
                 Debug.Log("BOTS MODE");
                 BotManager.getBots(1, MlAppConfig.config.cachedBots, (bots) =>
                 {
-                    if (bots != null && bots.Length < 1)
+                    if (bots == null || bots.Length < 1)
                     {
                         error(new NError("insuffecientBots"));
+                        return;
                     }
                     usersList.Add(userId);
                     usersList.Add(bots[0].user_id);
@@ -881,7 +886,7 @@ public class NkSessionMgr : MonoBehaviour
     {
         string result = " ";
 
-        string outToken = token.Split('.')[1];
+        string outToken = token.Split('.')[1].Replace('-', '+').Replace('_', '/');
         double mod = Math.Ceiling(outToken.Length / 4d) * 4;
         outToken = outToken.PadRight(Convert.ToInt32(mod), '=');
         byte[] data = Convert.FromBase64String(outToken);
