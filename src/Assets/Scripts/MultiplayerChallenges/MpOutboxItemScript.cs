@@ -286,10 +286,20 @@ public class MpOutboxItem : MonoBehaviour
             
             else
             {
+                ServerTime.instance.deRegisterForUpdate(setClaimTimer);
                 claimButton();
                 timeLeftTxt.text = "EXPIRED";
             }
             
+        }
+    }
+
+    void OnDestroy()
+    {
+        if(ServerTime.instance != null)
+        {
+            ServerTime.instance.deRegisterForUpdate(setTimer);
+            ServerTime.instance.deRegisterForUpdate(setClaimTimer);
         }
     }
 
