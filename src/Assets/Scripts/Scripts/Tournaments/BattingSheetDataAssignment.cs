@@ -18,7 +18,7 @@ public class BattingSheetDataAssignment : MonoBehaviour
         for (int i = 0; i < Match.mmd.currentInnings.battingTeam.rosterPlayerInfos.Length; i++)
         {
             battingSheet[i].palName.text = "" + Match.mmd.currentInnings.battingTeam.rosterPlayerInfos[i].name;
-            if (Match.mmd.yourTeam.rosterPlayers[i].isOut)
+            if (Match.mmd.currentInnings.battingTeam.rosterPlayers[i].isOut)
             {
                 battingSheet[i].palStatus.text = "Out";
             }
