@@ -291,6 +291,12 @@ public class SplLiveSeriesData : MonoBehaviour {
 		return filteredMatches [0];
 	}
 
+	private DateTime parseDateOrDefault(string value){
+		DateTime parsed;
+		DateTime.TryParseExact(value, dateformats, CultureInfo.InvariantCulture, DateTimeStyles.None, out parsed);
+		return parsed;
+	}
+
 	public void parseLocalData(){
 		allSplLiveEventInfo=new SplLiveEventInfo[splesd_instance.specialLiveMatchesData.Count];
 		for(int i=0;i<splesd_instance.specialLiveMatchesData.Count;i++){
@@ -302,8 +308,8 @@ public class SplLiveSeriesData : MonoBehaviour {
 			                                           splesd_instance.specialLiveMatchesData[i].Name1,
 			                                           splesd_instance.specialLiveMatchesData[i].Name2,
 			                                           splesd_instance.specialLiveMatchesData[i].Name3,
-													   DateTime.ParseExact(splesd_instance.specialLiveMatchesData[i].StartDate,dateformats, CultureInfo.InvariantCulture,DateTimeStyles.None),
-													   DateTime.ParseExact(splesd_instance.specialLiveMatchesData[i].EndDate,dateformats, CultureInfo.InvariantCulture,DateTimeStyles.None),
+													   parseDateOrDefault(splesd_instance.specialLiveMatchesData[i].StartDate),
+													   parseDateOrDefault(splesd_instance.specialLiveMatchesData[i].EndDate),
 			                                           splesd_instance.specialLiveMatchesData[i].liveMatch.Count,
 															uniqueSeriesKey);
 			allSplLiveEventInfo[i].Matches=new SplMatch_local[splesd_instance.specialLiveMatchesData[i].liveMatch.Count];

@@ -523,8 +523,8 @@ public class LiveSeriesData : MonoBehaviour
             String seriesKeyLocal = lesd_instance.liveMatchesData[i].Name1 + lesd_instance.liveMatchesData[i].Name2 + lesd_instance.liveMatchesData[i].Name3;
 
 
-            var startDate = DateTime.ParseExact(lesd_instance.liveMatchesData[i].StartDate, dateformats, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None);
-            var endDate = DateTime.ParseExact(lesd_instance.liveMatchesData[i].EndDate, dateformats, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None);
+            DateTime.TryParseExact(lesd_instance.liveMatchesData[i].StartDate, dateformats, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var startDate);
+            DateTime.TryParseExact(lesd_instance.liveMatchesData[i].EndDate, dateformats, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var endDate);
             allLiveEventInfo[i] = new LiveEventInfo(lesd_instance.liveMatchesData[i].Number, lesd_instance.liveMatchesData[i].Name1, lesd_instance.liveMatchesData[i].Name2, lesd_instance.liveMatchesData[i].Name3, startDate, endDate, lesd_instance.liveMatchesData[i].Match.Count, seriesKeyLocal);
             allLiveEventInfo[i].Matches = new Match_local[lesd_instance.liveMatchesData[i].Match.Count];
 
