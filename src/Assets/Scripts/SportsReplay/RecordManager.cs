@@ -185,7 +185,7 @@ public class RecordManager : MonoBehaviour
 	public float getFrameNoFloatFromPlayBackTime(RecordElement syncRecodElement, float playbackTime, float clipTime)
 	{
 		List<Frame> list = syncRecodElement.frames;
-		float num = ((float)list.Count - 1f * playbackTime) / clipTime;
+		float num = ((float)list.Count - 1f) * playbackTime / clipTime;
 		int num2 = Mathf.FloorToInt(num);
 		while (true)
 		{
