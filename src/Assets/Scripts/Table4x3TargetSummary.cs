@@ -28,8 +28,8 @@ public class Table4x3TargetSummary : MonoBehaviour {
                 }
                 heading.setTexts(0, new string[] { inning.battingTeam.teamName, (Match.mmd.gameMode.mode == Mode.TEST) ? "DAY "+day+" SESSION "+session : " ", inning.overManager.totalRuns + "/" + inning.wicketsFallen + "(" + inning.overManager.oversStatusString() + " Overs)" });
 
-                Player[] battingTeamPlayers = inning.battingTeam.getFirstNSortedBatsman(2);
-                Player[] bowlingTeamBowlers = inning.bowlingTeam.getFirstNSortedBowler(2);
+                Player[] battingTeamPlayers = inning.battingTeam.getFirstNSortedBatsman(3);
+                Player[] bowlingTeamBowlers = inning.bowlingTeam.getFirstNSortedBowler(3);
 
                 for (int i = 0; i < 3; i++) {
                     PlayerInningData bowlerData = bowlingTeamBowlers[i].getData(inning.inningIndex);

@@ -31,8 +31,8 @@ public class Table4x2InInningSummary : MonoBehaviour
                                      (Match.mmd.gameMode.mode == Mode.TEST) ? "DAY " + day + " SESSION " + session : " ",
                                      inning.overManager.totalRuns + "/" + inning.wicketsFallen + "(" + inning.overManager.oversStatusString() + " Overs)");
 
-                Player[] battingPlyrs = inning.battingTeam.getFirstNSortedBatsman(2);
-                Player[] bowlingPlyrs = inning.bowlingTeam.getFirstNSortedBowler(2);
+                Player[] battingPlyrs = inning.battingTeam.getFirstNSortedBatsman(3);
+                Player[] bowlingPlyrs = inning.bowlingTeam.getFirstNSortedBowler(3);
 
                 for (int i = 0; i < 3; i++)
                 {
