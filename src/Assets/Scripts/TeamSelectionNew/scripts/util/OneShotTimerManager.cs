@@ -35,9 +35,12 @@ public class OneShotTimerManager : MonoBehaviour
     }
     void resumed()
     {
-        JsonUtility.FromJsonOverwrite(PlayerPrefs.GetString("OneShotTimerManager-json", "{}"), this);
+        if (allTimers.Count == 0)
+        {
+            JsonUtility.FromJsonOverwrite(PlayerPrefs.GetString("OneShotTimerManager-json", "{}"), this);
+        }
         DateTime currentTime = DateTime.Now;
-        TimeSpan timeSpentInclosed = currentTime - pausedOn;
+        TimeSpan timeSpentInclosed = pausedOn == default(DateTime) ? TimeSpan.Zero : currentTime - pausedOn;
         UpdateWith((int)timeSpentInclosed.TotalSeconds);
     }
 
