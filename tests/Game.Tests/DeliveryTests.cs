@@ -200,6 +200,29 @@ namespace Game.Tests
 			}
 		}
 
+		// The player swipes at a ball, pauses with his finger still down and lifts it in the pause menu: after resuming, his swipe at
+		// the next ball plays a stroke
+		[Fact]
+		public void ASwipeAfterAFingerLiftedInThePauseMenuPlaysTheNextStroke()
+		{
+			var inn = Play();
+			Func<bool> coming = () => inn.inningStates == "balldelivered_3" && BallInformationHolder.ballInfo.transform.position.z > 0;
+			RunTo(coming);
+			Input.touches = new[] { new Touch { phase = TouchPhase.Began, position = new Vector2(640, 400) } };
+			Frames(1);
+			Input.touches = new[] { new Touch { phase = TouchPhase.Moved, position = new Vector2(740, 380) } };
+			Frames(1);
+			Press("Pause");
+			Input.touches = new[] { new Touch { phase = TouchPhase.Ended, position = new Vector2(740, 380) } };
+			Frames(1);
+			Input.touches = new Touch[0];
+			Press("resumeBtn");
+			RunTo("beginState_0");
+			RunTo(coming);
+			Swipe(100, -20);
+			Assert.True(BallInformationHolder.ballInfo.ballchar.userSwipeAccepted);
+		}
+
 		// The player takes a helicopter shot (the last in his inventory) and swipes as the ball comes: the game plays that stroke, straight back
 		// past the bowler and lofted, and the ball's runs reach the score
 		[Fact]

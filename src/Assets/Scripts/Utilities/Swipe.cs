@@ -48,8 +48,8 @@ public class Swipe : MonoBehaviour
 	public void processTouch (Touch t)
 	{
 		if (t.phase == TouchPhase.Began) {
-			began.Add (t.fingerId, t);
-			isProcessed.Add (t.fingerId, false);
+			began [t.fingerId] = t;
+			isProcessed [t.fingerId] = false;
 		} else if (t.phase == TouchPhase.Moved) {
 			touchPhasMovedCode (t);
 		} else if (t.phase == TouchPhase.Ended) {
@@ -69,7 +69,8 @@ public class Swipe : MonoBehaviour
 		if (!moved.ContainsKey (t.fingerId)) {
 			moved.Add (t.fingerId, t);
 		}
-		beganT = began [t.fingerId];
+		if (!began.TryGetValue (t.fingerId, out beganT))
+			return;
 
 		if (!isProcessed [t.fingerId])
 			if (Vector3.Distance (t.position, beganT.position) > minSwipeLength) {
