@@ -423,8 +423,9 @@ public class FieldManager : MonoBehaviour
 						if (this.canCatchPlayer == player)
 						{
 							this.fielderMinTimeToCatchPos = Mathf.Min(
-								this.fielderTimeToReachOneHandCatchPos, this.fielderTimeToReachChestCatchPos,
-								this.fielderTimeToReachNormalCatchPos);
+								this.fielderTimeToReachOneHandCatchPos < timeToCatchHeight1 ? this.fielderTimeToReachOneHandCatchPos : float.MaxValue,
+								this.fielderTimeToReachChestCatchPos < timeToCatchHeight2 ? this.fielderTimeToReachChestCatchPos : float.MaxValue,
+								this.fielderTimeToReachNormalCatchPos < timeToCatchHeight3 ? this.fielderTimeToReachNormalCatchPos : float.MaxValue);
 
 							minTimToReach = this.fielderMinTimeToCatchPos;
 
