@@ -200,6 +200,31 @@ namespace Game.Tests
 			}
 		}
 
+		// The player picks a bowler low in his team's order for the first over: the card for the next over lists him first, by the balls
+		// he bowled, and leaves the team's order, which the bowling order and the score card read, as it was
+		[Fact]
+		public void TheNextBowlersCardListsTheBowlersByBallsBowledAndKeepsTheTeamsOrder()
+		{
+			var inn = Play(false);
+			var order = inn.bowlingTeam.bowlers.ToArray();
+			var card = BowlerSelectionCard.bosc;
+			RunTo(() => card.animator.gameObject.activeSelf);
+			Press(card.playerSCItem.First(r => r.player == order[2]).GetComponent<Button>());
+			Press("Next");
+			for (int ball = 0; ball < 6; ball++)
+			{
+				RunTo(() => inn.inningStates == "bowlerWaiting_1" && inn.executedStartBowling);
+				Frames(7);
+				Press("SpinSwing");
+				Frames(12);
+				Press("SpinSwing");
+				RunTo("balldelivered_3");
+			}
+			RunTo(() => card.animator.gameObject.activeSelf);
+			Assert.Same(order[2], card.playerSCItem[0].player);
+			Assert.Equal(order, inn.bowlingTeam.bowlers);
+		}
+
 		// The player swipes at a ball, pauses with his finger still down and lifts it in the pause menu: after resuming, his swipe at
 		// the next ball plays a stroke
 		[Fact]

@@ -343,7 +343,7 @@ public class Team
     public Player[] getOrderedBowlerStats()
     {
         Player[] arr = new Player[11];
-        arr = bowlers;
+        arr = (Player[])bowlers.Clone();
         // set bowling order in the order of which bowler bowled most balls.
         for (int i = 0; i < arr.Length - 1; i++)
         {
@@ -367,7 +367,7 @@ public class Team
         {
             if (bowler.info.ability.bowling > 0.5f)
             {
-                currentBowler = bowlers[0];
+                currentBowler = bowler;
                 currentBowler.playerRole = "Bowler2";
                 currentOver.bowledBy = currentBowler;
                 BowlerManager.bm.changeBowlingSide(currentBowler.info.isRightHandedBowler ? -1 : 1);
