@@ -80,8 +80,9 @@ public class Table4x2InPause : MonoBehaviour
             else
                 heading.images[0].images[1].color = LoadGameScenes.instance.mpOppoTeamBgColor;
 
+            heading.setTexts(0, battingTeam.teamName.ToUpper());
             table.setTexts(0, "SCORE", Match.mmd.mimemexChallengeData.c_receiver.challenge_match.target.ToString() + "/" + Match.mmd.mimemexChallengeData.c_receiver.challenge_match.no_of_wkts);
-            table.setTexts(1, "OVER", (Match.mmd.mimemexChallengeData.c_receiver.challenge_match.balls_faced * 6).ToString());
+            table.setTexts(1, "OVER", (Match.mmd.mimemexChallengeData.c_receiver.challenge_match.balls_faced / 6).ToString() + "." + (Match.mmd.mimemexChallengeData.c_receiver.challenge_match.balls_faced % 6).ToString());
             int balls_bowled = Match.mmd.mimemexChallengeData.c_receiver.challenge_match.balls_faced;
             float crr = (float)Match.mmd.mimemexChallengeData.c_receiver.challenge_match.target / ((float)balls_bowled / 6);
             if (balls_bowled == 0)
