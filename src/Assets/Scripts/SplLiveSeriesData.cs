@@ -175,7 +175,12 @@ public class SplLiveSeriesData : MonoBehaviour {
 	void deserialiseJsonString(string jsonresponse){
 		try{
 		splesd_instance=JsonReader.Deserialize<SplLiveEventsServerData>(jsonresponse);
-		}catch(NullReferenceException){
+		}catch(Exception e){
+			Debug.Log(e.Message);
+			return;
+		}
+		if (splesd_instance == null || splesd_instance.specialLiveMatchesData == null) {
+			return;
 		}
 		if (splesd_instance.isSpecialLiveEventFeatureActive == "true") {
 				isSplLiveEventFeatureActive = true;

@@ -316,8 +316,15 @@ public class LiveSeriesData : MonoBehaviour
         {
             lesd_instance = JsonReader.Deserialize<LiveEventsServerData>(jsonresponse);
         }
-        catch (NullReferenceException)
+        catch (Exception e)
         {
+            Debug.Log(e.Message);
+            return;
+        }
+
+        if (lesd_instance == null || lesd_instance.liveMatchesData == null)
+        {
+            return;
         }
 
         if(lesd_instance.isLiveEventFeatureActive == "true")
