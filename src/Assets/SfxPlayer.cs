@@ -20,6 +20,7 @@ public class SfxPlayer : MonoBehaviour {
             {
                 Destroy(this);
                 DestroyImmediate(this.gameObject);
+                return;
             }
 
         }
@@ -84,7 +85,7 @@ public class SfxPlayer : MonoBehaviour {
             }
             aS[activeIndex].Stop();
             aS[activeIndex].clip = ac;
-            aS[activeIndex].volume = volume;
+            aS[activeIndex].volume = vol;
             aS[activeIndex].Play();
         }
     }
