@@ -47,6 +47,11 @@ public class ShadowMaker : MonoBehaviour
         instance = this;
     }
 
+    private void OnDestroy()
+    {
+        allShadowMakers.Remove(this);
+    }
+
     void LateUpdate()
     {
         {
