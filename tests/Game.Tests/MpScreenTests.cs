@@ -389,6 +389,41 @@ namespace Game.Tests
 			Assert.Equal(new[] { "reject in1", "claim in2", "nudge out1", "claim out2", "accept in3" }, calls);
 		}
 
+		// A received challenge's match is left unplayed (the game closed in it): at the next start the mailbox quits that challenge alone
+		[Fact]
+		public void AChallengeWhoseMatchWasLeftIsQuitAloneWhenTheMailboxOpensAgain()
+		{
+			StartGame(500);
+			var me = Side(Me, "Pune Panthers", Squad(0));
+			var mail = new[] { Challenge("in1", "started", Side("u1", "RIVAL A", Squad(1)), me), Challenge("in2", "started", Side("u2", "RIVAL B", Squad(1)), me) }
+				.ToDictionary(c => (string)c["challenge_id"]);
+			foreach (var c in mail.Values)
+				NServer.WriteStorage(NakamaManager.Bucket, NakamaManager.Challenge_Collection, (string)c["challenge_id"], null, c.ToString());
+			NServer.WriteStorage(NakamaManager.Bucket, NakamaManager.Inbox_Collection, NakamaManager.Inbox_Record, Me, "{\"c_list\":[\"in1\",\"in2\"]}");
+			var calls = new List<string>();
+			foreach (var (name, state) in new[] { ("accept", "accepted"), ("quit", "forfeited") })
+				NServer.RegisterRpc("challenge_rpc." + name + "_challenge", (p, u) =>
+				{
+					var c = mail[(string)JObject.Parse(p)["challenge_id"]];
+					calls.Add(name + " " + c["challenge_id"]);
+					c["state"] = state;
+					return c.ToString();
+				});
+			Press("MyChallenges");
+			var box = MPMailBoxScreen.instance;
+			Engine.Run(300, () => box.inboxItems.Count(r => r.gameObject.activeSelf) == 2);
+			Press(box.inboxItems[1].yesBtn);
+			Engine.Run(30, () => Engine.LoadedScene == "GameSceneG");
+			Engine.Step();
+			MatchTests.Toss();
+			Engine.Run(30, () => calls.Count > 0);
+
+			StartGame();
+			Press("MyChallenges");
+			Engine.Run(300, () => MPMailBoxScreen.instance.inboxItems.Count(r => r.gameObject.activeSelf) == 2);
+			Assert.Equal(new[] { "accept in2", "quit in2" }, calls);
+		}
+
 		[Fact]
 		public void TheDailyWeeklyAndMonthlyLeaderboardsShowTheTopAndThePlayersOwnRank()
 		{

@@ -55,8 +55,8 @@ public class MpInboxItem : MonoBehaviour
         cancelBtn.interactable = true;
         claimBtn.interactable = true;
         string challengeID = PlayerPrefs.GetString ("MultiplayerChallenge_Received.challengeId", "nil");
-        long expiresIn = Match.mmd.mimemexChallengeData.expired_at * 1000 - ServerTime.instance.serverTimeEpoc;
-        if (challengeID != "nil" || challengeData.state == "accepted")
+        long expiresIn = challengeData.expired_at * 1000 - ServerTime.instance.serverTimeEpoc;
+        if (challengeID == challengeData.challenge_id || challengeData.state == "accepted")
         {
             if (expiresIn > 0)
             {
@@ -377,9 +377,19 @@ public class MpInboxItem : MonoBehaviour
             {
                 expiresIn -= 1000;
                 System.TimeSpan claimTimeSpan2 = new System.TimeSpan(expiresIn * 10000);
+                ServerTime.instance.deRegisterForUpdate (setClaimTimer);
                 claimButton();
                 timeLeftTxt.text = "EXPIRED";                
             }
+        }
+    }
+
+    void OnDestroy ()
+    {
+        if (ServerTime.instance != null)
+        {
+            ServerTime.instance.deRegisterForUpdate (setTimer);
+            ServerTime.instance.deRegisterForUpdate (setClaimTimer);
         }
     }
 
