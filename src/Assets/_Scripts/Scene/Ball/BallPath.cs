@@ -236,11 +236,11 @@ public class BallPath : MonoBehaviour {
 
 		//Jump to straight
 		float remainingDistance = distance - totalDistance;
-		QuadraticSolution quadraticSolution = MyMath.SolveQuadratic(-0.5f * g, straight.beginVelocity, -remainingDistance);
+		QuadraticSolution quadraticSolution = MyMath.SolveQuadratic(0.5f * rollingDeceleration, straight.beginVelocity, -remainingDistance);
 		float straightTime;
 		if (quadraticSolution.TryGetRealPositiveRoot (out straightTime)) {
 			totalTime += straightTime;
-			return straightTime;
+			return totalTime;
 		} else {
 			return float.MaxValue;
 		}
