@@ -82,7 +82,7 @@ public class GroupTeam{
                 ties++;
             }else if(matches[i].winningTeam == this){
                 wins++;
-            }else{
+            }else if(matches[i].isCompleted){
                 losses++;
             }
         }
@@ -109,6 +109,7 @@ public class GroupMatch{
 
     public void setResult(bool isTied, bool teamAWon, Team teamA, Team teamB){
         this.isTied = isTied;
+        this.isCompleted = true;
         Team ts;
         if (teamA.teamName == this.TeamA.teamName)
             ts = teamA;
@@ -156,7 +157,9 @@ public class GroupMatch{
 
 [System.Serializable]
 public class Group{
+    [SerializeField]
     private GroupTeam[] teams;
+    [SerializeField]
     private GroupMatch[] matches;
     private MSortedList sortedTeamList;
     public Group(){
@@ -207,6 +210,7 @@ public class Group{
 
     public static void serilizeGroup(string name, Group g){
         string content = JsonUtility.ToJson(g);
+        PlayerPrefs.SetString(name, content);
         Debug.Log(content);
     }
 
