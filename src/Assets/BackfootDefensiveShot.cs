@@ -36,7 +36,7 @@ public class BackfootDefensiveShot : ShotBase {
     }
     public override float canHitBallScore(BallChar bc, Vector3 direction)
     {
-        base.rehreshWontHitFinally();
+        rehreshWontHitFinally();
         Vector3 swipeDir = direction;
         if (Match.mmd.currentInnings.battingTeam.currentBatsman.info.isRightHanded == false)
         {

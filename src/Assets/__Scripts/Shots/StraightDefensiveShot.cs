@@ -28,7 +28,7 @@ public class StraightDefensiveShot : ShotBase {
     }
 
 	public override float  canHitBallScore (BallChar bc, Vector3 direction) {
-		base.rehreshWontHitFinally();
+		rehreshWontHitFinally();
 		Vector3 newDirection = direction;
 		if (Match.mmd.currentInnings.battingTeam.currentBatsman.info.isRightHanded == false) {
 			newDirection.x = -newDirection.x;
