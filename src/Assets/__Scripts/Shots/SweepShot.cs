@@ -75,7 +75,7 @@ public class SweepShot : ShotBase {
 		Vector3 ballPosition = BallDeliverer.bd.ballPositionAtZ(cube.position.z);
 		Vector3 batPosition = cube.position - BattingManager.bm.actual.position;
 		if (Match.mmd.currentInnings.battingTeam.currentBatsman.info.isRightHanded == false) {
-			batPosition.y = -batPosition.y;
+			batPosition.x = -batPosition.x;
 		}
 		batPosition = batPosition + BattingManager.bm.actual.position;
 		if (ballPosition.y - batPosition.y < 0.20f && ballPosition.y - batPosition.y > -0.20f) {
