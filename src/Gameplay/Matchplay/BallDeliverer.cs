@@ -250,7 +250,7 @@ public class BallDeliverer : MonoBehaviour
 		}
 		Vector3 d = ballChar.bouncePosition - ballChar.balledFrom;
 		d.y = 0;
-		d *= (z - ballChar.balledFrom.z) / d.z;
+		d *= (Mathf.Min(z, ballChar.bouncePosition.z) - ballChar.balledFrom.z) / d.z;
 		return (d.magnitude / vx2 ) + t2;
 	}
 
