@@ -76,6 +76,11 @@ public class MPlayerStatsConfig : MonoBehaviour
   public MPlayerStatsDataConfig[] mPlayerStatsDataConfig;
     public static MPlayerStatsConfig instance;
 
+    private class MPlayerStatsHistoryData
+    {
+        public List<MPlayerStatsData> history { get; set; }
+    }
+
     void Awake()
     {
         instance = this;
@@ -95,6 +100,7 @@ public class MPlayerStatsConfig : MonoBehaviour
     public static void deserialiseMPRoomDataFormString(string dataString)
     {
        obj_mpRoomData = JsonReader.Deserialize<RootMPlayerStatsData>(dataString);
+       RootMPlayerStatsData.history = JsonReader.Deserialize<MPlayerStatsHistoryData>(dataString).history;
 
     }
 
@@ -119,6 +125,7 @@ public class MPlayerStatsConfig : MonoBehaviour
                  mPlayerStatsData.total_games_played,
                  mPlayerStatsData.recent_form,
                  mPlayerStatsData.temp_winning_streak);
+            arr[i].total_tournaments_played = mPlayerStatsData.total_tournaments_played;
         }
         instance.mPlayerStatsDataConfig = arr;
         return arr;
