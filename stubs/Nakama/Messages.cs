@@ -147,6 +147,7 @@ namespace Nakama
             var all = NServer.Leaderboards.TryGetValue(leaderboardId, out var lb) ? lb.OrderByDescending(r => r.Score).ToList() : new List<NLeaderboardRecord>();
             int start = ownerId == null ? 0 : all.FindIndex(r => r.OwnerId == ownerId);
             if (start < 0) return set;
+            for (int i = 0; i < all.Count; i++) all[i].Rank = i + 1;
             foreach (var r in all.Skip((int)(start / limit * limit)).Take((int)limit)) set.Results.Add(r);
             return set;
         }

@@ -74,7 +74,7 @@ namespace Nakama
         public override string ToString() => $"NSelf(Id={Id}, Handle={Handle}, Metadata={Metadata})";
     }
 
-    public interface INLeaderboardRecord { string LeaderboardId { get; } string OwnerId { get; } string Handle { get; } string Lang { get; } string Location { get; } long Score { get; } string Metadata { get; } long ExpiresAt { get; } }
+    public interface INLeaderboardRecord { string LeaderboardId { get; } string OwnerId { get; } string Handle { get; } string Lang { get; } string Location { get; } long Rank { get; } long Score { get; } string Metadata { get; } long ExpiresAt { get; } }
     class NLeaderboardRecord : INLeaderboardRecord
     {
         public string LeaderboardId { get; set; }
@@ -82,6 +82,7 @@ namespace Nakama
         public string Handle { get; set; }
         public string Lang { get; set; } = "en";
         public string Location { get; set; } = "";
+        public long Rank { get; set; }
         public long Score { get; set; }
         public string Metadata { get; set; } = "{}";
         public long ExpiresAt { get; set; }

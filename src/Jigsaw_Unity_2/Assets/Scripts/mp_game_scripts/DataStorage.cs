@@ -246,6 +246,11 @@ public class DataStorage : MonoBehaviour {
                     arr.Add(item.str);
                 }
             }
+            if(advertId != null && !advertIdlist.Contains(advertId))
+            {
+                arr.Add(advertId);
+            }
+            metaData.RemoveField("google_advert_ids");
             metaData.AddField("google_advert_ids", arr);
             Debug.Log("ggggggggg" + arr.ToString());
         }
@@ -681,7 +686,7 @@ public class DataStorage : MonoBehaviour {
                 {
                     var rec = list.Results[i];
                     var expires_at = rec.ExpiresAt;
-                    long rank = i;
+                    long rank = rec.Rank;
                     Debug.Log(rec.OwnerId);
                     lb_players.Add(new LBPlayer(rec.Handle, rec.Lang, rec.LeaderboardId, rec.Location, expires_at,
                         rec.Score, rank, rec.Metadata, rec.OwnerId));
@@ -696,6 +701,7 @@ public class DataStorage : MonoBehaviour {
 		(err) =>
 		{
 			UnityEngine.Debug.LogErrorFormat("Error: code '{0}' with '{1}'.", err.Code, err.Message);
+			error(err);
 		});
     }
 
