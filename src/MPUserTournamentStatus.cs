@@ -45,14 +45,14 @@ public class MPUserTournamentStatus : MonoBehaviour
 
         Debug.Log("DRAW ACTIVE TOURNAMENTS");
         int j = 0;
-        for (; j < activeTournaments.Count; j++)
+        for (; j < activeTournaments.Count && j < mpTournamentItems.Length; j++)
         {
             mpTournamentItems[j].GetComponent<MPUserTournamentStatusItem>().setData(activeTournaments[j], "RESUME", Color.white);
         }
 
         Debug.Log("DRAW HISTORY TOURNAMENTS");
         int j2 = 0;
-        for (; j2 < historicalTournaments.Count; j2++)
+        for (; j2 < historicalTournaments.Count && j + j2 < mpTournamentItems.Length; j2++)
         {
             mpTournamentItems[j + j2].GetComponent<MPUserTournamentStatusItem>().setData(historicalTournaments[j2], "RESULT", Color.black);
         }
@@ -71,6 +71,11 @@ public class MPUserTournamentStatus : MonoBehaviour
         if (tName.Count > 0)
         {
             DataStorage.fetchMultipleTournaments(NkSessionMgr.mgr._client, tName, activeTournamentsCallback, handlError);
+        }
+        else
+        {
+            activeTournaments = new List<MpTournament>();
+            generateView();
         }
     }
 
