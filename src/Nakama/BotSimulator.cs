@@ -48,7 +48,7 @@ public class BotSimulator
 				var randomStart = UnityEngine.Random.Range(0, mpT.matches.Count);
 				for (var index = 0; index < mpT.matches.Count; index++) {
 						if (index + randomStart >= mpT.matches.Count)
-								randomStart = 0;
+								randomStart -= mpT.matches.Count;
 						var match = mpT.matches[index+randomStart];
 						if (match.result == "notplayed" && isBot(mpT, match.user_id)) {
 
