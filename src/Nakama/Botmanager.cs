@@ -154,6 +154,8 @@ public class BotManager : MonoBehaviour {
 	}
 	public void RegisterBotsViaBotClients()
 	{
+		loadBotProfiles ();
+		loadBotsStrategy ();
 		for (int j = 0; j < botClients.Length; j++) {
 			int i = j;
 			NAuthenticateMessage message =  NAuthenticateMessage.Custom(bot_profiles.info [i].login_id);
@@ -220,7 +222,7 @@ public class BotManager : MonoBehaviour {
 					.Payload(jsonString)
 					.Build();
 
-			_client1.Send<INRuntimeRpc>(message,
+			NkSessionMgr.mgr._client.Send<INRuntimeRpc>(message,
 					rpc =>
 					{
 						Debug.Log("success");
