@@ -209,7 +209,7 @@ public class PlayerRenderer : MonoBehaviour
     {
         if (CustomBuildSettings.isForHighEndDevices)
         {
-            if (face.isVisible)
+            if (isLowPoly ? faceLowPoly.isVisible : face.isVisible)
             {
                 if (Vector3.Distance(CamManager.cm.currentMainCamera.transform.position, base.transform.position) > LODdistance)
                 {
