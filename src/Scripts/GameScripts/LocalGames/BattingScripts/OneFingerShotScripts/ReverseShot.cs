@@ -84,7 +84,7 @@ public class ReverseShot : ShotBase {
         Vector3 ballpos = BallDeliverer.bd.ballPositionAtZ(cube.position.z);
         Vector3 cubepos = cube.position - BattingManager.bm.actual.position;
         if (!Match.mmd.currentInnings.battingTeam.currentBatsman.info.isRightHanded) {
-            cubepos.y = -cubepos.y;
+            cubepos.x = -cubepos.x;
         }
         cubepos = cubepos + BattingManager.bm.actual.position;
         if (ballpos.y - cubepos.y < 0.13f && ballpos.y - cubepos.y > -0.13f) {
