@@ -1732,7 +1732,7 @@ public class Adscalls : MonoBehaviour
         eventValues["action"] = action;
         if (TestingManager.instance.enableTDEvents)
         {
-            Analytics.TDLogEvent("Multiplayer_Receiver_Start", eventValues);
+            Analytics.TDLogEvent("Multiplayer_Options_Menu", eventValues);
         }
         else
         {
@@ -1741,7 +1741,7 @@ public class Adscalls : MonoBehaviour
         }
         if (TestingManager.instance.enableAppIceEvents)
         {
-            appICE.tagEvent("Multiplayer_Receiver_Start", eventValues);
+            appICE.tagEvent("Multiplayer_Options_Menu", eventValues);
         }
         else
         {
@@ -1768,7 +1768,7 @@ public class Adscalls : MonoBehaviour
         eventValues["bet_amount"] = betAmount.ToString();
         if (TestingManager.instance.enableTDEvents)
         {
-            Analytics.TDLogEvent("Multiplayer_Receiver_Start", eventValues);
+            Analytics.TDLogEvent("Multiplayer_Game_Settings", eventValues);
         }
         else
         {
@@ -1777,7 +1777,7 @@ public class Adscalls : MonoBehaviour
         }
         if (TestingManager.instance.enableAppIceEvents)
         {
-            appICE.tagEvent("Multiplayer_Receiver_Start", eventValues);
+            appICE.tagEvent("Multiplayer_Game_Settings", eventValues);
         }
         else
         {
@@ -1807,7 +1807,7 @@ public class Adscalls : MonoBehaviour
         eventValues["Is_First_Time"] = PlayerPrefs.GetString("Multiplayer_Match_Making.Is_FirstTime", "Yes");
         if (TestingManager.instance.enableTDEvents)
         {
-            Analytics.TDLogEvent("Multiplayer_Receiver_Start", eventValues);
+            Analytics.TDLogEvent("Multiplayer_Match_Making", eventValues);
         }
         else
         {
@@ -1816,7 +1816,7 @@ public class Adscalls : MonoBehaviour
         }
         if (TestingManager.instance.enableAppIceEvents)
         {
-            appICE.tagEvent("Multiplayer_Receiver_Start", eventValues);
+            appICE.tagEvent("Multiplayer_Match_Making", eventValues);
         }
         else
         {
@@ -2484,7 +2484,7 @@ public class Adscalls : MonoBehaviour
             if (TestingManager.instance.enableAppIceEvents)
             {
 
-                appICE.tagEvent("Test_Match_start", eventValues);
+                appICE.tagEvent("FIRST_Test_Match_Start", eventValues);
             }
             else
             {
