@@ -102,7 +102,7 @@ public class BowlingSession
         int i;
         for (i = 0; i < arrLength; )
         {
-            for (loopCount = overlimit; loopCount != 0; loopCount--)
+            for (loopCount = overlimit; loopCount != 0 && i < arrLength; loopCount--)
             {
                 bowlingOrder[i] = chaser;
                 int next = ++i;
