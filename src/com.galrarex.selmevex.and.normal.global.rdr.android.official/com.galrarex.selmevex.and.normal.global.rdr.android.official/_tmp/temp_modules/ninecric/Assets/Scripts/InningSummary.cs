@@ -268,6 +268,7 @@ public class InningSummary : MonoBehaviour {
 									counter = 7;
 								}
 								Debug.Log ("Reconnect() :: _session == null ");
+								this.nextButtonGO.SetActive(true);
 							}
 						);
 						flag = true;
@@ -483,8 +484,8 @@ public class InningSummary : MonoBehaviour {
 
 		if (Match.mmd.isMultiplayerMatch && Match.mmd.rcbChallengeData.state == "draft") {
 			this.sendChallenge_retryCount = 0;
-			rcbtrySendChallenge(Match.mmd.yourTeam.battingInnings1);
 			this.nextButtonGO.SetActive(false);
+			rcbtrySendChallenge(Match.mmd.yourTeam.battingInnings1);
 		}
 
 		//show your scorecard
