@@ -48,9 +48,9 @@ namespace Host
 			int row = 0;
 			Engine.Run(frames, () =>
 			{
-				bool scene = Engine.LoadedScene == "GameSceneG";
-				if (until?.Invoke() ?? scene && MatchSummary.ms.screenPanel.activeSelf) return true;
-				if (!scene || MatchSummary.ms.screenPanel.activeSelf) return !scene;
+				bool inGameScene = Engine.LoadedScene == "GameSceneG";
+				if (until?.Invoke() ?? inGameScene && MatchSummary.ms.screenPanel.activeSelf) return true;
+				if (!inGameScene || MatchSummary.ms.screenPanel.activeSelf) return !inGameScene;
 				var modal = ModalPanel.Instance();
 				if (modal.modalPanelObject.activeSelf && (noVideo = modal.questionText.text.StartsWith("Sorry, no video")))
 				{
@@ -65,17 +65,17 @@ namespace Host
 					return n != null;
 				}
 				var a = CutSceneManager.csm.activeCutScene;
-				var i = Match.mmd.currentInnings;
+				var inn = Match.mmd.currentInnings;
 				if (a == BowlerSelectionCutScene.instance && !modal.modalPanelObject.activeSelf)
 				{
-					var order = i.bowlingTeam.bowlers[Match.mmd.gameMode.bowlingSequence.getBowlerIndex(i.overManager.currentOver.overNo)];
+					var order = inn.bowlingTeam.bowlers[Match.mmd.gameMode.bowlingSequence.getBowlerIndex(inn.overManager.currentOver.overNo)];
 					var rows = BowlerSelectionCard.bosc.playerSCItem.Where(r => r.player != null).OrderBy(r => r.player != order).ToArray();
 					Press(rows[row++ % rows.Length].GetComponent<Button>());
 					Tap("Next");
 					return false;
 				}
 				row = 0;
-				var t = i?.battingTeam;
+				var t = inn?.battingTeam;
 				if (a == BatSelectionCutscene.instance && (t.currentBatsman == null || t.runner == null))	// after a wicket: the next not out
 					Press(PlayerAssign.instance.pal.First(r => !r.p.isOut && r.p != t.currentBatsman && r.p != t.runner).GetComponentInChildren<Button>());
 				if (modal.modalPanelObject.activeSelf) Tap("yesButton");
@@ -87,8 +87,8 @@ namespace Host
 				}
 				else if (!Tap("Heads", "Bat", "Bowl", "nextButton", "resmueNowBtn", "autoPlayDayButton")
 					&& !(a == BatSelectionCutscene.instance && Tap("SquadNext")) && !((a is BattingScoreCardCutScene || a is BowlingScorecardCutScene) && Tap("ScoreCardNext"))
-					&& a == null && i?.inningStates == "bowlerWaiting_1")
-					Tap(!i.testSimulate ? "Pause" : !i.isAIBowling && i.executedStartBowling ? "SpinSwing" : "");
+					&& a == null && inn?.inningStates == "bowlerWaiting_1")
+					Tap(!inn.testSimulate ? "Pause" : !inn.isAIBowling && inn.executedStartBowling ? "SpinSwing" : "");
 				return false;
 			});
 			return !noVideo && MatchSummary.ms && MatchSummary.ms.screenPanel.activeSelf;

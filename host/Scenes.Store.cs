@@ -35,9 +35,9 @@ namespace Host
 			menu.storeScreen = screen.gameObject;
 			menu.buyInventoryScreenGo = Add<InventoryManagement>(screen.gameObject, "Inventory").gameObject;
 			var item = Engine.Prefab("StoreItem");
-			var i = item.AddComponent<IAPStoreItem>();
-			i.texts = new[] { Add<Text>(item, "PackName"), Add<Text>(item, "Coins") };
-			i.buyButton = Add<Button>(item, "Buy");
+			var pack = item.AddComponent<IAPStoreItem>();
+			pack.texts = new[] { Add<Text>(item, "PackName"), Add<Text>(item, "Coins") };
+			pack.buyButton = Add<Button>(item, "Buy");
 			var packs = Add<StoreScrollView>(screen.gameObject, "CoinPacks");
 			menu.buyCoinScreenGo = packs.gameObject;
 			packs.storeItem = item;

@@ -122,8 +122,8 @@ namespace Host
 				Add<Image>(info, n);
 			foreach (var n in new[] { "Name", "Team1", "Team2", "Date", "Venue", "Result" })
 				Add<Text>(info, n);
-			var data = Add<CanvasGroup>(match, "Countdown").gameObject;
-			var timer = timerPart ? Node(data, "Timer") : data;
+			var countdown = Add<CanvasGroup>(match, "Countdown").gameObject;
+			var timer = timerPart ? Node(countdown, "Timer") : countdown;
 			foreach (var n in new[] { "Days", "Hours", "Minutes" })
 			{
 				var d = Node(timer, n);
@@ -132,15 +132,15 @@ namespace Host
 			}
 			if (timerPart)
 			{
-				Node(data, "TimerFrame");
-				Node(data, "TimerIcon");
+				Node(countdown, "TimerFrame");
+				Node(countdown, "TimerIcon");
 			}
-			Add<Button>(data, "Locked");
-			Add<Button>(data, "Expired");
-			Button(data.transform, "PlayLive", play);
-			Add<Text>(data, "EndsIn");
-			Button(data.transform, "ResumeLive", play);
-			Button(data.transform, "DeleteLive", delete);
+			Add<Button>(countdown, "Locked");
+			Add<Button>(countdown, "Expired");
+			Button(countdown.transform, "PlayLive", play);
+			Add<Text>(countdown, "EndsIn");
+			Button(countdown.transform, "ResumeLive", play);
+			Button(countdown.transform, "DeleteLive", delete);
 			return match;
 		}
 

@@ -112,11 +112,11 @@ public class TournamentMatchSelectionScrollView : MonoBehaviour
 			temp.transform.localPosition = new Vector3 (temp.transform.localPosition.x, temp.transform.localPosition.y, 0);
 		} else {
 			//Add Winning Card
-			GameObject tempzz = Instantiate (winningCard);
-			tempzz.transform.parent = gridLayout.transform;
-			tempzz.transform.localScale = Vector3.one;
-			tempzz.SetActive (true);
-			tempMatchView = tempzz.GetComponent<TournamentMatch> ();
+			GameObject winningCardObject = Instantiate (winningCard);
+			winningCardObject.transform.parent = gridLayout.transform;
+			winningCardObject.transform.localScale = Vector3.one;
+			winningCardObject.SetActive (true);
+			tempMatchView = winningCardObject.GetComponent<TournamentMatch> ();
 			tempMatchView.index = index;
 			if (hasSavedData) {
 				if (TournamentManager.instance.currentTournamentConfig.tournamentMatches [index - 1].isMatchCompleted) {
@@ -136,8 +136,8 @@ public class TournamentMatchSelectionScrollView : MonoBehaviour
 			tempMatchView.vsImage.sprite = Resources.Load<Sprite> ("Tournament/" + TournamentManager.instance.currentTournamentConfig.imageName);
 
 			//sending blank name
-			tempzz.name = "";
-			tempzz.transform.localPosition = new Vector3 (tempzz.transform.localPosition.x, tempzz.transform.localPosition.y, 0);
+			winningCardObject.name = "";
+			winningCardObject.transform.localPosition = new Vector3 (winningCardObject.transform.localPosition.x, winningCardObject.transform.localPosition.y, 0);
 
 		}
 	}

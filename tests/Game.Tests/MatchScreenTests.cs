@@ -244,17 +244,17 @@ namespace Game.Tests
 			var inn = Match.mmd.currentInnings;
 			var team = inn.battingTeam;
 			var shown = new List<(CutScene, bool)>();
-			bool player = false;
+			bool playerTaps = false;
 			Func<bool> On(Func<bool> until = null) => () =>
 			{
 				var a = csm.activeCutScene;
 				if (a != null && (shown.Count == 0 || shown[^1].Item1 != a)) shown.Add((a, cm.cutSceneCam?.activeSelf == true && !cm.currentMainCamera.gameObject.activeSelf));
 				if (a == BatSelectionCutscene.instance && team.currentBatsman == null) team.assignBatsmanRole(team.getNextAvailableBatsman());	// the player's pick
-				if (player) Tap();
+				if (playerTaps) Tap();
 				return (until ?? (() => inn.inningStates == "bowlerRuning_2"))();
 			};
 			Assert.Equal(30, Engine.Run(30, On(() => csm.activeCutScene != BatSelectionCutscene.instance)));	// the squad screen waits
-			player = true;
+			playerTaps = true;
 			Engine.Run(900, On());
 			Assert.Equal(new (CutScene, bool)[] { (BatSelectionCutscene.instance, true), (TeamWalkinCutScene.instance, true), (BattingScoreCardCutScene.instance, false),
 				(CurrentBatsmanStatsCutScene.instance, true), (CurrentBolwerStatsCutScene.instance, true) }, shown);

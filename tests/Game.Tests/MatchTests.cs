@@ -151,9 +151,9 @@ namespace Game.Tests
 		{
 			Play(false, "QuickMatch", "Next", "Play");
 			foreach (var b in new[] { "4", "1", "bowled", "6", "wide", "2" }) Bowl(b);
-			Func<string> state = () => { var i = Match.mmd.currentInnings; return $"{i.inningIndex} {i.overManager.totalRuns}/{i.wicketsFallen} ({i.overManager.oversStatusString()}) "
-				+ $"{string.Join(" ", i.overManager.currentOver.balls.Select(b => b.ballStatus()))} {i.battingTeam.currentBatsman.info.name} {i.battingTeam.currentBatsman.runsScored} "
-				+ $"{i.battingTeam.runner.info.name} {i.battingTeam.runner.runsScored} {i.bowlingTeam.currentBowler.info.name} {GameHUD.instance.score.text}"; };
+			Func<string> state = () => { var inn = Match.mmd.currentInnings; return $"{inn.inningIndex} {inn.overManager.totalRuns}/{inn.wicketsFallen} ({inn.overManager.oversStatusString()}) "
+				+ $"{string.Join(" ", inn.overManager.currentOver.balls.Select(b => b.ballStatus()))} {inn.battingTeam.currentBatsman.info.name} {inn.battingTeam.currentBatsman.runsScored} "
+				+ $"{inn.battingTeam.runner.info.name} {inn.battingTeam.runner.runsScored} {inn.bowlingTeam.currentBowler.info.name} {GameHUD.instance.score.text}"; };
 			var saved = state();
 			int runs = Match.mmd.currentInnings.overManager.totalRuns;
 

@@ -37,7 +37,7 @@ namespace Game.Tests
 				Press(teams.yourTeamSelectedID < opponent ? "YourTeamDown" : "YourTeamUp");
 			Assert.Equal(opponent, teams.yourTeamSelectedID);
 			Assert.NotEqual(opponent, teams.opponentTeamSelectedID);
-			var game = LoadGameMenu.instance.teamDataArray;
+			var teamData = LoadGameMenu.instance.teamDataArray;
 			Press("Next");
 			int difficulty = LoadGameMenu.diffMode_;
 			Press("Overs");
@@ -49,8 +49,8 @@ namespace Game.Tests
 			Assert.Equal("GameSceneG", Engine.LoadedScene);
 			Assert.NotNull(GameManager.gm);
 			var m = Match.mmd;
-			Assert.Same(game[teams.yourTeamSelectedID], m.yourTeam);
-			Assert.Same(game[teams.opponentTeamSelectedID], m.opponentTeam);
+			Assert.Same(teamData[teams.yourTeamSelectedID], m.yourTeam);
+			Assert.Same(teamData[teams.opponentTeamSelectedID], m.opponentTeam);
 			Assert.Equal(overs, m.noOfOvers);
 			Assert.Equal(mode, m.gameMode.mode);
 			Assert.Equal(new[] { "EASY", "MEDIUM", "HARD" }[(difficulty + 1) % 3], m.difficulty);

@@ -952,15 +952,15 @@ public class MatchSummary : MonoBehaviour
         int totalRuns = overManager.totalRuns + overManager2.totalRuns;
         int balls = overManager.TotalBallsBowled + overManager2.TotalBallsBowled;
         string opponentId = Match.mmd.mimemexChallengeData.c_receiver.user_id;
-        int num = overManager.Fours + overManager2.Fours;
-        int num2 = overManager.Sixes + overManager2.Sixes;
+        int no_of_4s = overManager.Fours + overManager2.Fours;
+        int no_of_6s = overManager.Sixes + overManager2.Sixes;
         int no_of_50s = inning.battingTeam.getNoOf50s();
         int no_of_100s = inning.battingTeam.getNoOf100s();
         int wkts = inning.wicketsFallen;
         string state = "played";
         string challengeId = Match.mmd.mimemexChallengeData.challenge_id;
         string matchId = Match.mmd.mimemexChallengeData.c_receiver.challenge_match.match_id;
-        CompleteChallengeRequest request = new CompleteChallengeRequest(totalRuns, balls, opponentId, num, num2, no_of_50s, no_of_100s, wkts, state, challengeId, matchId);
+        CompleteChallengeRequest request = new CompleteChallengeRequest(totalRuns, balls, opponentId, no_of_4s, no_of_6s, no_of_50s, no_of_100s, wkts, state, challengeId, matchId);
         long num3 = Match.mmd.mimemexChallengeData.expired_at * 1000L - ServerTime.instance.serverTimeEpoc;
         Action<MpChallenge> successCallback = delegate(MpChallenge mpchallengeData)
         {
@@ -1024,15 +1024,15 @@ public class MatchSummary : MonoBehaviour
         int totalRuns = overManager.totalRuns + overManager2.totalRuns;
         int balls = overManager.TotalBallsBowled + overManager2.TotalBallsBowled;
         string opponentId = Match.mmd.mimemexChallengeData.c_sender.user_id;
-        int num = overManager.Fours + overManager2.Fours;
-        int num2 = overManager.Sixes + overManager2.Sixes;
+        int no_of_4s = overManager.Fours + overManager2.Fours;
+        int no_of_6s = overManager.Sixes + overManager2.Sixes;
         int no_of_50s = inning.battingTeam.getNoOf50s();
         int no_of_100s = inning.battingTeam.getNoOf100s();
         int wkts = inning.wicketsFallen;
         string state = "played";
         string challengeId = Match.mmd.mimemexChallengeData.challenge_id;
         string matchId = Match.mmd.mimemexChallengeData.c_sender.challenge_match.match_id;
-        SendChallengeRequest request = new SendChallengeRequest(totalRuns, balls, opponentId, num, num2, no_of_50s, no_of_100s, wkts, state, challengeId, matchId);
+        SendChallengeRequest request = new SendChallengeRequest(totalRuns, balls, opponentId, no_of_4s, no_of_6s, no_of_50s, no_of_100s, wkts, state, challengeId, matchId);
         GameRPCs.instance.RPC_SendChallenge(NkSessionMgr.mgr._client, request, delegate (MpChallenge mpchallengeData)
         {
             PlayerPrefs.DeleteKey("MultiplayerChallenge_Received.challengeId");
@@ -1155,14 +1155,14 @@ public class MatchSummary : MonoBehaviour
 		{
 			return;
 		}
-		int @int = PlayerPrefs.GetInt("IsFirstFBLogin", 0);
-		if (@int == 0)
+		int loginCount = PlayerPrefs.GetInt("IsFirstFBLogin", 0);
+		if (loginCount == 0)
 		{
 			CoinManagement.instance.addCoins(MyFBConsole.mFB.coinsToAwardOnFirstLogin);
 			NotificationMessage.nm.ComeAndShow(string.Format("You Just Earned {0} Coins by Logging in through FaceBook", MyFBConsole.mFB.coinsToAwardOnFirstLogin));
 		}
-		@int++;
-		PlayerPrefs.SetInt("IsFirstFBLogin", @int);
+		loginCount++;
+		PlayerPrefs.SetInt("IsFirstFBLogin", loginCount);
 	}
 
 	private void calculateForEvents()

@@ -33,8 +33,8 @@ namespace UnityEngine
 		public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
 		public static Object[] FindObjectsOfType(Type type)
 		{
-			IEnumerable<GameObject> engineLive = Engine.objects.Where(g => g.activeInHierarchy).ToArray();
-			return type == typeof(GameObject) ? engineLive.ToArray() : engineLive.SelectMany(g => g.components).Where(type.IsInstanceOfType).ToArray();
+			IEnumerable<GameObject> activeObjects = Engine.objects.Where(g => g.activeInHierarchy).ToArray();
+			return type == typeof(GameObject) ? activeObjects.ToArray() : activeObjects.SelectMany(g => g.components).Where(type.IsInstanceOfType).ToArray();
 		}
 
 		public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null, false);

@@ -12,7 +12,7 @@ public class BGAnimation : MonoBehaviour
 	private float angle1=-90f;
 	private float angle2=-90f;
 	private float angle3=-90f;	
-	private  float toDegrees= Mathf.Deg2Rad;
+	private  float toRadians= Mathf.Deg2Rad;
 	// Use this for initialization
 	void Start ()
 	{
@@ -28,6 +28,6 @@ public class BGAnimation : MonoBehaviour
 			angle1 -= 360;			
 		}
 		
-		this.gameObject.transform.localPosition = initialPosition + new Vector3 ((maxUpandDown/2) * Mathf.Sin (angle1 * toDegrees)/30,( maxUpandDown/5) * Mathf.Sin (angle1 * toDegrees)/30, 0);
+		this.gameObject.transform.localPosition = initialPosition + new Vector3 ((maxUpandDown/2) * Mathf.Sin (angle1 * toRadians)/30,( maxUpandDown/5) * Mathf.Sin (angle1 * toRadians)/30, 0);
 	}
 }

@@ -11,7 +11,7 @@ public class BGAnimation1 : MonoBehaviour
 	private float angle1=-90f;
 	private float angle2=-90f;
 	private float angle3=-90f;	
-	private  float toDegrees= Mathf.Deg2Rad;
+	private  float toRadians= Mathf.Deg2Rad;
 	// Use this for initialization
 	void Start ()
 	{
@@ -27,7 +27,7 @@ public class BGAnimation1 : MonoBehaviour
 			
 		}
 		
-		this.gameObject.transform.localPosition = new Vector3 (maxUpandDown/5 * Mathf.Sin (angle1 * toDegrees), 
-                                                                            maxUpandDown/9 * Mathf.Sin (angle1 * toDegrees), this.transform.localPosition.z);
+		this.gameObject.transform.localPosition = new Vector3 (maxUpandDown/5 * Mathf.Sin (angle1 * toRadians), 
+                                                                            maxUpandDown/9 * Mathf.Sin (angle1 * toRadians), this.transform.localPosition.z);
 	}
 }

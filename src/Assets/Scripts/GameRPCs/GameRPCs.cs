@@ -37,8 +37,8 @@ public class GameRPCs : MonoBehaviour
     public void RPC_TournamentConfig(INClient client, System.Action<MpTournamentConfig> callback, System.Action<INError> error)
     {
         DLog("RPC_TournamentConfig()");
-        var joinRequest = new NRuntimeRpcMessage.Builder("tournament_config_rpc.get_config").Build();
-        client.Send(joinRequest, (rpc) =>
+        var rpcRequest = new NRuntimeRpcMessage.Builder("tournament_config_rpc.get_config").Build();
+        client.Send(rpcRequest, (rpc) =>
         {
             DLog("RPC_TournamentConfig_success");
             MpTournamentConfig result = JsonReader.Deserialize<MpTournamentConfig>(rpc.Payload);
@@ -52,10 +52,10 @@ public class GameRPCs : MonoBehaviour
     }
     public void RPC_PostToLeaderboard(INClient client, PostToLeaderboard obj, System.Action<MpTournament> callback, System.Action<INError> error)
     {
-        var joinString = JsonUtility.ToJson(obj);
-        DLog("<<<RPC_PostToLeaderboard>>" + joinString);
-        var joinRequest = new NRuntimeRpcMessage.Builder("tournament_rpc.post_to_leaderboard").Payload(joinString).Build();
-        client.Send(joinRequest, (rpc) =>
+        var requestString = JsonUtility.ToJson(obj);
+        DLog("<<<RPC_PostToLeaderboard>>" + requestString);
+        var rpcRequest = new NRuntimeRpcMessage.Builder("tournament_rpc.post_to_leaderboard").Payload(requestString).Build();
+        client.Send(rpcRequest, (rpc) =>
         {
             MpTournament result = JsonReader.Deserialize<MpTournament>(rpc.Payload);
             result.leaderboard.Sort((p2, p1) => p1.combined_points.CompareTo(p2.combined_points));
@@ -72,8 +72,8 @@ public class GameRPCs : MonoBehaviour
         JSONObject json_obj = new JSONObject();
         json_obj.AddField("tournament_id", tournament_id);
         var retString = json_obj.ToString();
-        var joinRequest = new NRuntimeRpcMessage.Builder("tournament_rpc.finish_tournament").Payload(retString).Build();
-        client.Send(joinRequest, (rpc) =>
+        var rpcRequest = new NRuntimeRpcMessage.Builder("tournament_rpc.finish_tournament").Payload(retString).Build();
+        client.Send(rpcRequest, (rpc) =>
         {
             MpTournament result = JsonReader.Deserialize<MpTournament>(rpc.Payload);
             result.leaderboard.Sort((p2, p1) => p1.combined_points.CompareTo(p2.combined_points));

@@ -32,7 +32,7 @@ public class RecordManager : MonoBehaviour
 
 	private int lastFrameNumber;
 
-	private bool val;
+	private bool isNewFrame;
 
 	private void Start()
 	{
@@ -86,7 +86,7 @@ public class RecordManager : MonoBehaviour
 		gameStateRecorder.playbackTime = gameStateRecorder.recorderStartTime + playBackTime;
 		Time.timeScale = 0.7f;
 		CamManager.cm.activateCutSceneCam(recordCam);
-		val = true;
+		isNewFrame = true;
 		lastFrameNumber = -1;
 	}
 
@@ -121,7 +121,7 @@ public class RecordManager : MonoBehaviour
 			stopPlayBack();
 		}
 		frameNumber = recordElements[0].frameNo;
-		val = frameNumber != lastFrameNumber;
+		isNewFrame = frameNumber != lastFrameNumber;
 		lastFrameNumber = frameNumber;
 	}
 
@@ -179,7 +179,7 @@ public class RecordManager : MonoBehaviour
 
 	public bool isFrameFirstTimePlayedAndUpdate()
 	{
-		return val;
+		return isNewFrame;
 	}
 
 	public float getFrameNoFloatFromPlayBackTime(RecordElement syncRecodElement, float playbackTime, float clipTime)

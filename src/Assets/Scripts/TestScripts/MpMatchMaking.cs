@@ -193,13 +193,13 @@ public class MpMatchMaking : MonoBehaviour
 
         if (fetch_status == "fetched")
         {
-            List<string> l = new List<string>();
-            l.Add(NkSessionMgr.mgr.userId);
-            l.Add(player.owner_id);
-            CreateChallengeRequest c = new CreateChallengeRequest(l, LoadGameMenu.betAmount_, DateTime.Now.Ticks.ToString() + " - " + UnityEngine.Random.Range(10000, 99999).ToString() + UnityEngine.Random.Range(10000, 99999).ToString(), LoadGameMenu.overNo_, "EASY");
-            Debug.Log("ccr: " + JsonUtility.ToJson(c));
+            List<string> userIds = new List<string>();
+            userIds.Add(NkSessionMgr.mgr.userId);
+            userIds.Add(player.owner_id);
+            CreateChallengeRequest challengeRequest = new CreateChallengeRequest(userIds, LoadGameMenu.betAmount_, DateTime.Now.Ticks.ToString() + " - " + UnityEngine.Random.Range(10000, 99999).ToString() + UnityEngine.Random.Range(10000, 99999).ToString(), LoadGameMenu.overNo_, "EASY");
+            Debug.Log("ccr: " + JsonUtility.ToJson(challengeRequest));
             matchMakingType = "Leaderboard";
-            GameRPCs.instance.RPC_CreateChallenge(NkSessionMgr.mgr._client, c, success, error);
+            GameRPCs.instance.RPC_CreateChallenge(NkSessionMgr.mgr._client, challengeRequest, success, error);
         }
         yield return new WaitForSeconds(ccWait4);
         Debug.Log("BeginSearch()8      " + Time.realtimeSinceStartup);

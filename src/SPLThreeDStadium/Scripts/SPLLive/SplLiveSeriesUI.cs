@@ -233,7 +233,7 @@ public class SplLiveSeriesUI : MonoBehaviour {
     public void onClickdeleteMatch()
     {
         int matchIndex = EventSystem.current.currentSelectedGameObject.transform.parent.parent.transform.GetSiblingIndex();
-        SplMatch_local trun = SplLiveSeriesData.instance.allSplLiveEventInfo[currentActiveSeries].Matches[matchIndex];
+        SplMatch_local matchToDelete = SplLiveSeriesData.instance.allSplLiveEventInfo[currentActiveSeries].Matches[matchIndex];
         //open/resumeMatch
         Transform matches = EventSystem.current.currentSelectedGameObject.transform.parent.parent.transform;
 
@@ -243,16 +243,16 @@ public class SplLiveSeriesUI : MonoBehaviour {
 
 
         //Check if its resumable from Rackspace
-        if (RSManager.ContainsKey(trun.matchUniqueKey))
+        if (RSManager.ContainsKey(matchToDelete.matchUniqueKey))
         {
             playObj.gameObject.SetActive(true);
             resumeObj.gameObject.SetActive(false);
             deleteObj.gameObject.SetActive(false);
 
             //delete matches saved on rackspace and plyerprefs
-            RSManager.Remove(trun.matchUniqueKey);
-            PlayerPrefs.DeleteKey(trun.matchUniqueKey + "_versionnumber");
-            string _savedKey = trun.matchUniqueKey + "_info";
+            RSManager.Remove(matchToDelete.matchUniqueKey);
+            PlayerPrefs.DeleteKey(matchToDelete.matchUniqueKey + "_versionnumber");
+            string _savedKey = matchToDelete.matchUniqueKey + "_info";
             PlayerPrefs.DeleteKey(_savedKey); // Deleting corrupted saved mode game
         }
 

@@ -263,8 +263,8 @@ public class BowlingUser : MonoBehaviour
                 Debug.Log("HIDE HERE");
                 hideVisibleIAPBowlingPanel();
 
-                float n10122 = convertAngleToN101(ballRectTransform.eulerAngles.z);
-                setSpinSwingTextInUI(n10122);
+                float n101 = convertAngleToN101(ballRectTransform.eulerAngles.z);
+                setSpinSwingTextInUI(n101);
             }
             else
             {

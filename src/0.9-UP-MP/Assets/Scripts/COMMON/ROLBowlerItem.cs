@@ -14,35 +14,35 @@ public class ROLBowlerItem : MonoBehaviour {
         playerInfo = playerData;
         playerName.text = playerData.name;
         transform.parent.gameObject.name = playerData.name;
-        string playerTypeQb = string.Empty;
+        string bowlerType = string.Empty;
         if (playerData.ability.isSpinBowler)
         {
             if (playerData.ability.maxTurn > 0.25f && Mathf.Abs(playerData.ability.minTurn) < playerData.ability.maxTurn)
-                playerTypeQb = "Off Spin";
+                bowlerType = "Off Spin";
             else if (playerData.ability.minTurn < -0.25f && Mathf.Abs(playerData.ability.minTurn) > playerData.ability.maxTurn)
-                playerTypeQb = "Leg Spin";
+                bowlerType = "Leg Spin";
             else
-                playerTypeQb = "Spin";
+                bowlerType = "Spin";
         }
         else if (playerData.ability.isFastBowler)
         {
             if (playerData.ability.maxTurn > 0.25f && Mathf.Abs(playerData.ability.minTurn) < playerData.ability.maxTurn)
-                playerTypeQb = "In Swing Med";
+                bowlerType = "In Swing Med";
             else if (playerData.ability.minTurn < -0.25f && Mathf.Abs(playerData.ability.minTurn) > playerData.ability.maxTurn)
-                playerTypeQb = "Out Swing Med";
+                bowlerType = "Out Swing Med";
             else
-                playerTypeQb = "Med Fast";
+                bowlerType = "Med Fast";
         }
         else if (playerData.ability.isSFastBowler)
         {
             if (playerData.ability.maxTurn > 0.25f && Mathf.Abs(playerData.ability.minTurn) < playerData.ability.maxTurn)
-                playerTypeQb = "In Swing Fast";
+                bowlerType = "In Swing Fast";
             else if (playerData.ability.minTurn < -0.25f && Mathf.Abs(playerData.ability.minTurn) > playerData.ability.maxTurn)
-                playerTypeQb = "Out Swing Fast";
+                bowlerType = "Out Swing Fast";
             else
-                playerTypeQb = "Fast";
+                bowlerType = "Fast";
         }
-        playerType.text = playerTypeQb.ToUpper();
+        playerType.text = bowlerType.ToUpper();
         playerSpeed.text = (playerData.ability.maxBowlingSpeed * 3.6f).ToString("f0")+" Kmph";
         setFieldPLan(fieldPlanIndex);
             }

@@ -17,7 +17,7 @@ public class LoadGameMenu : MonoBehaviour
     private int diffmodei;
     private int matchtypei;
     string mystring = "2018-04-05 00:00:00";
-    DateTime d1 = new DateTime();
+    DateTime startDate = new DateTime();
     DateTime endDate = new DateTime();
     private static float secondsToDegrees;
 
@@ -305,11 +305,11 @@ public class LoadGameMenu : MonoBehaviour
                     }
 
                     Debug.Log("LoadGameMenu ::: isCampaignsAvailable() is Sucess for Monthly and timerGO will be active");
-                    string str1 = NSDK.instance.dataConfig[i].validfrom;
-                    string str2 = NSDK.instance.dataConfig[i].validto;
+                    string validFrom = NSDK.instance.dataConfig[i].validfrom;
+                    string validTo = NSDK.instance.dataConfig[i].validto;
 
-                    d1 = DateTime.Parse(str1, System.Globalization.CultureInfo.InvariantCulture);
-                    endDate = DateTime.Parse(str2, System.Globalization.CultureInfo.InvariantCulture);
+                    startDate = DateTime.Parse(validFrom, System.Globalization.CultureInfo.InvariantCulture);
+                    endDate = DateTime.Parse(validTo, System.Globalization.CultureInfo.InvariantCulture);
 
                     setGiftImage(NSDK.instance.dataConfig[i].giftimage);
 

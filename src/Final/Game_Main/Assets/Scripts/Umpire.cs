@@ -583,16 +583,16 @@ public class Umpire : MonoBehaviour
 
     bool checkIfEvenOddOverIsToBeShown()
     {
-        Innings iently = Match.mmd.currentInnings;
+        Innings innings = Match.mmd.currentInnings;
         bool ret = true;
-        if (iently.wicketsFallen >= 10 || iently.overManager.overs.Count > Match.mmd.noOfOvers)
+        if (innings.wicketsFallen >= 10 || innings.overManager.overs.Count > Match.mmd.noOfOvers)
         {
             ret = false;
         }
         if (!Match.mmd.currentInnings.isFirstInnings ||
             (Match.mmd.gameMode.mode != Mode.FULLGAME && Match.mmd.gameMode.mode != Mode.TEST))
         {
-            if (iently.overManager.totalRuns >= Match.mmd.target)
+            if (innings.overManager.totalRuns >= Match.mmd.target)
             {
                 ret = false;
             }

@@ -541,9 +541,9 @@ public class InningSummary : MonoBehaviour {
 		mltCountdown = CustomTimer.instance.mltCountdown;
 		timeSpan = CustomTimer.instance.timeSpanForUI;
 
-		int hrs = timeSpan.Hours;     int min = timeSpan.Minutes -1;   int sec = timeSpan.Days; int mlts = mltCountdown.Seconds;
+		int hrs = timeSpan.Hours;     int min = timeSpan.Minutes -1;   int days = timeSpan.Days; int mlts = mltCountdown.Seconds;
 
-		string day = sec.ToString("D2");
+		string day = days.ToString("D2");
 		string em =  min.ToString("D2");
 		string hr =  hrs.ToString("D2");
 		string ms =  mlts.ToString("D2");
