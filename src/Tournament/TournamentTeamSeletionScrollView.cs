@@ -63,7 +63,7 @@ public class TournamentTeamSeletionScrollView : MonoBehaviour {
 
 	void InitializeNewItem(string name,int index)
 	{
-		GameObject temp = (GameObject)Instantiate(item);
+		GameObject temp = Instantiate(item);
 		temp.name = name;
 		temp.transform.parent = gridLayout.transform;
 		temp.transform.localScale = Vector3.one;
@@ -94,7 +94,7 @@ public class TournamentTeamSeletionScrollView : MonoBehaviour {
 
 	void InitializeNewItem(string name)
 	{
-		GameObject temp = (GameObject)Instantiate(item);
+		GameObject temp = Instantiate(item);
 		temp.name = name;
 		temp.transform.parent = gridLayout.transform;
 		temp.transform.localScale = Vector3.one;

@@ -478,7 +478,7 @@ public class BallInformationHolder : MonoBehaviour
 
 	public void interpolateTransformAndDetectCollision()
 	{
-		for (int i = 0; (float)i < breakSegments; i++)
+		for (int i = 0; i < breakSegments; i++)
 		{
 		}
 	}

@@ -22,7 +22,7 @@ public class HoledSprite : BaseMeshEffect
 
     public void OnEnable()
     {
-        Image thisRect = (Image)GetComponent<Image>();
+        Image thisRect = GetComponent<Image>();
         RectTransform iBox = GetComponent<RectTransform>();
         Vector3[] corners = new Vector3[4];
         iBox.GetLocalCorners(corners);

@@ -194,8 +194,8 @@ public class MPLeaderBoardScreen : MonoBehaviour {
 
     public void everyUpdate() {
         if(timeLeft > 0) {
-            timeLeft -= (1 * (long)1000);
-            leftTimeSpan = new System.TimeSpan((long)(timeLeft * 10000L));
+            timeLeft -= 1000;
+            leftTimeSpan = new System.TimeSpan(timeLeft * 10000L);
             timerUI.refreshBreakTimeUI(leftTimeSpan);
         } else {
             timerUI.transform.gameObject.SetActive(false);

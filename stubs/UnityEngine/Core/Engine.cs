@@ -218,7 +218,7 @@ namespace UnityEngine
 			if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
 			{
 				var g = new GameObject(name) { placeholderOf = owner, asset = owner == null };
-				return t == typeof(GameObject) ? g : (Object)g.AddComponent(t);
+				return t == typeof(GameObject) ? g : g.AddComponent(t);
 			}
 			if (t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;
 			var o = (Object)Activator.CreateInstance(t, true);

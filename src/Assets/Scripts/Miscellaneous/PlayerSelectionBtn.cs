@@ -119,7 +119,7 @@ public class PlayerSelectionBtn : MonoBehaviour
 		child1.color = NameColorDeselect;
 		child2.color = typeColorDeselect;
 		child3.color = ageColorDeselect;
-		if (team.currentBatsman != null && (bool)team.currentBatsman && team.currentBatsman == p)
+		if (team.currentBatsman != null && team.currentBatsman && team.currentBatsman == p)
 		{
 			bgImage.sprite = playerAvailGreen;
 			child1.fontStyle = FontStyle.Normal;
@@ -129,7 +129,7 @@ public class PlayerSelectionBtn : MonoBehaviour
 			child2.color = typeColorSelect;
 			child3.color = ageColorSelect;
 		}
-		if (team.runner != null && (bool)team.runner && team.runner == p)
+		if (team.runner != null && team.runner && team.runner == p)
 		{
 			bgImage.sprite = playerAvailGreen;
 			child1.fontStyle = FontStyle.Normal;

@@ -21,7 +21,7 @@ public class RecordElement : MonoBehaviour
 	{
 		Initialframe = new Frame(base.transform.position, base.transform.rotation, 0f);
 		this.frameCount = frameCount;
-		if ((bool)GetComponent<Animator>())
+		if (GetComponent<Animator>())
 		{
 			animator = GetComponent<Animator>();
 		}
@@ -40,7 +40,7 @@ public class RecordElement : MonoBehaviour
 
 	public void startRecording()
 	{
-		if ((bool)animator)
+		if (animator)
 		{
 			animator.StartRecording(frameCount);
 		}
@@ -50,7 +50,7 @@ public class RecordElement : MonoBehaviour
 
 	public void stopRecording()
 	{
-		if ((bool)animator)
+		if (animator)
 		{
 			animator.StopRecording();
 		}
@@ -58,7 +58,7 @@ public class RecordElement : MonoBehaviour
 
 	public void startPlayBack(float playbackTime, float clipTime, float frameNoF)
 	{
-		if ((bool)animator)
+		if (animator)
 		{
 			animator.StartPlayback();
 			animator.playbackTime = animator.recorderStartTime + clipTime;
@@ -69,7 +69,7 @@ public class RecordElement : MonoBehaviour
 	public void stopPlayBack()
 	{
 		resume_To_Initial();
-		if ((bool)animator)
+		if (animator)
 		{
 			animator.StopPlayback();
 		}
@@ -108,7 +108,7 @@ public class RecordElement : MonoBehaviour
 		{
 			base.transform.position = Vector3.Lerp(frames[frameNo + 1].position, frames[frameNo + 2].position, num2);
 			base.transform.rotation = Quaternion.Lerp(frames[frameNo + 1].rotation, frames[frameNo + 2].rotation, num2);
-			if ((bool)animator)
+			if (animator)
 			{
 				if (frames[frameNo].playbackTime + animator.recorderStartTime > animator.recorderStopTime)
 				{
@@ -126,7 +126,7 @@ public class RecordElement : MonoBehaviour
 	{
 		base.transform.position = frames[frames.Count - 1].position;
 		base.transform.rotation = frames[frames.Count - 1].rotation;
-		if ((bool)animator)
+		if (animator)
 		{
 			animator.playbackTime = animator.recorderStopTime;
 		}

@@ -98,7 +98,7 @@ public class DynamicTable : MonoBehaviour
 		itemN1.gameObject.SetActive (false);
 		for (int i = 0; i < count; i++) {
 
-			DynamicRow dr = (GameObject.Instantiate (itemN1.transform, parent) as Transform).GetComponent<DynamicRow> ();
+			DynamicRow dr = GameObject.Instantiate (itemN1.transform, parent).GetComponent<DynamicRow> ();
 			dr.gameObject.name = "dn : " + i;
 			dr.gameObject.SetActive (true);
 			dynamicRow.Add (dr);

@@ -27,7 +27,7 @@ public class ReOrderableList : MonoBehaviour
 		listItems.Clear ();
 		for(int i=0;i<itemsCount;i++)
 		{
-			GameObject listItem = (GameObject)Instantiate(listItemPrefab);
+			GameObject listItem = Instantiate(listItemPrefab);
 
 			listItem.transform.parent = verticalLayoutTransform;
 			listItem.transform.localPosition = Vector3.zero;
@@ -43,7 +43,7 @@ public class ReOrderableList : MonoBehaviour
 	{
 		for(int i=0;i<itemsCount;i++)
 		{
-			GameObject listItem = (GameObject)Instantiate(listItemPrefab);
+			GameObject listItem = Instantiate(listItemPrefab);
 
 			listItem.transform.parent = verticalLayoutTransform;
 			listItem.transform.localPosition = Vector3.zero;

@@ -41,7 +41,7 @@ public class LiveEventsUI : MonoBehaviour
         {
             for (int i = 0; i < LiveSeriesData.instance.allLiveEventInfo.Length; i++)                 //adds all series to scroll View
             {
-                GameObject venueItem = Instantiate(eventPrefab) as GameObject;
+                GameObject venueItem = Instantiate(eventPrefab);
                 setTransform(venueItem, i);                                            //To Set the tranform of event on some condition like if home country matches team or venue is same as event country
                 venueItem.transform.localScale = Vector3.one;
                 venueItem.transform.localPosition = Vector3.zero;
@@ -198,7 +198,7 @@ public class LiveEventsUI : MonoBehaviour
 
             for (int i = 0; i < LiveSeriesData.instance.allLiveEventInfo[selectedseries].Matches.Length; i++)    //Generating Match ScrollView
             {
-                GameObject venueItem = Instantiate(matchPrefab) as GameObject;
+                GameObject venueItem = Instantiate(matchPrefab);
                 venueItem.transform.SetParent(MatchesScrollRect, false);
                 venueItem.transform.localScale = Vector3.one;
                 venueItem.transform.localPosition = Vector3.zero;

@@ -119,7 +119,7 @@ internal class MLTimerOriginal : MonoBehaviour
             DateTime currentDate = System.DateTime.Now;
             DateTime oldDate = new System.DateTime(long.Parse(PlayerPrefs.GetString("lastDate" + timerName, currentDate.Ticks.ToString())));
             appWasOffForSeconds = (int)(currentDate - oldDate).TotalSeconds;
-            numberOFTimesToCall = (int)(appWasOffForSeconds) / countDown;
+            numberOFTimesToCall = appWasOffForSeconds / countDown;
             if (updateWhenClosed)
             {
                 award(Mathf.Clamp(numberOFTimesToCall, 0, maxCallsWhenClosed),true);
