@@ -384,8 +384,7 @@ public class BallInformationHolder : MonoBehaviour
 		float num4 = Mathf.Sqrt(y * y - 19.6f * (num3 - position2.y));
 		float num5 = (y + num4) / 9.8f;
 		float num6 = (y - num4) / 9.8f;
-		float num7 = 0f;
-		num7 = ((num5 > num6) ? ((num6 > 0f) ? num6 : num5) : ((num5 > 0f) ? num5 : num6));
+		float num7 = ((num5 > num6) ? ((num6 > 0f) ? num6 : num5) : ((num5 > 0f) ? num5 : num6));
 		ballPath.targetPosition = MyMath.setY(ballPath.velocity * num7 * MyMath.setY(ForceVelocityChange, 0f).normalized + ballPath.startPosition, num3);
 		timeInFlightSinceHit = 0f;
 		ballPath.GeneratePath();
@@ -566,7 +565,6 @@ public class BallInformationHolder : MonoBehaviour
 		rb = GetComponent<Rigidbody>();
 		ballVelocity = ballInfo.speedCalculatedByUpdate;
 		newBallVelocityAfterHit = Vector3.Reflect(ballVelocity, normalToThePlaneOfReflection);
-		tempVelocity.z = ballVelocity.magnitude * 0.1f;
 		tempVelocity = ballVelocity;
 		isBallTravellingFreely = true;
 		isBallHitOnBatsmanBody = true;
@@ -708,8 +706,7 @@ public class BallInformationHolder : MonoBehaviour
 			myTransform.position = vector;
 			yield return null;
 		}
-		Vector3 vector2 = to;
-		myTransform.position = vector2;
+		myTransform.position = to;
 	}
 
 	private IEnumerator<float> _move(float t, float h, Vector3 to)
@@ -738,8 +735,7 @@ public class BallInformationHolder : MonoBehaviour
 			myTransform.position = vector;
 			yield return MovementEffects.Timing.WaitForOneFrame;
 		}
-		Vector3 vector2 = to;
-		myTransform.position = vector2;
+		myTransform.position = to;
 	}
 
 	private float easeInSine(float start, float end, float value)

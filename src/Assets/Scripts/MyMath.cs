@@ -9,7 +9,7 @@ public class MyMath {
         double discriminant = b * b - 4 * a * c;
         double real, img, s1, s2;
 
-        QuadraticSolution qs = new QuadraticSolution(null);
+        QuadraticSolution qs;
 
         if (discriminant > 0) {
             s1 = (-b + Math.Sqrt(discriminant)) / (2 * a);

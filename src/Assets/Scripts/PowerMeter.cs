@@ -93,8 +93,7 @@ public class PowerMeter : MonoBehaviour
     public float Evaluate(float t, string difficulty)
     {
         AnimationCurvePair curvePair = (Match.mmd.difficulty == "EASY") ? easy : ((Match.mmd.difficulty == "MEDIUM") ? medium : hard);
-        float f = curvePair.Evaluate(t, (int)powerType / 8f);
-        return f;
+        return curvePair.Evaluate(t, (int)powerType / 8f);
     }
 
     public float swipeAllowedMin()

@@ -47,8 +47,7 @@ public class SplLiveSeriesData : MonoBehaviour {
 	}
 
 	public DateTime getTimeSinceLastRequest(){
-		 DateTime a = serverDateTime.Add(timeSinceLastRequest);
-		return a;
+		 return serverDateTime.Add(timeSinceLastRequest);
 	}
 
 	public void addTimeSpan(){

@@ -111,8 +111,7 @@ public class LiveSeriesData : MonoBehaviour
 
     public DateTime getTimeSinceLastRequest()
     {
-        DateTime temp = serverDateTime.Add(timeSinceLastRequest);
-        return temp;
+        return serverDateTime.Add(timeSinceLastRequest);
     }
 
     public void addTimeSpan()

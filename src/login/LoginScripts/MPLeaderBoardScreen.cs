@@ -203,8 +203,7 @@ public class MPLeaderBoardScreen : MonoBehaviour {
     }
 
     long getTimeLeft(long ends_at, long server_time) {
-        long diff = ((ends_at * 1000) - server_time);
-        return diff;
+        return (ends_at * 1000) - server_time;
     }
 
     void OnApplicationPause(bool isPaused) {

@@ -884,16 +884,12 @@ public class NkSessionMgr : MonoBehaviour
 
     public String getMatchIdFromMatchToken(string token)
     {
-        string result = " ";
-
         string outToken = token.Split('.')[1].Replace('-', '+').Replace('_', '/');
         double mod = Math.Ceiling(outToken.Length / 4d) * 4;
         outToken = outToken.PadRight(Convert.ToInt32(mod), '=');
         byte[] data = Convert.FromBase64String(outToken);
         string decodedToken = Encoding.UTF8.GetString(data);
-        string matchId = decodedToken.Split('"')[5];
-        result = matchId;
-        return result;
+        return decodedToken.Split('"')[5];
     }
 
     #region matchMaking

@@ -101,9 +101,8 @@ public class RecordElement : MonoBehaviour
 
 	public void playFrame(float playbackTime, float clipTime, float frameNo2)
 	{
-		float num = frameNo2;
-		frameNo = Mathf.FloorToInt(num);
-		float num2 = num - (float)frameNo;
+		frameNo = Mathf.FloorToInt(frameNo2);
+		float num2 = frameNo2 - (float)frameNo;
 		if (frames[frameNo] != null && frames[frameNo + 1] != null && frames[frameNo + 2] != null)
 		{
 			base.transform.position = Vector3.Lerp(frames[frameNo + 1].position, frames[frameNo + 2].position, num2);

@@ -193,8 +193,7 @@ public class RecordManager : MonoBehaviour
 			{
 				if (list[num2].playbackTime <= playbackTime && list[num2 + 1].playbackTime >= playbackTime)
 				{
-					float num3 = (float)num2 + Mathf.InverseLerp(list[num2].playbackTime, list[num2 + 1].playbackTime, playbackTime);
-					return num3;
+					return (float)num2 + Mathf.InverseLerp(list[num2].playbackTime, list[num2 + 1].playbackTime, playbackTime);
 				}
 				if (list[num2].playbackTime > playbackTime)
 				{
@@ -208,8 +207,7 @@ public class RecordManager : MonoBehaviour
 			}
 			else
 			{
-				float value = num;
-				return Mathf.Clamp(value, 0f, (float)list.Count - 1.001f);
+				return Mathf.Clamp(num, 0f, (float)list.Count - 1.001f);
 			}
 		}
 	}

@@ -342,8 +342,7 @@ public class Team
     }
     public Player[] getOrderedBowlerStats()
     {
-        Player[] arr = new Player[11];
-        arr = (Player[])bowlers.Clone();
+        Player[] arr = (Player[])bowlers.Clone();
         // set bowling order in the order of which bowler bowled most balls.
         for (int i = 0; i < arr.Length - 1; i++)
         {

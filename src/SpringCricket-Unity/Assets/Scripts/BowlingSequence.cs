@@ -44,7 +44,6 @@ public class BowlingSequence
 
         }
 
-        bowlingSequenceArray = new int[Q.Count];
         bowlingSequenceArray = Q.ToArray();
     }
 
@@ -55,9 +54,7 @@ public class BowlingSequence
 
         int actualIndex = overNumber -1;
         calculateSequence();
-        int bowlerIndex = 0;
-        bowlerIndex = bowlingSequenceArray[actualIndex % bowlingSequenceArray.Length];
-        return bowlerIndex;
+        return bowlingSequenceArray[actualIndex % bowlingSequenceArray.Length];
         
        
     }

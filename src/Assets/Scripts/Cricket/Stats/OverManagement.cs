@@ -78,8 +78,7 @@ public class OverManagement : MonoBehaviour {
     }
 
     public int totalOvers() {
-            int totalOvers = overs.Count - 1;
-            return totalOvers;
+            return overs.Count - 1;
     }
 
     public string oversStatusString() {

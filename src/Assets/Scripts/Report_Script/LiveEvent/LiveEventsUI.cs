@@ -377,9 +377,7 @@ public class LiveEventsUI : MonoBehaviour
 
     private string getSeriesDuration(DateTime startDate, DateTime endDate)
     {
-        string startMonth = (numberToOrdinal(int.Parse(startDate.Date.ToString("dd"))) + " " + startDate.Date.ToString("MMM") + " - " + numberToOrdinal(int.Parse(endDate.Date.ToString("dd"))) + " " + endDate.Date.ToString("MMM"));
-
-        return (startMonth).ToString();
+        return (numberToOrdinal(int.Parse(startDate.Date.ToString("dd"))) + " " + startDate.Date.ToString("MMM") + " - " + numberToOrdinal(int.Parse(endDate.Date.ToString("dd"))) + " " + endDate.Date.ToString("MMM"));
     }
 
     private string numberToOrdinal(int number)

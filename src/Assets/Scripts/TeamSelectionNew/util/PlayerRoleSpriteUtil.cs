@@ -51,7 +51,6 @@ public class PlayerRoleSpriteUtil
         }
 
        
-        Sprite spr = Resources.Load<Sprite>("PlayerRoleSprite/" + playerRole);
-        return spr;
+        return Resources.Load<Sprite>("PlayerRoleSprite/" + playerRole);
     }
 }

@@ -313,8 +313,7 @@ public class NSDK : MonoBehaviour
 		if(success==true)
 		{
 
-			string FCM_Token_Id = string.Empty;
-			FCM_Token_Id = FirebaseNSDK.getFCMTokenId();
+			string FCM_Token_Id = FirebaseNSDK.getFCMTokenId();
 
 			if(FCM_Token_Id!=string.Empty & FCM_Token_Id!=null)
 			{

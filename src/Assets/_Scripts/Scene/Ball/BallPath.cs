@@ -136,8 +136,7 @@ public class BallPath : MonoBehaviour {
 		float newVelocity = velocity * horizontalRestitution;
 		float newDuration = newVerticalVelocity * twoByg;
 		Vector3 newBeginPosition = newDuration * newVelocity * p.direction + targetPosition;
-		BounceInfo bi = new BounceInfo (1, targetPosition, newBeginPosition, newDuration, newVelocity, newVerticalVelocity);
-		return bi;
+		return new BounceInfo (1, targetPosition, newBeginPosition, newDuration, newVelocity, newVerticalVelocity);
 	}
 
     
@@ -160,8 +159,7 @@ public class BallPath : MonoBehaviour {
 			float newVelocity = lastBounceInfo.velocity * horizontalRestitution;
 			float newDuration = newVerticalVelocity * twoByg;
 			Vector3 newBeginPosition = newDuration * newVelocity * p.direction + lastBounceInfo.nextBounceAt;
-			BounceInfo bi = new BounceInfo (++lastBounceInfo.bounceNumber, lastBounceInfo.nextBounceAt, newBeginPosition, newDuration, newVelocity, newVerticalVelocity);
-			return bi;
+			return new BounceInfo (++lastBounceInfo.bounceNumber, lastBounceInfo.nextBounceAt, newBeginPosition, newDuration, newVelocity, newVerticalVelocity);
 		} else {//straight
 			float rollingTimeTaken = -lastBounceInfo.velocity / rollingDeceleration;
 			Vector3 endPosition = (lastBounceInfo.velocity * rollingTimeTaken + 0.5f * rollingDeceleration * rollingTimeTaken * rollingTimeTaken) * (lastBounceInfo.direction) + lastBounceInfo.bounceAt;

@@ -501,8 +501,6 @@ public class BatsmanInputProcessor : MonoBehaviour
             {
                 if (BallDeliverer.bd.finalBallPosition.position.x < 0.2f)
                 {
-                    randomForMissShot = 0;
-
                     randomForMissShot = UnityEngine.Random.Range(0, 25);
                     if (randomForMissShot == 13)
                     {
@@ -529,7 +527,6 @@ public class BatsmanInputProcessor : MonoBehaviour
             {
                 if (BallDeliverer.bd.finalBallPosition.position.x > -0.2f)
                 {
-                    randomForMissShot = 0;
                     randomForMissShot = UnityEngine.Random.Range(0, 20);
                     if (randomForMissShot == 13)
                     {
