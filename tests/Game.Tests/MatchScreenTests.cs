@@ -318,7 +318,7 @@ namespace Game.Tests
 			Skip();
 			PlayerPrefs.SetInt("myTimeSpan", 2);
 			var d = InningSummary.dayStatusInstance;
-			InningDayCutScene.instance.screenToShow = 1;	// lunch
+			InningDayCutScene.instance.screenToShow = InningDayCutScene.session1Screen;	// lunch
 			CutSceneManager.csm.addCutScene(InningDayCutScene.instance);
 			Engine.Run(30 * 31);
 			Assert.Equal("LUNCH BREAK", d.breakTypeText.text);

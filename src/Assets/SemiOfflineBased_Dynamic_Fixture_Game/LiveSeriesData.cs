@@ -166,9 +166,9 @@ public class LiveSeriesData : MonoBehaviour
     public TimeSpan getEndsInTimeMatch(DateTime currentTimeA, Match_local match)
     {
         TimeSpan endsIn;
-        DateTime currentTime = new DateTime(currentTimeA.Year, currentTimeA.Month, currentTimeA.Day, currentTimeA.Hour, currentTimeA.Minute, 0, 0);
-        DateTime startTime = new DateTime(match.StartDate.Year, match.StartDate.Month, match.StartDate.Day, match.StartDate.Hour, match.StartDate.Minute, 0, 0);
-        DateTime endTime = new DateTime(match.EndDate.Year, match.EndDate.Month, match.EndDate.Day, match.EndDate.Hour, match.EndDate.Minute, 0, 0);
+        DateTime currentTime = new DateTime(currentTimeA.Year, currentTimeA.Month, currentTimeA.Day, currentTimeA.Hour, currentTimeA.Minute, Constants.DATETIME_SECS_ZERO, Constants.DATETIME_MILLI_ZERO);
+        DateTime startTime = new DateTime(match.StartDate.Year, match.StartDate.Month, match.StartDate.Day, match.StartDate.Hour, match.StartDate.Minute, Constants.DATETIME_SECS_ZERO, Constants.DATETIME_MILLI_ZERO);
+        DateTime endTime = new DateTime(match.EndDate.Year, match.EndDate.Month, match.EndDate.Day, match.EndDate.Hour, match.EndDate.Minute, Constants.DATETIME_SECS_ZERO, Constants.DATETIME_MILLI_ZERO);
 
         if (match.isExpired || match.isAvailable)
         {
@@ -343,7 +343,7 @@ public class LiveSeriesData : MonoBehaviour
                 try
                 {
                     var serverTime = DateTime.ParseExact(lesd_instance.serverTime, dateformats, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None);
-                    serverDateTime = new DateTime(serverTime.Year, serverTime.Month, serverTime.Day, serverTime.Hour, serverTime.Minute, 0, 0);
+                    serverDateTime = new DateTime(serverTime.Year, serverTime.Month, serverTime.Day, serverTime.Hour, serverTime.Minute, Constants.DATETIME_SECS_ZERO, Constants.DATETIME_MILLI_ZERO);
                 }
                 catch (FormatException)
                 {
@@ -395,9 +395,9 @@ public class LiveSeriesData : MonoBehaviour
     #region comparing date time with local user time values
     public bool isMatchAvailable(DateTime currentTimeA, DateTime matchStartTimeA, DateTime matchEndTimeA)
     {
-        DateTime currentTime = new DateTime(currentTimeA.Year, currentTimeA.Month, currentTimeA.Day, currentTimeA.Hour, currentTimeA.Minute, 0, 0);
-        DateTime matchStartTime = new DateTime(matchStartTimeA.Year, matchStartTimeA.Month, matchStartTimeA.Day, matchStartTimeA.Hour, matchStartTimeA.Minute, 0, 0);
-        DateTime matchEndTime = new DateTime(matchEndTimeA.Year, matchEndTimeA.Month, matchEndTimeA.Day, matchEndTimeA.Hour, matchEndTimeA.Minute, 0, 0);
+        DateTime currentTime = new DateTime(currentTimeA.Year, currentTimeA.Month, currentTimeA.Day, currentTimeA.Hour, currentTimeA.Minute, Constants.DATETIME_SECS_ZERO, Constants.DATETIME_MILLI_ZERO);
+        DateTime matchStartTime = new DateTime(matchStartTimeA.Year, matchStartTimeA.Month, matchStartTimeA.Day, matchStartTimeA.Hour, matchStartTimeA.Minute, Constants.DATETIME_SECS_ZERO, Constants.DATETIME_MILLI_ZERO);
+        DateTime matchEndTime = new DateTime(matchEndTimeA.Year, matchEndTimeA.Month, matchEndTimeA.Day, matchEndTimeA.Hour, matchEndTimeA.Minute, Constants.DATETIME_SECS_ZERO, Constants.DATETIME_MILLI_ZERO);
 
         if (currentTime >= matchStartTime && currentTime < matchEndTime)
         {
@@ -408,8 +408,8 @@ public class LiveSeriesData : MonoBehaviour
 
     public bool isMatchExpired(DateTime currentTimeA, DateTime matchEndTimeA)
     {
-        DateTime currentTime = new DateTime(currentTimeA.Year, currentTimeA.Month, currentTimeA.Day, currentTimeA.Hour, currentTimeA.Minute, 0, 0);
-        DateTime matchEndTime = new DateTime(matchEndTimeA.Year, matchEndTimeA.Month, matchEndTimeA.Day, matchEndTimeA.Hour, matchEndTimeA.Minute, 0, 0);
+        DateTime currentTime = new DateTime(currentTimeA.Year, currentTimeA.Month, currentTimeA.Day, currentTimeA.Hour, currentTimeA.Minute, Constants.DATETIME_SECS_ZERO, Constants.DATETIME_MILLI_ZERO);
+        DateTime matchEndTime = new DateTime(matchEndTimeA.Year, matchEndTimeA.Month, matchEndTimeA.Day, matchEndTimeA.Hour, matchEndTimeA.Minute, Constants.DATETIME_SECS_ZERO, Constants.DATETIME_MILLI_ZERO);
 
         if (currentTime >= matchEndTime)
         {

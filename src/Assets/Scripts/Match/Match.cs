@@ -174,7 +174,7 @@ public class Match : MonoBehaviour {
 
                 if (!SaveMode.instance.isUserPlayingSaveMode)
                 {
-                    InningSummary.instance.showInningSummary(mmd.allInnings[currentInnings.inningIndex - 1], 4);
+                    InningSummary.instance.showInningSummary(mmd.allInnings[currentInnings.inningIndex - 1], InningOverCutScene.inningOverScreen);
                 }
                
                 if ( mmd.gameMode != GameMode.multiplayer ){

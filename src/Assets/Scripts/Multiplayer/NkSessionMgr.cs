@@ -394,7 +394,7 @@ public class NkSessionMgr : MonoBehaviour
         {
             if (Match.mmd.isMultiplayerMatch || LiveSeriesData.instance.isUserPlayingLiveEventMode)
             {
-                if (_reconnectCount < 5)
+                if (_reconnectCount < MaxReconnectAttempts)
                 {
                     Debug.Log("ReconnectPopupAndWait === " + _reconnectCount);
                     _reconnectCount++;
@@ -566,7 +566,7 @@ public class NkSessionMgr : MonoBehaviour
                         break;
                     }
                     _reconnectCount++;
-                    if (_session == null && _reconnectCount > 5) break;
+                    if (_session == null && _reconnectCount > MaxReconnectAttempts) break;
                     if (_session != null) break;
                 }
                 if (_session == null)

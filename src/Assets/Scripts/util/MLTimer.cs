@@ -129,7 +129,7 @@ internal class MLTimer : MonoBehaviour
                         var txt = result["serverTime"].ToString();
                         DateTime outEvnTime = DateTime.ParseExact(txt, dateformats, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None);
 
-                        LiveSeriesData.instance.serverDateTime = new DateTime(outEvnTime.Year, outEvnTime.Month, outEvnTime.Day, outEvnTime.Hour, outEvnTime.Minute, 0, 0);
+                        LiveSeriesData.instance.serverDateTime = new DateTime(outEvnTime.Year, outEvnTime.Month, outEvnTime.Day, outEvnTime.Hour, outEvnTime.Minute, Constants.DATETIME_SECS_ZERO, Constants.DATETIME_MILLI_ZERO);
 
                         if (isCallingFromStart == false)
                             LiveSeriesData.instance.refreshAllUI();
