@@ -133,7 +133,7 @@ public class GameRPCs : MonoBehaviour
             error(err);
         });
     }
-    #region Change 3
+    #region Challenge timeout
     private bool isCompleted_sc;
     private bool hasTimedOut_sc;
     private float waitFor_sc;
@@ -161,7 +161,7 @@ public class GameRPCs : MonoBehaviour
     #endregion
     public void RPC_SendChallenge(INClient client, SendChallengeRequest obj, System.Action<MpChallenge> callback, System.Action<INError> error, System.Action timedOut = null)
     {
-        #region Change 3
+        #region Challenge timeout
         isCompleted_sc = false;
         hasTimedOut_sc = false;
         waitFor_sc = 13;
@@ -174,7 +174,7 @@ public class GameRPCs : MonoBehaviour
         {
             DLog("RPC_SendChallenge success" + rpc.Payload);
 
-            #region Change 3
+            #region Challenge timeout
             if(!hasTimedOut_sc)
             {
                 isCompleted_sc = true;
@@ -188,7 +188,7 @@ public class GameRPCs : MonoBehaviour
         {
             DLog("RPC_SendChallenge  error" + err.Message);
 
-            #region Change 3
+            #region Challenge timeout
             if (!hasTimedOut_sc)
             {
                 isCompleted_sc = true;
@@ -198,7 +198,7 @@ public class GameRPCs : MonoBehaviour
             #endregion
         });
 
-        #region Change 3
+        #region Challenge timeout
         if (timedOut != null)
         {
             coroutine_sc = StartCoroutine(sc());
@@ -208,7 +208,7 @@ public class GameRPCs : MonoBehaviour
 
     public void RPC_CompleteChallenge(INClient client, CompleteChallengeRequest obj, System.Action<MpChallenge> callback, System.Action<INError> error, System.Action timedOut = null)
     {
-        #region Change 3
+        #region Challenge timeout
         isCompleted_cc = false;
         hasTimedOut_cc = false;
         waitFor_cc = 13;
@@ -219,7 +219,7 @@ public class GameRPCs : MonoBehaviour
         var createRequest = new NRuntimeRpcMessage.Builder("challenge_rpc.complete_challenge").Payload(requestString).Build();
         client.Send(createRequest, (rpc) =>
         {
-            #region Change 3
+            #region Challenge timeout
             if (!hasTimedOut_cc)
             {
                 isCompleted_cc = true;
@@ -232,7 +232,7 @@ public class GameRPCs : MonoBehaviour
         }, (err) =>
         {
             DLog("RPC_CompleteChallenge  error" + err.Message);
-            #region Change 3
+            #region Challenge timeout
             if (!hasTimedOut_cc)
             {
                 isCompleted_cc = true;
@@ -241,7 +241,7 @@ public class GameRPCs : MonoBehaviour
             }
             #endregion
         });
-        #region Change 3
+        #region Challenge timeout
         if (timedOut != null)
         {
             coroutine_cc = StartCoroutine(cc());
@@ -249,7 +249,7 @@ public class GameRPCs : MonoBehaviour
         #endregion
     }
 
-    #region Change 3
+    #region Challenge timeout
     private bool isCompleted_cc;
     private bool hasTimedOut_cc;
     private float waitFor_cc;
