@@ -287,7 +287,7 @@ public class PlayerGOholder : MonoBehaviour
 
     private void Update()
     {
-        if ((bool)GameManager.gm && GameManager.gm.currentState == "MatchRunning1" && isRefreshingModels)
+        if (GameManager.gm && GameManager.gm.currentState == "MatchRunning1" && isRefreshingModels)
         {
             i++;
             if (i < yourPlayers.Length)

@@ -184,8 +184,8 @@ public class PlayerSelectionBtn : MonoBehaviour
 	public void clickonPlayerToSelectBat()
 	{
 		team = Match.mmd.currentInnings.battingTeam;
-		batsManSelected = ((bool)team.currentBatsman ? true : false);
-		RunnerSelected = ((bool)team.runner ? true : false);
+		batsManSelected = (team.currentBatsman ? true : false);
+		RunnerSelected = (team.runner ? true : false);
 		if (p.isOut)
 		{
 			return;

@@ -325,7 +325,7 @@ public class PauseMenu : MonoBehaviour
 			RecordManager.Instance.isRecording = false;
 			RecordManager.Instance.isPlaying = false;
 			Time.timeScale = 0.9f;
-			if ((bool)TournamentManager.instance && TournamentManager.instance.isTournamentModeActive)
+			if (TournamentManager.instance && TournamentManager.instance.isTournamentModeActive)
 			{
 				TournamentManager.instance.isMenuBtnClickedGS = true;
 			}
@@ -493,7 +493,7 @@ public class PauseMenu : MonoBehaviour
 		RecordManager.Instance.isRecording = false;
 		RecordManager.Instance.isPlaying = false;
 		Time.timeScale = 0.9f;
-		if ((bool)TournamentManager.instance && TournamentManager.instance.isTournamentModeActive)
+		if (TournamentManager.instance && TournamentManager.instance.isTournamentModeActive)
 		{
 			TournamentManager.instance.isMenuBtnClickedGS = true;
 		}
