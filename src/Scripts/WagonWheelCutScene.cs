@@ -43,8 +43,8 @@ public class WagonWheelCutScene : CutScene
         if (Input.GetMouseButtonDown(0))
         {
             Canvas.SetActive(true);
+            cutSceneEnded = true;
         }
-        cutSceneEnded = true;
 
     }
     public override void EndCutScene()
@@ -89,14 +89,14 @@ public class WagonWheelCutScene : CutScene
             if (!WagonWheelRunning)
             {
                 if (bc[i].isStruckByBat == true)
-                    StartCoroutine(HawkEye(lr[i]));
+                    StartCoroutine(HawkEye(lr[i], bc[i]));
                 i++;
             }
             yield return null;
         }
     }
 
-    IEnumerator HawkEye(GameObject LineRendererforHawkEye)
+    IEnumerator HawkEye(GameObject LineRendererforHawkEye, BallChar ball)
     {
         WagonWheelRunning = true;
         int i = 0;
@@ -109,7 +109,10 @@ public class WagonWheelCutScene : CutScene
             LineRendererforHawkEye.GetComponent<LineRenderer>().SetVertexCount(i);
             float timet = i * 0.01f;
 
+            BallChar shown = BallDeliverer.bd.ballChar;
+            BallDeliverer.bd.MakeHawkEyeCalculations(ball);
             ballZPosition = BallDeliverer.bd.ballPositionAtTime(timet);
+            BallDeliverer.bd.MakeHawkEyeCalculations(shown); // the Hawk-Eye, drawn meanwhile, reads the deliverer too
 
             LineRendererforHawkEye.GetComponent<LineRenderer>().SetPosition((i - 1), ballZPosition);
             LineRendererforHawkEye.GetComponent<LineRenderer>().GetComponentInChildren<MeshRenderer>().gameObject.transform.position = ballZPosition;

@@ -21,22 +21,25 @@ namespace Game.Tests
 			CutSceneManager.csm.scenesAvailableToShow = false;
 		}
 
-		// the player's tap on the waiting cut scene's button: the squad screen's next, the score card's next
+		// the player's tap on the waiting cut scene's button: the squad screen's next, the score card's next; on the wagon wheel, anywhere
 		static bool Tap()
 		{
 			var a = CutSceneManager.csm.activeCutScene;
 			var b = a == BatSelectionCutscene.instance ? "SquadNext" : a is BattingScoreCardCutScene || a is BowlingScorecardCutScene ? "ScoreCardNext" : null;
 			if (b != null) GameObject.Find(b).GetComponent<Button>().onClick.Invoke();
+			TapScreen(a == WagonWheelCutScene.instance);
 			return true;
 		}
 
+		internal static void TapScreen(bool tap) => Input.touches = tap ? new[] { new Touch { phase = TouchPhase.Began } } : new Touch[0];
+
 		// A ball as the delivery and fielding leave it for the umpire (no physics here), played to the next ball's start
-		static void Bowl(int runs, bool bowled = false, Func<bool> until = null)
+		static void Bowl(int runs, bool bowled = false, Func<bool> until = null, float length = 10)
 		{
 			var inn = Match.mmd.currentInnings;
 			inn.assignPositions();
 			var bc = inn.overManager.getNewBall();
-			bc.setBallChar(Vector3.zero, Vector3.forward * 10, BallType.SPIN, 0, 25);
+			bc.setBallChar(Vector3.zero, Vector3.forward * length, BallType.SPIN, 0, 25);
 			if (runs < 4) bc.runScore = runs;
 			bc.reachedBoundary = runs >= 4;
 			bc.hasBounced = runs == 4;
@@ -283,8 +286,8 @@ namespace Game.Tests
 			Assert.True(cm.currentMainCamera.gameObject.activeSelf);
 		}
 
-		// At the second over, queued behind the Hawk-Eye, the first over's wagon wheel shows on its camera a line (the deliverer's ball
-		// path, to the batting wicket) for each ball struck by the bat, ends by itself, and play goes on.
+		// At the second over, queued behind the Hawk-Eye, the first over's wagon wheel shows on its camera a line (that ball's path, to
+		// the batting wicket) for each ball struck by the bat, stays until the player taps, and play goes on with the game's canvas.
 		[Fact]
 		public void TheWagonWheelShowsALineForEachBallStruckInTheOverJustBowledAndPlayResumes()
 		{
@@ -296,14 +299,21 @@ namespace Game.Tests
 			var last = new BallChar();	// the deliverer's last ball, as a delivery leaves it
 			last.setBallChar(Vector3.zero, Vector3.forward * 10, BallType.SPIN, 0, 25);
 			BallDeliverer.bd.MakeHawkEyeCalculations(last);
-			bool onCam = false;
-			Func<bool> At(string state) => () => (onCam |= CutSceneManager.csm.activeCutScene == ww && ww.cam.activeSelf && !CamManager.cm.currentMainCamera.gameObject.activeSelf) & Tap() && inn.inningStates == state;
+			int onCam = 0;
+			Func<bool> At(string state) => () =>
+			{
+				bool up = CutSceneManager.csm.activeCutScene == ww && ww.cam.activeSelf && !CamManager.cm.currentMainCamera.gameObject.activeSelf;
+				bool at = Tap() && inn.inningStates == state;
+				TapScreen(up && ++onCam > 10);	// a tap after ten frames
+				return at;
+			};
 			Engine.Run(900, At("bowlerRuning_2"));
-			foreach (int r in new[] { 1, 0, 4, 2, 0, 6 }) Bowl(r, false, At("bowlerRuning_2"));
-			Assert.True(onCam && ww.hasShownCutScene);
+			foreach (int r in new[] { 1, 0, 4, 2, 0, 6 }) Bowl(r, false, At("bowlerRuning_2"), 8 + r);
+			Assert.True(onCam > 10 && ww.hasShownCutScene && ww.Canvas.activeSelf);
 			var lines = UnityEngine.Object.FindObjectsOfType<LineRenderer>().Where(l => l.name.StartsWith(ww.WagonWheelHawkEye.name) && l.positionCount > 0).ToList();
-			Assert.Equal(inn.overManager.overs[0].balls.Count(b => b.isStruckByBat), lines.Count);	// (the AI bowler's own balls in between, not played at, are not)
+			var struck = inn.overManager.overs[0].balls.Where(b => b.isStruckByBat).ToList();	// (the AI bowler's own balls in between, not played at, are not)
 			Assert.NotEmpty(lines);
+			Assert.Equal(struck.Select(b => { BallDeliverer.bd.MakeHawkEyeCalculations(b); return BallDeliverer.bd.ballPositionAtTime(0.01f); }), lines.Select(l => l.GetPosition(0)));
 			Assert.All(lines, l => Assert.True(l.GetPosition(l.positionCount - 1).z >= StdPositions.s.battingWicket.position.z));
 			Assert.Equal("bowlerRuning_2", inn.inningStates);
 			Assert.True(CamManager.cm.currentMainCamera.gameObject.activeSelf);

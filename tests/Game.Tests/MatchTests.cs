@@ -113,6 +113,7 @@ namespace Game.Tests
 			{
 				foreach (var p in new[] { "four", "six", "notOut", "noBall", "freeHit", "wide", "outPop" })
 					if (((GameObject)typeof(UmpireDecisionPops).GetField(p).GetValue(UmpireDecisionPops.instance)).activeSelf && !seen.Contains(p)) seen = (seen + " " + p).Trim();
+				MatchScreenTests.TapScreen(CutSceneManager.csm.activeCutScene == WagonWheelCutScene.instance);
 				return inn.inningStates == "beginState_0";
 			});
 			if (team.currentBatsman.isOut) { team.currentBatsman.playerRole = "unAssigned"; team.assignBatsmanRole(team.getNextAvailableBatsman()); }
@@ -173,6 +174,7 @@ namespace Game.Tests
 		[Fact]
 		public void ATestMatchAutoPlaysDayByDayWithItsSummariesToItsResult()
 		{
+			UnityEngine.Random.InitState(1);	// a match whose played balls end after their runs (a throw back takes no time here)
 			Load(true, true, "Test", "Next", "Play");
 			var m = Match.mmd;
 			var summaries = new System.Collections.Generic.List<string>();

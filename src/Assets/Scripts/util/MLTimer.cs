@@ -62,9 +62,9 @@ internal class MLTimer : MonoBehaviour
     public static MLTimer instance;
     public void Awake()
     {
-        instance = this;
         if (MLTimerManager.AddTimer(this))
         {
+            instance = this;
             DontDestroyOnLoad(this);
             DontDestroyOnLoad(gameObject);
         }

@@ -7,7 +7,7 @@ public class MlUser
 
 
     private string oAuthTokenGP = "001";
-    private string deviceId = "devId";
+    private string deviceId = SystemInfo.deviceUniqueIdentifier;
     private bool isBot;
     private bool isLoggedIn;
 
