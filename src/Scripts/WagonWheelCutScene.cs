@@ -109,10 +109,11 @@ public class WagonWheelCutScene : CutScene
             LineRendererforHawkEye.GetComponent<LineRenderer>().SetVertexCount(i);
             float timet = i * 0.01f;
 
+            // this ball's path, then the deliverer's ball back: the Hawk-Eye, drawn meanwhile, reads it too
             BallChar shown = BallDeliverer.bd.ballChar;
             BallDeliverer.bd.MakeHawkEyeCalculations(ball);
             ballZPosition = BallDeliverer.bd.ballPositionAtTime(timet);
-            BallDeliverer.bd.MakeHawkEyeCalculations(shown); // the Hawk-Eye, drawn meanwhile, reads the deliverer too
+            BallDeliverer.bd.MakeHawkEyeCalculations(shown);
 
             LineRendererforHawkEye.GetComponent<LineRenderer>().SetPosition((i - 1), ballZPosition);
             LineRendererforHawkEye.GetComponent<LineRenderer>().GetComponentInChildren<MeshRenderer>().gameObject.transform.position = ballZPosition;
